@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class AnnotationsListMediator : ScrollListMediator<AnnotationInterval>
+{
+	protected override IScrollListItem CreateScrollListItem(AnnotationInterval item)
+	{
+		return new AnnotationListItem(item);
+	}
+}
+
+public class AnnotationListItem : NamedScrollListItem<AnnotationInterval>
+{
+	public AnnotationListItem(AnnotationInterval item)
+		: base(item)
+	{
+	}
+
+	public override string GetSortKey()
+	{
+		// Padding the index to three digits keeps string sorting in numeric order, e.g. "009"
+		// sorts before "010", while 9 and 10 as plain text would not.
+		return GuiUtility.FormatIntWithThreeDigits(Item.GetIntervalIndex());
+	}
+}
+
+public class AnnotationListControl : NamedListControl
+{
+	public override void Add(IScrollListItem item)
+	{
+		base.Add(item);
+
+		var listItem = (AnnotationListItem)item;
+		var interval = listItem.Item;
+		// Width and offset are fractions of the owner's length, e.g. an interval of 8 starting at
+		// 16 in a 64-long owner gives width 0.125 and offset 0.25.
+		float width = interval.Length / interval.Owner.Length;
+		float proportion = interval.GetBegin() / interval.Owner.Length;
+		SetProportional(item, proportion, width);
+	}
+}

@@ -1,0 +1,44 @@
+using GameSparks;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A manual test for the display-name availability event and the mailing-list signup.
+/// </summary>
+public class ApiTester : MonoBehaviour
+{
+    public string DisplayName = "Testi Testinen";
+    public void Awake()
+    {
+    }
+    /// <summary>
+    /// Nothing subscribes this handler in the code shown, so the display-name check runs only if
+    /// something else wires it up.
+    /// </summary>
+    private void IsConnectedChanged(bool isConnected)
+    {
+        DebugUtility.LogDebug("IsConnectedChanged " + isConnected);
+        if (isConnected)
+        {
+            this.BeginValidateDisplayNameAvailable();
+        }
+    }
+    public void Start()
+    {
+        IndexedSingletonDependency<MailChimpController, MailChimpController>.Instance.SubscribeToUpdates("test.user@mail.example");
+    }
+    private void BeginValidateDisplayNameAvailable()
+    {
+        // The event's parameters and response are printed only for inspection; nothing else is
+        // done with the result.
+        GameSparksSender logEventRequest = GameSparksApi.logEventRequest("IsDisplayNameAvailable");
+        logEventRequest.addParameter("displayName", this.DisplayName);
+        logEventRequest.sendAsync(new Action<IDictionary<string, object>>(this.ValidateDisplayNameAvailableCallback));
+    }
+    private void ValidateDisplayNameAvailableCallback(IDictionary<string, object> response)
+    {
+        DebugUtility.LogDebug("ValidateDisplayNameAvailableCallback");
+        JsonMapUtility.PrintParameters(response);
+    }
+}

@@ -1,0 +1,6 @@
+public class BoolArrayDto : SampleArrayDto<bool> {
+
+	public BoolArrayDto () {
+	}
+
+}

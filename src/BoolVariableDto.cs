@@ -1,0 +1,9 @@
+public class BoolVariableDto : VariableDtoBase<bool, BoolVariable, BoolArrayDto> {
+
+	public BoolVariableDto () {
+	}
+
+	public BoolVariableDto (BoolVariable variable) : base (variable) {
+	}
+
+}

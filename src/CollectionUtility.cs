@@ -1,0 +1,16 @@
+using System;
+
+public static class CollectionUtility
+{
+    /// <summary>
+    /// Both arrays must be non-null. The result keeps order: merging [1,2] with [3] gives [1,2,3].
+    /// </summary>
+    public static DataType[] MergeArrays<DataType>(DataType[] first, DataType[] second)
+    {
+        int num = first.Length + second.Length;
+        DataType[] array = new DataType[num];
+        first.CopyTo(array, 0);
+        second.CopyTo(array, first.Length);
+        return array;
+    }
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Marker base for output materials that the mapper casts as coloring models.
+/// </summary>
+public abstract class ColoringMaterialModel : MaterialModel {
+}

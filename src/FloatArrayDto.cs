@@ -1,0 +1,6 @@
+public class FloatArrayDto : SampleArrayDto<float> {
+
+	public FloatArrayDto () {
+	}
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Float specialisation of the generic recorder.
+/// </summary>
+public class FloatRecorder : VariableRecorder<FloatVariable, float>
+{
+
+}

@@ -1,0 +1,91 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Base for renderers that step the track in fixed intervals and save each rendered frame.
+/// </summary>
+public abstract class FrameRenderer : MonoBehaviour
+{
+	public OutputCamera OutputCamera;
+	public string TargetDirectory = @"E:\Render\framerender";
+	public string ImageExtension = ".png";
+	protected Texture2D _saveTexture;
+	protected Rect _targetRect;
+
+	protected abstract int GetPixelWidth();
+	protected abstract int GetPixelHeight();
+	protected abstract void SaveFrame();
+
+	protected static TrackModel Track { get { return IndexedSingletonDependency<TrackPlayer>.Instance.Track; } }
+
+	protected void CreateTextures()
+	{
+		if (!string.IsNullOrEmpty(TargetDirectory) && !Directory.Exists(TargetDirectory))
+		{
+			DebugUtility.LogWarning("Directory " + TargetDirectory + " does not exist - using " + Directory.GetCurrentDirectory() + " instead.");
+			// A null directory makes GetDirectory fall back to the current directory.
+			TargetDirectory = null; // use current path instead
+		}
+		var w = GetPixelWidth();
+		var h = GetPixelHeight();
+		// Ends any earlier render-to-texture first so the new resolution takes effect.
+		IndexedSingletonDependency<CameraController>.Instance.EndRenderOutputToTexture();
+		IndexedSingletonDependency<CameraController>.Instance.BeginRenderOutputToTexture(new Resolution(w, h));
+		_saveTexture = new Texture2D(w, h);
+		DebugUtility.Assert(_saveTexture != null);
+	}
+
+	protected void PrepareRendering()
+	{
+		CreateTextures();
+		_targetRect = new Rect(0, 0, GetPixelWidth(), GetPixelHeight());
+
+		DebugUtility.Assert(OutputCamera.RenderTexture != null);
+		Graphics.SetRenderTarget(OutputCamera.RenderTexture);
+		DebugUtility.Assert(OutputCamera.camera.enabled);
+		DebugUtility.Assert(OutputCamera.camera.targetTexture == OutputCamera.RenderTexture);
+	}
+
+	protected void EndRendering()
+	{
+		RenderTexture.active = null;
+		Graphics.SetRenderTarget(null);
+		Destroy(_saveTexture);
+		_saveTexture = null;
+	}
+
+	protected string GetDirectory()
+	{
+		if (!string.IsNullOrEmpty(TargetDirectory))
+		{
+			return TargetDirectory;
+		}
+		return Directory.GetCurrentDirectory();
+	}
+
+	protected int RenderFrames(float lengthBeats)
+	{
+		return RenderFrames(0, lengthBeats);
+	}
+
+	protected int RenderFrames(float beginPositionBeats, float endPositionBeats)
+	{
+		var beginTimeSeconds = Track.BeatsToSeconds(beginPositionBeats);
+		var endTimeSeconds = Track.BeatsToSeconds(endPositionBeats);
+		IndexedSingletonDependency<TrackPlayer>.Instance.SetPlaybackIntervalToTrackLength();
+		IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats = beginPositionBeats;
+		var framesCount = 0;
+		// Runs from begin to end inclusive, so the frame count is floor(duration×30)+1, for
+		// example 31 frames for one second, subject to float drift.
+		for (float currentTimeSeconds = beginTimeSeconds; currentTimeSeconds <= endTimeSeconds; currentTimeSeconds += ProgressProvider.SamplingInterval)
+		{
+			OutputCamera.Render();
+			SaveFrame();
+			// Advances by the same interval the loop counter uses, so the track position and the
+			// loop time stay in step.
+			IndexedSingletonDependency<ProgressProvider>.Instance.IncrementSeconds(ProgressProvider.SamplingInterval);
+			framesCount++;
+		}
+		return framesCount;
+	}
+}

@@ -1,0 +1,7 @@
+public class LinearProgressTransformDto : ProgressTransformDto {
+
+	public override IProgressTransform ToTransform () {
+		return new LinearProgressTransform();
+	}
+
+}

@@ -1,0 +1,8 @@
+using System.Net.Sockets;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class NetworkClient
+{
+}

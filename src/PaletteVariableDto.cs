@@ -1,0 +1,7 @@
+public class PaletteVariableDto : StringVariableDtoBase<PaletteVariable> {
+
+	public PaletteVariableDto () {}
+
+	public PaletteVariableDto (PaletteVariable variable) : base (variable) {}
+
+}

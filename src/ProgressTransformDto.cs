@@ -1,0 +1,5 @@
+public abstract class ProgressTransformDto {
+
+	public abstract IProgressTransform ToTransform ();
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Lists the public tracks from the repository.
+/// </summary>
+public class PublicTracksListBinder : TrackIdsListBinder
+{
+    public PublicTracksListBinder() { }
+    
+    protected override ObservableList<TrackMetadata> TrackIdList
+    {
+        get { return IndexedSingletonDependency<RemoteTracksRepository, RemoteTracksRepository>.Instance.PublicTracks; }
+    }
+}

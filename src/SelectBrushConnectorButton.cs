@@ -1,0 +1,27 @@
+using UnityEngine;
+
+[RequireComponent(typeof(dfButton))]
+public class SelectBrushConnectorButton : SelectConnectorButtonBase {
+    public string ConnectorName;
+
+    protected static SelectionManager SelectionManager {
+        get { return IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance; }
+    }
+    static BrushModel SelectedBrush {
+        get { return SelectionManager.SelectedBrush.Value; }
+    }
+
+    protected override void EditTargetChanged (InputEditTarget editTarget) {
+        if (SelectedBrush == null || editTarget == null) {
+            SetButtonState(false);
+        }else {
+            var selectedBrush = SelectedBrush;
+            SetButtonState(editTarget.Owner == selectedBrush.Group &&
+                           editTarget.GetName() == ConnectorName);
+        }
+    }
+
+    protected override void ButtonClicked () {
+        SelectEditorButton.EditTarget  = SelectedBrush.Group.GetEditTargetByName(ConnectorName);
+    }
+}

@@ -1,0 +1,14 @@
+public class SelectColoringMateiralButton : SelectConnectorButtonBase {
+
+	protected override void EditTargetChanged (InputEditTarget editTarget) {
+        SetButtonState(editTarget == OutputMaterialEditTarget);
+	}
+
+    static ConnectorEditTarget OutputMaterialEditTarget {
+        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track.OutputEditTarget;}
+    }
+
+    protected override void ButtonClicked () {
+        SelectEditorButton.EditTarget  = OutputMaterialEditTarget;
+	}
+}

@@ -1,0 +1,14 @@
+public class SelectFeedbackMateiralButton : SelectConnectorButtonBase {
+
+	protected override void EditTargetChanged (InputEditTarget editTarget) {
+        SetButtonState(editTarget == FeedbackMaterialEditTarget);
+	}
+
+    static ConnectorEditTarget FeedbackMaterialEditTarget {
+        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track.FeedbackEditTarget;}
+    }
+
+    protected override void ButtonClicked () {
+        SelectEditorButton.EditTarget  = FeedbackMaterialEditTarget;
+	}
+}

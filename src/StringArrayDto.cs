@@ -1,0 +1,8 @@
+using Newtonsoft.Json;
+
+public class StringArrayDto : SampleArrayDto<string> {
+
+	public StringArrayDto () {
+	}
+
+}

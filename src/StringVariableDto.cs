@@ -1,0 +1,7 @@
+public class StringVariableDto : StringVariableDtoBase<StringVariable>{
+
+	public StringVariableDto () {}
+
+	public StringVariableDto (StringVariable variable) : base (variable) {}
+
+}

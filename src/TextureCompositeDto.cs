@@ -1,0 +1,9 @@
+public class TextureCompositeDto : CompositeDtoBase<TextureComposite, TextureVariableDto> {
+
+	public TextureCompositeDto () {
+	}
+
+	public TextureCompositeDto (TextureComposite composite) : base (composite) {
+	}
+
+}

@@ -1,0 +1,126 @@
+using UnityEngine;
+
+/// <summary>
+/// Rebinds the track's output and feedback materials to shaders and cameras whenever the loaded
+/// track or its current materials change.
+/// </summary>
+public class TrackRenderer : SingletonBehaviour<TrackRenderer>
+{
+    public GameObject EdgesRoot;
+    public Material FeedbackEdgeMaterial;
+    public Transform BrushesRoot;
+    public static TrackPlayer TrackPlayer
+    {
+        get
+        {
+            return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance;
+        }
+    }
+    public static ProgressProvider ProgressProvider
+    {
+        get
+        {
+            return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance;
+        }
+    }
+    public override void Awake()
+    {
+        base.Awake();
+        this.EdgesRoot.SetActive(true);
+        TrackRenderer.TrackPlayer.Loading += new Notification<TrackModel>(this.TrackLoading);
+        TrackRenderer.TrackPlayer.Unloading += new Notification<TrackModel>(this.TrackUnloading);
+    }
+    /// <summary>
+    /// The handlers are invoked once straight away so the new track's current materials apply
+    /// without waiting for a change event.
+    /// </summary>
+    private void TrackLoading(TrackModel track)
+    {
+        TrackStateModel currentState = track.CurrentState;
+        currentState.OutputMaterial.Changed += new Notification<ColoringMaterialModel>(this.UpdateColoringMaterial);
+        currentState.FeedbackMaterial.Changed += new Notification<FeedbackMaterialModel>(this.UpdateFeedbackMaterial);
+        this.UpdateFeedbackMaterial(currentState.FeedbackMaterial.Value);
+        this.UpdateColoringMaterial(currentState.OutputMaterial.Value);
+        // These FeedbackGroup handlers are added here but never removed in TrackUnloading.
+        track.FeedbackGroup.EdgeDistance.ValueChanged += new Notification<float>(this.EdgeDistanceChanged);
+        track.FeedbackGroup.BackgroundColorOffset.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
+        track.FeedbackGroup.BackgroundPalette.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
+        track.FeedbackGroup.BackgroundIterations.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
+        // Refreshing defaults at the end fires the value handlers above with the track's starting
+        // values.
+        track.FeedbackGroup.RefreshDefaults();
+    }
+    private void EdgeDistanceChanged(float edgeDistance)
+    {
+        // Brushes shrink as the edge grows; an edge distance of 0.2 scales them to 0.8 on x and y,
+        // keeping z at 1.
+        float num = 1f - edgeDistance;
+        this.BrushesRoot.localScale = new Vector3(num, num, 1f);
+        Shader.SetGlobalFloat("_edgeDistance", edgeDistance);
+    }
+    /// <summary>
+    /// Its parameter is ignored; the colour is recomputed from the whole group at the current
+    /// active index.
+    /// </summary>
+    private void BackgroundColorChanged(float dummy)
+    {
+        DebugUtility.Assert(this.FeedbackEdgeMaterial != null);
+        int activeIndex = TrackRenderer.ProgressProvider.GetActiveIndex();
+        RgbaColor backgroundColor = TrackRenderer.TrackPlayer.Track.FeedbackGroup.GetBackgroundColor(activeIndex);
+        this.FeedbackEdgeMaterial.SetColor("_color", UnityUtility.ToColor(backgroundColor));
+    }
+    private void TrackUnloading(TrackModel track)
+    {
+        TrackStateModel currentState = track.CurrentState;
+        currentState.OutputMaterial.Changed -= new Notification<ColoringMaterialModel>(this.UpdateColoringMaterial);
+        currentState.FeedbackMaterial.Changed -= new Notification<FeedbackMaterialModel>(this.UpdateFeedbackMaterial);
+    }
+    private void UpdateColoringMaterial(ColoringMaterialModel material)
+    {
+        DebugUtility.Assert(material != null);
+        Material asset = IndexedSingletonBehaviour<ColoringMaterialRepository, ColoringMaterialRepository>.Instance.GetAsset(material.GetName());
+        this.SubscribeColoringMaterial(material.Group, TrackRenderer.TrackPlayer.Track.ColoringGroup, asset);
+        IndexedSingletonBehaviour<FeedbackCamera, FeedbackCamera>.Instance.UpdateColoringMaterial(asset);
+        // The output camera may be absent, unlike the feedback camera, which is required here.
+        if (IndexedSingletonBehaviour<OutputCamera, OutputCamera>.Exists)
+        {
+            IndexedSingletonBehaviour<OutputCamera, OutputCamera>.Instance.UpdateColoringMaterial(asset);
+        }
+    }
+    private void UpdateFeedbackMaterial(MaterialModel material)
+    {
+        // A null feedback material is accepted and skipped, matching the nullable observable in
+        // TrackStateModel.
+        if (material == null)
+        {
+            return;
+        }
+        Material asset = IndexedSingletonBehaviour<FeedbackMaterialRepository, FeedbackMaterialRepository>.Instance.GetAsset(material.GetName());
+        this.SubscribeFeedbackMaterial(material.Group, TrackRenderer.TrackPlayer.Track.FeedbackGroup, asset);
+        IndexedSingletonBehaviour<FeedbackCamera, FeedbackCamera>.Instance.UpdateFeedbackMaterial(asset);
+    }
+    private void SubscribeColoringMaterial(VariableGroup materialGroup, ColoringVariableGroup coloringGroup, Material material)
+    {
+        MaterialRenderer materialRenderer = new MaterialRenderer(material);
+        TrackRenderer.SubscribeConnectors(materialGroup, materialRenderer);
+        TrackRenderer.SubscribeConnectors(coloringGroup, materialRenderer);
+    }
+    private void SubscribeFeedbackMaterial(VariableGroup materialGroup, FeedbackVariableGroup feedbackGroup, Material material)
+    {
+        MaterialRenderer materialRenderer = new MaterialRenderer(material);
+        TrackRenderer.SubscribeConnectors(materialGroup, materialRenderer);
+        TrackRenderer.SubscribeConnectors(feedbackGroup, materialRenderer);
+    }
+    /// <summary>
+    /// Defaults are refreshed after subscribing so the new material picks up the current values
+    /// straight away.
+    /// </summary>
+    private static void SubscribeConnectors(VariableGroup variableGroup, MaterialRenderer materialRenderer)
+    {
+        foreach (IConnector current in variableGroup.Connectors)
+        {
+            current.SubscribeMaterial(materialRenderer);
+        }
+        variableGroup.RefreshDefaults();
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// A test helper that logs in with fixed credentials once a connection is made.
+/// </summary>
+public class TrackStorageTester : MonoBehaviour
+{
+    public void Awake()
+    {
+        IndexedSingletonDependency<LoginController, LoginController>.Instance.IsConnectedChanged += new Notification<bool>(this.Connected);
+    }
+    private void Connected(bool value)
+    {
+        // Login is attempted only when the connection comes up, not when it drops.
+        if (value)
+        {
+            IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.Email = "test.user@mail.example";
+            IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.Password = "PASSWORD_PLACEHOLDER";
+            // SaveTrack runs after login succeeds, and its body is empty.
+            IndexedSingletonDependency<LoginController, LoginController>.Instance.LogIn(new Notification(this.SaveTrack), null);
+        }
+    }
+    private void SaveTrack()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class VariableArrayDto : SampleArrayDto<VariableDto>{
+
+	public VariableArrayDto () {
+	}
+
+}
