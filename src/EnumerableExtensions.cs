@@ -14,6 +14,14 @@ public static class EnumerableExtensions
 	}
 	
 	/// <summary>
+	/// True when no item matches, including for an empty sequence.
+	/// </summary>
+	public static bool None<ItemType>(this IEnumerable<ItemType> list, System.Func<ItemType, bool> predicate)
+	{
+		return !System.Linq.Enumerable.Any(list, predicate);
+	}
+	
+	/// <summary>
 	/// Returns a new list holding first then second; duplicates are kept.
 	/// </summary>
 	public static List<ItemType> Combine<ItemType>(this IEnumerable<ItemType> first, IEnumerable<ItemType> second)

@@ -14,6 +14,29 @@ public abstract class ObservableInputMediator<InputType> : ITextInputMediator
         set { _observable.Value = value; }
     }
 
+    /// <summary>
+    /// Replaces any observable set before, then reports the current value's text.
+    /// </summary>
+    public void SetObservable(IObservable<InputType> observable)
+    {
+        ResetObservable();
+        _observable = observable;
+        _observable.Changed += InvokeValueChanged;
+        InvokeValueChanged(CurrentValue);
+    }
+
+    /// <summary>
+    /// Stops following the observable; CurrentText is null until the next SetObservable.
+    /// </summary>
+    public void ResetObservable()
+    {
+        if (_observable != null)
+        {
+            _observable.Changed -= InvokeValueChanged;
+            _observable = null;
+        }
+    }
+
     private void InvokeValueChanged(InputType value)
     {
         DelegateUtility.SafeInvoke(TextChanged, CurrentText);

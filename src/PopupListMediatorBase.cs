@@ -44,6 +44,20 @@ public abstract class PopupListMediatorBase<ItemType> : IDropdownListMediator
         }
     }
 
+    /// <summary>
+    /// Follows the observable's changes and reports its current value as the selection at once.
+    /// </summary>
+    public void SetObservable(IObservable<ItemType> observable)
+    {
+        if (_observable != null)
+        {
+            _observable.Changed -= InvokeSelectionChanged;
+        }
+        _observable = observable;
+        _observable.Changed += InvokeSelectionChanged;
+        InvokeSelectionChanged(_observable.Value);
+    }
+
     private string ItemToNameOrNull(ItemType value)
     {
         return IsEmpty(value) ? null : ItemToName(value);

@@ -46,6 +46,24 @@ public abstract class ScrollListMediator<ItemType> : IScrollListMediator
 	}
 
 	/// <summary>
+	/// Shares the selection with an observable in both directions, replacing any observable set
+	/// before. The current value is shown at once if the scroll list is already set.
+	/// </summary>
+	public void SetSelectionObservable(IObservable<ItemType> observable)
+	{
+		if (_observable != null)
+		{
+			_observable.Changed -= SelectionChanged;
+		}
+		_observable = observable;
+		_observable.Changed += SelectionChanged;
+		if (_scrollList != null)
+		{
+			SelectionChanged(_observable.Value);
+		}
+	}
+
+	/// <summary>
 	/// Gets the items.
 	/// Use this to stay decoupled from the concrete source of items.
 	/// </summary>

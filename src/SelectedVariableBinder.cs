@@ -1,4 +1,3 @@
-using UnityEngine.Events;
 
 public class SelectedVariableBinder : EditorBinder
 {

@@ -1,0 +1,7 @@
+public class BoolObservable : ObservableValue<bool>
+{
+	public void Toggle()
+	{
+		Value = !Value;
+	}
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using Ninject;
+
+/// <summary>
+/// Service locator over a Ninject kernel. Every concrete IndexedSingletonDependency is bound as a
+/// singleton, created on first request with its constructor arguments resolved from the kernel.
+/// </summary>
+public static class Dependencies
+{
+	private static IKernel _kernel;
+
+	/// <summary>
+	/// Starts a new kernel, so every singleton is created again on its next request.
+	/// </summary>
+	public static void Initialize()
+	{
+		_kernel = new StandardKernel();
+		foreach (var type in typeof(Dependencies).Assembly.GetTypes().Where(IsSingletonDependency))
+		{
+			_kernel.Bind(type).ToSelf().InSingletonScope();
+		}
+	}
+
+	private static bool IsSingletonDependency(Type type)
+	{
+		if (type.IsAbstract || type.ContainsGenericParameters)
+		{
+			return false;
+		}
+		for (var baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
+		{
+			if (baseType.IsGenericType && baseType.GetGenericTypeDefinition() == typeof(IndexedSingletonDependency<,>))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public static T Get<T>()
+	{
+		if (_kernel == null)
+		{
+			Initialize();
+		}
+		return _kernel.Get<T>();
+	}
+
+	/// <summary>
+	/// Creates the singleton now; a type that is not a singleton dependency is bound as one first.
+	/// </summary>
+	public static T CreateSingleton<T>()
+	{
+		if (_kernel == null)
+		{
+			Initialize();
+		}
+		if (!_kernel.GetBindings(typeof(T)).Any())
+		{
+			_kernel.Bind<T>().ToSelf().InSingletonScope();
+		}
+		return _kernel.Get<T>();
+	}
+
+	public static IAudioPlayer GetAudioPlayer()
+	{
+		return IndexedSingletonBehaviour<AudioPlayer>.Instance;
+	}
+}

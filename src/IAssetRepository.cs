@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public interface IAssetRepository {
+	IEnumerable<string> GetAssetNames();
+}

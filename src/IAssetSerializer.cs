@@ -1,0 +1,3 @@
+public interface IAssetSerializer<T> {
+	void LoadAssets(Notification<T[]> successHandler, Notification failedHandler);
+}

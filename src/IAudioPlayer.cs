@@ -1,0 +1,4 @@
+public interface IAudioPlayer
+{
+    float Volume { get; set; }
+}

@@ -1,0 +1,4 @@
+public interface IBrushPropertyPanel {
+	BrushType GetTargetBrushType();
+	void SetVisible(bool isVisible);
+}

@@ -1,0 +1,5 @@
+public interface IBrushRenderer {
+	void FrameUpdate();
+	void UpdateDepth();
+	void Dispose();
+}

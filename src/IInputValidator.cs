@@ -1,0 +1,3 @@
+public interface IInputValidator<T> {
+	bool Validate(T value);
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Marker for objects that carry a name.
+/// </summary>
+public interface INameable {
+}

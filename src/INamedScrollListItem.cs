@@ -1,0 +1,5 @@
+public interface INamedScrollListItem {
+	event Notification<INamedScrollListItem> LabelChanged;
+
+	string GetLabel();
+}

@@ -1,0 +1,5 @@
+public interface IOutputCamera {
+	void BeginRenderOutputToTexture(Resolution resolution, float aspectRatio);
+	void EndRenderOutputToTexture();
+	void ResizeOutput(Resolution resolution);
+}

@@ -1,0 +1,11 @@
+public interface IProgressTransform
+{
+    ProgressTransformType TransformType { get; }
+    bool IsLooping { get; }
+
+    float TransformProgress(float progress);
+    float GetLoopLength();
+    IProgressTransform Duplicate();
+    bool IsDefault();
+    ProgressTransformDto Serialize();
+}

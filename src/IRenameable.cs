@@ -1,0 +1,3 @@
+public interface IRenameable : INamed {
+	event Notification<IRenameable> Renamed;
+}

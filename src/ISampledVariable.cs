@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+public interface ISampledVariable : IVariable
+{
+    void ClearSamplesAfterBegin();
+    IEnumerable<int> GetKeyIndices();
+    bool SampleExistsAt(int index);
+    void RemoveSample(int index);
+}

@@ -1,0 +1,4 @@
+public interface IScrollListMediator {
+	void ItemSelected(IScrollListItem item);
+	void SetScrollList(IScrollListControl scrollList);
+}

@@ -1,0 +1,6 @@
+public interface ISingleVariableRecorder : IVariableRecorderBase
+{
+    int VariableBeginIndex { get; set; }
+
+    void StartRecording(IVariable variable);
+}

@@ -1,0 +1,3 @@
+public interface ISliderControl {
+	void SetInputEnabled(bool inputEnabled);
+}

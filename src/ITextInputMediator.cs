@@ -1,0 +1,5 @@
+public interface ITextInputMediator {
+	event Notification<string> TextChanged;
+
+	string CurrentText { get; set; }
+}

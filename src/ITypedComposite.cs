@@ -1,0 +1,4 @@
+public interface ITypedComposite<T> : IComposite
+{
+    T Value { get; }
+}

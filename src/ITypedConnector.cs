@@ -1,0 +1,4 @@
+public interface ITypedConnector<T>
+{
+    T DefaultValue { get; }
+}

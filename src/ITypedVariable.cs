@@ -1,0 +1,4 @@
+public interface ITypedVariable<T>
+{
+    void SetValueAtIndex(int index, T value);
+}

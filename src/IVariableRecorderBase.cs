@@ -1,0 +1,6 @@
+public interface IVariableRecorderBase
+{
+    bool ConstantMode { get; set; }
+
+    void StopRecording();
+}

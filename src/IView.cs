@@ -1,0 +1,6 @@
+public interface IView {
+	bool IsVisible { get; set; }
+
+	string GetName();
+	void InitializeView();
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Marker for binders that can be shown and hidden.
+/// </summary>
+public interface IViewable {
+}

@@ -1,0 +1,5 @@
+public enum InterpolationMode
+{
+    Discrete,
+    Linear
+}

@@ -1,0 +1,5 @@
+public enum MouseButton {
+	None,
+	Left,
+	Right
+}

@@ -1,0 +1,5 @@
+public enum PlaybackState {
+	Stopped,
+	Playing,
+	Paused
+}

@@ -1,0 +1,6 @@
+public enum ProgressTransformType
+{
+    Linear,
+    Repeat,
+    PingPong
+}

@@ -1,0 +1,4 @@
+// Stand-in for NGUI: UISprite.
+public class UISprite : UIWidget
+{
+}

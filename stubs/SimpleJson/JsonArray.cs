@@ -1,0 +1,9 @@
+// Stand-in for SimpleJson (single-file JSON library): JsonArray.
+using System.Collections.Generic;
+
+namespace SimpleJson
+{
+    public class JsonArray : List<object>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine (Unity 4.6): AudioType.
+namespace UnityEngine
+{
+	public enum AudioType
+	{
+		UNKNOWN = 0,
+		OGGVORBIS = 14
+	}
+}

@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine (Unity 4.6): Rect.
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		public Rect(float left, float top, float width, float height) : this()
+		{
+			x = left;
+			y = top;
+			this.width = width;
+			this.height = height;
+		}
+
+		public float x { get; set; }
+		public float y { get; set; }
+		public float width { get; set; }
+		public float height { get; set; }
+	}
+}

@@ -1,0 +1,4 @@
+// Stand-in for dfGUI (Daikon Forge GUI): dfScrollPanel.
+public class dfScrollPanel : dfControl
+{
+}

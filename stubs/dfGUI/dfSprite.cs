@@ -1,0 +1,4 @@
+// Stand-in for dfGUI (Daikon Forge GUI): dfSprite.
+public class dfSprite : dfControl
+{
+}
