@@ -13,15 +13,18 @@ public class StartTests
 		Assert.Same(FeedbackCamera.Instance, CameraController.Instance.FeedbackCamera);
 		Assert.Same(TrackPlayer.Instance, IndexedSingletonDependency<TrackPlayer>.Instance);
 
+		TestScene.SignUp("start@mail.example", "Starter");
+		Assert.Equal("Starter", UiScene.Find<TracksToolbarBinder>().DisplayNameLabel.Text);
 		int rendered = 0;
 		TrackPlayer.Instance.RenderingFeedbackFrame += delegate { rendered++; };
-		var track = TrackModel.CreateWithBrush();
-		TrackPlayer.Instance.Play(track);
+		UiScene.Find<CreateNewTrackBinder>().CreateButtonClicked();
+		var track = TrackPlayer.Instance.Track;
 		Assert.Same(track.Brushes.First(), SelectionManager.Instance.SelectedBrush.Value);
 		int before = rendered;
 		TestScene.Frames(15);
 
 		Assert.Equal(0.5f, ProgressProvider.Instance.ProgressBeats, 3);
 		Assert.Equal(15, rendered - before);
+		Assert.Equal("", TestScene.Errors.ToString());
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using GameSparks;
 using UnityEngine;
@@ -11,6 +12,11 @@ using Xunit;
 public static class TestScene
 {
 	public static string Folder;
+
+	/// <summary>
+	/// What the program logged as errors and exceptions since the last start.
+	/// </summary>
+	public static StringWriter Errors;
 
 	public static void Start()
 	{
@@ -29,8 +35,26 @@ public static class TestScene
 		GameSparksServer.DataFolder = Folder;
 		GameSparksServer.Reset();
 		NetworkUtility.LocalAddressOverride = System.Net.IPAddress.Loopback;
-		StartScene.Build().SetActive(true);
+		Errors = new StringWriter();
+		Console.SetError(Errors);
+		var scene = StartScene.Build();
+		UiScene.Build(scene);
+		scene.SetActive(true);
 		Frames(1);
+	}
+
+	/// <summary>
+	/// Fills in the sign-up form and sends it, as a new user would; the tracks view opens.
+	/// </summary>
+	public static void SignUp(string email, string displayName)
+	{
+		var signUp = UiScene.Find<SignUpBinder>();
+		signUp.Email = email;
+		signUp.Password = signUp.RepeatPassword = "secret1";
+		signUp.DisplayName = displayName;
+		signUp.AgreeTermsOfUse = true;
+		signUp.ValidateAndBeginLogin();
+		Frames(3);
 	}
 
 	public static void Frames(int count)
