@@ -11,10 +11,10 @@ public class ApiTester : MonoBehaviour
     public string DisplayName = "Testi Testinen";
     public void Awake()
     {
+        IndexedSingletonDependency<LoginController, LoginController>.Instance.IsConnectedChanged += new Notification<bool>(this.IsConnectedChanged);
     }
     /// <summary>
-    /// Nothing subscribes this handler in the code shown, so the display-name check runs only if
-    /// something else wires it up.
+    /// Subscribed in Awake: the display-name check runs once the connection is up.
     /// </summary>
     private void IsConnectedChanged(bool isConnected)
     {

@@ -76,16 +76,20 @@ public class HostFinder
         {
             _socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
-            EndPoint endpoint = new IPEndPoint(_localIp, MulticastPort);
+            EndPoint endpoint = new IPEndPoint(IPAddress.Any, MulticastPort);
 
-            // The socket is bound to the local address before joining the group, and the
-            // membership names the same interface, so only that interface carries discovery
-            // traffic.
+            // The socket is bound to the port on any address, since a socket bound to a unicast
+            // address receives no multicast on Linux; the membership and the multicast interface
+            // name the local address, so only that interface carries discovery traffic.
             _socket.Bind(endpoint);
             _socket.SetSocketOption(
                 SocketOptionLevel.IP,
                 SocketOptionName.AddMembership,
                 new MulticastOption(_multicastIp, _localIp));
+            _socket.SetSocketOption(
+                SocketOptionLevel.IP,
+                SocketOptionName.MulticastInterface,
+                _localIp.GetAddressBytes());
 
             // A time-to-live of 2 lets announcements cross at most one router.
             _socket.SetSocketOption(

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class MailChimpController : SingletonDependency<MailChimpController> {
 
-	private const string ApiUrlSubscribe = "https://us8.api.mailchimp.com/2.0/lists/subscribe";
+	public static string ApiUrlSubscribe = "https://us8.api.mailchimp.com/2.0/lists/subscribe";
 	private const string ApiKey = "YOUR_MAILCHIMP_API_KEY";
 	private const string ListId = "YOUR_MAILCHIMP_LIST_ID";
 	

@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 
 public class NetworkServer
 {
     public const int ServerPort = 10234;
+
+    private readonly List<TcpClient> _clients = new List<TcpClient>();
+    private TcpListener _listener;
 
     /// <summary>
     /// The hostFinder argument is not used.
@@ -12,12 +17,13 @@ public class NetworkServer
     public NetworkServer(HostFinder hostFinder)
     {
         var thread = new Thread(RunService);
+        thread.IsBackground = true;
         thread.Start();
     }
 
     /// <summary>
-    /// Starts the listener on a background thread but never accepts connections; failures are only
-    /// logged.
+    /// Starts the listener on a background thread and accepts connections until Dispose stops it;
+    /// failures are only logged.
     /// </summary>
     private void RunService()
     {
@@ -28,6 +34,24 @@ public class NetworkServer
                 ServerPort);
 
             listener.Start();
+            _listener = listener;
+
+            while (true)
+            {
+                var client = listener.AcceptTcpClient();
+                lock (_clients)
+                {
+                    _clients.Add(client);
+                }
+            }
+        }
+        catch (SocketException exception)
+        {
+            // Dispose stops the listener, which interrupts the accept.
+            if (exception.SocketErrorCode != SocketError.Interrupted)
+            {
+                DebugUtility.LogException(exception);
+            }
         }
         catch (Exception exception)
         {
@@ -35,12 +59,43 @@ public class NetworkServer
         }
     }
 
+    /// <summary>
+    /// Writes the text to every connected client; true when at least one write succeeded.
+    /// </summary>
     public bool Send(string data)
     {
-        return true;
+        var bytes = Encoding.UTF8.GetBytes(data);
+        var sent = false;
+        lock (_clients)
+        {
+            foreach (var client in _clients)
+            {
+                try
+                {
+                    client.GetStream().Write(bytes, 0, bytes.Length);
+                    sent = true;
+                }
+                catch (Exception exception)
+                {
+                    DebugUtility.LogException(exception);
+                }
+            }
+        }
+        return sent;
     }
 
     public void Dispose()
     {
+        if (_listener != null)
+        {
+            _listener.Stop();
+        }
+        lock (_clients)
+        {
+            foreach (var client in _clients)
+            {
+                client.Close();
+            }
+        }
     }
 }

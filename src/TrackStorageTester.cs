@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A test helper that logs in with fixed credentials once a connection is made.
+/// A test helper that logs in with fixed credentials once a connection is made, then saves a track.
 /// </summary>
 public class TrackStorageTester : MonoBehaviour
 {
@@ -16,11 +16,14 @@ public class TrackStorageTester : MonoBehaviour
         {
             IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.Email = "test.user@mail.example";
             IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.Password = "PASSWORD_PLACEHOLDER";
-            // SaveTrack runs after login succeeds, and its body is empty.
+            // SaveTrack runs after login succeeds.
             IndexedSingletonDependency<LoginController, LoginController>.Instance.LogIn(new Notification(this.SaveTrack), null);
         }
     }
     private void SaveTrack()
     {
+        TrackModel track = TrackModel.CreateWithBrush();
+        track.Metadata = new TrackMetadata(IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.UserId, "Storage Test");
+        IndexedSingletonDependency<RemoteTracksRepository, RemoteTracksRepository>.Instance.OverwriteTrackVersion(track, null, null);
     }
 }

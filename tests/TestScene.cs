@@ -18,17 +18,17 @@ public static class TestScene
 	/// </summary>
 	public static StringWriter Errors;
 
-	public static void Start()
+	public static void Start(params Type[] testers)
 	{
 		Folder = Path.Combine(Path.GetTempPath(), "track-editor-tests", Path.GetRandomFileName());
 		Directory.CreateDirectory(Folder);
-		Restart();
+		Restart(testers);
 	}
 
 	/// <summary>
-	/// A second start of the program on the same folder.
+	/// A second start of the program on the same folder, the testers given added to the scene.
 	/// </summary>
-	public static void Restart()
+	public static void Restart(params Type[] testers)
 	{
 		EngineHost.Reset();
 		PlayerPrefs.Folder = Folder;
@@ -39,6 +39,12 @@ public static class TestScene
 		Console.SetError(Errors);
 		var scene = StartScene.Build();
 		UiScene.Build(scene);
+		foreach (var tester in testers)
+		{
+			var gameObject = new GameObject(tester.Name);
+			gameObject.transform.parent = scene.transform;
+			gameObject.AddComponent(tester);
+		}
 		scene.SetActive(true);
 		Frames(1);
 	}

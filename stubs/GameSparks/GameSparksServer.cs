@@ -67,6 +67,11 @@ namespace GameSparks
                 return SignIn(id);
             }
 
+            // Asked before sign-up, so it needs nobody signed in.
+            if (Equals(request["eventKey"], "IsDisplayNameAvailable"))
+            {
+                return Script("Available", FindUser("DisplayName", request["displayName"]) == null);
+            }
             if (_userId == null)
             {
                 return Error("authentication", "NOT_AUTHORIZED");
@@ -80,9 +85,6 @@ namespace GameSparks
             var friends = (JsonArray)User(_userId)["Friends"];
             switch (eventKey)
             {
-                case "IsDisplayNameAvailable":
-                    return Script("Available", FindUser("DisplayName", request["displayName"]) == null);
-
                 case "SaveTrack":
                     var id = (string)request["Id"];
                     if (id == string.Empty)
