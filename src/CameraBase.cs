@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A camera singleton that renders onto a target plane. Awake registers the instance with the
-/// CameraController, so the controller must exist by then.
+/// A camera singleton that renders onto a target plane; Awake registers it with the
+/// CameraController.
 /// </summary>
 [RequireComponent(typeof(Camera))]
 public abstract class CameraBase<T> : SingletonBehaviour<T>

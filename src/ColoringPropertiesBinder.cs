@@ -16,8 +16,9 @@ public class ColoringPropertiesBinder : EditorBinder
 		_viewModel.DuckyVisible.Changed += UpdateDuckyVisible;
 		_viewModel.NovaVisible.Changed += UpdateNovaVisible;
 		
-		// The Ducky panel starts hidden until a track's material sets it.
+		// Both panels start hidden until a track's material sets them.
 		UpdateDuckyVisible(false);
+		UpdateNovaVisible(false);
 	}
 	
 	private void UpdateNovaVisible(bool isVisible)

@@ -23,12 +23,10 @@ public static class FrameFileUtility
 
 	public static string[] GetImageFileLocations(string[] filenames, string extension)
 	{
-		// With 6 digits and ".png" the pattern is "(?i)^\d{6}$*.png"; the doubled braces put
+		// With 6 digits and ".png" the pattern is "(?i)^\d{6}\.png$"; the doubled braces put
 		// literal braces into the output.
-		var pattern = string.Format(@"(?i)^\d{{{0}}}$*{1}", DigitsCount, extension);
+		var pattern = string.Format(@"(?i)^\d{{{0}}}{1}$", DigitsCount, Regex.Escape(extension));
 		var regex = new Regex(pattern);
-		// Only the part after the last backslash is matched, so only Windows-style separators are
-		// split.
-		return filenames.Where(filename => regex.IsMatch(filename.Split('\\').Last())).ToArray();
+		return filenames.Where(filename => regex.IsMatch(Path.GetFileName(filename))).ToArray();
 	}
 }

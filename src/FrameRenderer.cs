@@ -75,9 +75,9 @@ public abstract class FrameRenderer : MonoBehaviour
 		IndexedSingletonDependency<TrackPlayer>.Instance.SetPlaybackIntervalToTrackLength();
 		IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats = beginPositionBeats;
 		var framesCount = 0;
-		// Runs from begin to end inclusive, so the frame count is floor(duration×30)+1, for
-		// example 31 frames for one second, subject to float drift.
-		for (float currentTimeSeconds = beginTimeSeconds; currentTimeSeconds <= endTimeSeconds; currentTimeSeconds += ProgressProvider.SamplingInterval)
+		// One frame every 1/30 s from begin up to end, for example 30 frames for one second; the
+		// half interval keeps float drift from adding or dropping the last frame.
+		for (float currentTimeSeconds = beginTimeSeconds; currentTimeSeconds < endTimeSeconds - ProgressProvider.SamplingInterval / 2; currentTimeSeconds += ProgressProvider.SamplingInterval)
 		{
 			OutputCamera.Render();
 			SaveFrame();

@@ -43,7 +43,7 @@ public class FrameSerializer
 	private static ImageCodecInfo GetEncoder(ImageFormat format)
 	{
 		// Looks up the codec by the format GUID and returns null when none matches.
-		var codecs = ImageCodecInfo.GetImageDecoders();
+		var codecs = ImageCodecInfo.GetImageEncoders();
 		return codecs.FirstOrDefault(codec => codec.FormatID == format.Guid);
 	}
 
@@ -54,14 +54,13 @@ public class FrameSerializer
 
 	public FrameQueue BeginSaveFrames(int width, int height, bool enableAntialiasing, string directory, int threadCount, string extension, string videoName, string soundtrackName)
 	{
-		// These two fields are set before the busy check, so a refused call still overwrites them.
-		_enableAntialiasing = enableAntialiasing;
-		_soundtrackName = soundtrackName;
 		if (_isSavingFrames || _isEncodingVideo)
 		{
 			LogMessage("Cannot start new rendering process because previous process is in progress.");
 			return null;
 		}
+		_enableAntialiasing = enableAntialiasing;
+		_soundtrackName = soundtrackName;
 		_videoName = videoName;
 		_extension = extension;
 		_directory = directory;
@@ -148,17 +147,19 @@ public class FrameSerializer
 			process.WaitForExit();
 
 			// Opens the output directory in the shell once encoding has finished.
-			Process.Start(_directory);
+			Process.Start(new ProcessStartInfo(_directory) { UseShellExecute = true });
 
 			_stopwatch.Stop();
 			LogMessage("Rendered video to " + videoLocation + " in " + _stopwatch.ElapsedMilliseconds / 1000f + " seconds.");
 			LogMessage("Command: " + arguments);
-
-			_isEncodingVideo = false;
 		}
 		catch (Exception ex)
 		{
 			DebugUtility.LogException(ex);
+		}
+		finally
+		{
+			_isEncodingVideo = false;
 		}
 	}
 

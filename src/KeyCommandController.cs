@@ -14,7 +14,7 @@ public class KeyCommandController : SingletonBehaviour<KeyCommandController>
         KeyCommandsEnabled = true;
 
         AddKeyTrigger(KeyCode.Space, new Notification(Commands.TogglePlay));
-        // The ctrl flag is stored, but CheckInvokeTrigger never reads RequireCtrl.
+        // Save and revert fire only with Ctrl held (CheckInvokeTrigger reads RequireCtrl).
         AddKeyTrigger(KeyCode.F5, true, new Notification(Commands.SaveChanges));
         AddKeyTrigger(KeyCode.F9, true, new Notification(Commands.RevertChanges));
     }
@@ -54,7 +54,8 @@ public class KeyCommandController : SingletonBehaviour<KeyCommandController>
     private static void CheckInvokeTrigger(KeyTrigger trigger)
     {
         // GetKeyDown is true only on the frame the key goes down, so holding a key fires once.
-        if (Input.GetKeyDown(trigger.Key) && trigger.Enabled)
+        if (Input.GetKeyDown(trigger.Key) && trigger.Enabled
+            && (!trigger.RequireCtrl || Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)))
         {
             trigger.Invoke();
         }

@@ -133,7 +133,7 @@ public class ListControl : MonoBehaviour, IScrollListControl
 	private GameObject CreateListItem(IScrollListItem item)
 	{
 		var listItem = (GameObject)Instantiate(ListItemPrefab);
-		listItem.transform.parent = transform;
+		listItem.transform.parent = Panel.transform;
 
 		DebugUtility.Assert(listItem.transform.localScale == Vector3.one);
 

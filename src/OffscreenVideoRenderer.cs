@@ -6,6 +6,8 @@ public class OffscreenVideoRenderer : FrameRenderer
 {
 	private FrameQueue _frameQueue;
 	private RenderingSettings _renderingSettings;
+	// One serializer for every export, so that an export while another one saves or encodes is refused.
+	private readonly FrameSerializer _frameSerializer = new FrameSerializer();
 
 	protected override int GetPixelWidth()
 	{
@@ -27,7 +29,7 @@ public class OffscreenVideoRenderer : FrameRenderer
 	public void BeginRendering(RenderingSettings settings)
 	{
 		_renderingSettings = settings;
-		var frameSerializer = new FrameSerializer();
+		var frameSerializer = _frameSerializer;
 		// Uses about half the cores minus one for saving, never fewer than one, for example 3
 		// threads on 8 cores.
 		var serializationThreadCount = Mathf.Max(1, System.Environment.ProcessorCount / 2 - 1);
@@ -41,6 +43,7 @@ public class OffscreenVideoRenderer : FrameRenderer
 		// A null queue means an earlier render or encode is still running, so nothing is rendered.
 		if (_frameQueue == null)
 		{
+			IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume = initialVolume;
 			return;
 		}
 

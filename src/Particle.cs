@@ -12,8 +12,8 @@ public class Particle
 
     public void SetPosition(float x, float y)
     {
-    	// z of -0.1 puts particles just in front of the plane at z 0, in world space, not local.
-    	_particle.transform.position = new Vector3(x, y, -0.1f);
+    	// z of -0.1 puts particles just in front of the plane at z 0, local to the brushes root like other brushes.
+    	_particle.transform.localPosition = new Vector3(x, y, -0.1f);
     }
 
     public void SetVisible(bool isVisible)

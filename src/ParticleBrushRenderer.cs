@@ -44,9 +44,10 @@ public class ParticleBrushRenderer : IBrushRenderer
 
         brush.ParticleCount.ValueChanged += UpdateParticleCount;
 
-        // Applies the starting particle count at construction; the other values arrive only
+        // Applies the starting particle count and depth at construction; the other values arrive only
         // through their change events.
         UpdateParticleCount(brush.ParticleCount.CurrentValue);
+        UpdateDepth();
     }
 
     public void UpdateDepth()

@@ -26,6 +26,7 @@ public class PenBrushRenderer : BrushRenderer
         _begin = begin;
         _middle = middle;
         _end = end;
+        UpdateDepth();
     }
 
     public override void UpdateDepth()

@@ -36,7 +36,7 @@ public class TrackLoadingDialog : DialogBase<TrackLoadingDialog> {
 	/// </summary>
 	public void ShowLoadingTrack(TrackMetadata trackMetadata, Notification<TrackModel> successHandler) {
 		SetVisible(true);
-		UpdateMessage("Loading " + trackMetadata.Name);
+		UpdateMessage("Loading " + trackMetadata.Name.Value);
 		RemoteTracksRepository.Instance.LoadTrack(trackMetadata,
 			delegate(TrackModel track) {
 				DelegateUtility.SafeInvoke(successHandler, track);

@@ -89,7 +89,7 @@ public class TrackMetadata : JsonSerializable, INamed, IAsset
 	}
 
 	/// <summary>
-	/// Copies every field except Comments.
+	/// Copies every field.
 	/// </summary>
 	private TrackMetadata(TrackMetadata metadata)
 	{
@@ -104,6 +104,7 @@ public class TrackMetadata : JsonSerializable, INamed, IAsset
 		SoundtrackShortCode.Value = metadata.SoundtrackShortCode.Value;
 		BeatsPerMinute = metadata.BeatsPerMinute;
 		LengthBeats.Value = metadata.LengthBeats.Value;
+		Comments.Value = metadata.Comments.Value;
 		SharedTo.AddRange(metadata.SharedTo);
 	}
 

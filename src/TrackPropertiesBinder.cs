@@ -77,7 +77,7 @@ public class TrackPropertiesBinder : EditorBinder {
 	public void DeleteClicked(dfControl control, dfMouseEventArgs mouseEvent) {
 		YesNoDialog.Instance.ShowYesNoDialog(
 			"Confirm Delete",
-			"Delete version " + Metadata.TrackVersion + " of track " + Metadata.Name.Value + "?",
+			"Delete version " + Metadata.TrackVersion.Value + " of track " + Metadata.Name.Value + "?",
 			_viewModel.DeleteTrack);
 	}
 

@@ -44,13 +44,17 @@ public class NetworkTests
 		{
 			sender.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, IPAddress.Loopback.GetAddressBytes());
 			sender.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 2);
-			foreach (var text in new[] { "hostname:" + Dns.GetHostName() + ":127.0.0.1", "hello:stranger:127.0.0.3",
-				"hostname:other:127.0.0.2", "hostname:other:127.0.0.2" })
+			// Sent again on each poll: the finder's socket may not have joined the group yet.
+			Assert.True(WaitFor(delegate
 			{
-				var bytes = Encoding.ASCII.GetBytes(text);
-				sender.Send(bytes, bytes.Length, new IPEndPoint(IPAddress.Parse("232.0.2.2"), 10998));
-			}
-			Assert.True(WaitFor(delegate { lock (found) return found.Count > 0 && log.ToString().Contains("hello:stranger"); }));
+				foreach (var text in new[] { "hostname:" + Dns.GetHostName() + ":127.0.0.1", "hello:stranger:127.0.0.3",
+					"hostname:other:127.0.0.2", "hostname:other:127.0.0.2" })
+				{
+					var bytes = Encoding.ASCII.GetBytes(text);
+					sender.Send(bytes, bytes.Length, new IPEndPoint(IPAddress.Parse("232.0.2.2"), 10998));
+				}
+				lock (found) return found.Count > 0 && log.ToString().Contains("hello:stranger");
+			}));
 		}
 		finder.StopSendReceive();
 		Console.SetOut(output);

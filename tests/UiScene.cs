@@ -49,6 +49,9 @@ public static class UiScene
 			panel.TargetType = type;
 			return panel;
 		}).ToArray();
+		// The brush rows show the brush names.
+		var brushes = Find<BrushesListBinder>();
+		brushes.BrushesScrollList = Control<NamedListControl>(brushes.gameObject, "BrushesScrollList");
 		foreach (var component in Root.GetComponentsInChildren<MonoBehaviour>(true))
 		{
 			Wire(component);

@@ -40,6 +40,14 @@ namespace UnityEngine
 			}
 			Time.Advance(deltaTime);
 			var current = behaviours.ToArray();
+			// The sound plays between frames: Update already reads the clip position of this frame.
+			foreach (var behaviour in current)
+			{
+				if (behaviour is AudioSource && IsRunning(behaviour))
+				{
+					((AudioSource)behaviour).Advance(deltaTime);
+				}
+			}
 			foreach (var behaviour in current)
 			{
 				var script = behaviour as MonoBehaviour;
@@ -53,10 +61,6 @@ namespace UnityEngine
 			{
 				if (IsRunning(behaviour))
 				{
-					if (behaviour is AudioSource)
-					{
-						((AudioSource)behaviour).Advance(deltaTime);
-					}
 					Call(behaviour, "Update");
 				}
 			}
