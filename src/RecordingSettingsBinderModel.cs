@@ -216,6 +216,11 @@ public class RecordingSettingsBinderModel
     /// </summary>
     public void DeleteCurrentKeyClicked()
     {
+        if (SelectedConnector == null)
+        {
+            return;
+        }
+
         if (ActiveVariable.SampleExistsAt(FrameIndex))
         {
             ActiveVariable.RemoveSample(FrameIndex);

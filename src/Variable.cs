@@ -71,8 +71,8 @@ public abstract class Variable<DataType> : VariableBase<DataType>, IRefreshable,
 
    public float GetLoopLength()
    {
-      // Throws if the transform is not a RepeatProgressTransform, such as ping-pong or linear.
-      return (ProgressTransform as RepeatProgressTransform).LoopLength;
+      // Throws if the transform does not loop.
+      return (ProgressTransform as LoopingProgressTransformBase).LoopLength;
    }
 
    /// <summary>
