@@ -133,11 +133,7 @@ public class ParameterTests
 		UiScene.Find<EditorToolbarBinder>().SaveButton.PerformClick();
 		TestScene.Frames(3);
 		TestScene.Restart();
-		var login = UiScene.Find<LoginBinder>();
-		login.EmailTextbox.Text = "params@mail.example";
-		login.PasswordTextbox.Text = "secret1";
-		login.ValidateAndBeginLogin();
-		TestScene.Frames(5);
+		TestScene.LogIn("params@mail.example");
 		UiScene.Find<MyTracksListBinder>().TracksList.Panel.GetComponentsInChildren<TrackItemBinder>(true).Single().EditButton.PerformClick();
 		TestScene.Frames(3);
 		return TrackPlayer.Instance.Track;

@@ -185,11 +185,7 @@ public class PlaybackTests
 		TestScene.Frames(3);
 
 		TestScene.Restart();
-		var login = UiScene.Find<LoginBinder>();
-		login.EmailTextbox.Text = "player@mail.example";
-		login.PasswordTextbox.Text = "secret1";
-		login.ValidateAndBeginLogin();
-		TestScene.Frames(5);
+		TestScene.LogIn("player@mail.example");
 		UiScene.Find<MyTracksListBinder>().TracksList.Panel.GetComponentInChildren<TrackItemBinder>().EditButton.PerformClick();
 		TestScene.Frames(3);
 		WaitForLoading();

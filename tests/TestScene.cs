@@ -63,6 +63,18 @@ public static class TestScene
 		Frames(3);
 	}
 
+	/// <summary>
+	/// Logs a signed-up user in through the login form, as a returning user would.
+	/// </summary>
+	public static void LogIn(string email)
+	{
+		var login = UiScene.Find<LoginBinder>();
+		login.EmailTextbox.Text = email;
+		login.PasswordTextbox.Text = "secret1";
+		login.ValidateAndBeginLogin();
+		Frames(5);
+	}
+
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)

@@ -33,7 +33,7 @@ public class TrackTests
 		Assert.Equal(id, track.Metadata.GetTrackVersionId());
 
 		TestScene.Restart();
-		LogIn("ann@mail.example");
+		TestScene.LogIn("ann@mail.example");
 		Assert.True(UiScene.Find<TracksToolbarBinder>().DisplayNameLabel.IsVisible);
 		Assert.Equal("Annie", UiScene.Find<TracksToolbarBinder>().DisplayNameLabel.Text);
 		var row = Rows<MyTracksListBinder>().Single();
@@ -108,7 +108,7 @@ public class TrackTests
 		Assert.Null(Track);
 		Assert.Empty(Rows<MyTracksListBinder>());
 		TestScene.Restart();
-		LogIn("ann@mail.example");
+		TestScene.LogIn("ann@mail.example");
 		Assert.Empty(Repository.TrackMetadata);
 	}
 
@@ -184,7 +184,7 @@ public class TrackTests
 		Save();
 
 		TestScene.Restart();
-		LogIn("ann@mail.example");
+		TestScene.LogIn("ann@mail.example");
 		var row = Rows<InboxTracksListBinder>().Single();
 		Assert.Equal(new[] { "Duet", "Bobby" }, new[] { row.NameLabel.Text, row.CreatorLabel.Text });
 		Assert.Empty(Rows<PublicTracksListBinder>());
@@ -264,15 +264,6 @@ public class TrackTests
 	private static void Save()
 	{
 		Click(UiScene.Find<EditorToolbarBinder>().SaveButton);
-	}
-
-	private static void LogIn(string email)
-	{
-		var login = UiScene.Find<LoginBinder>();
-		login.EmailTextbox.Text = email;
-		login.PasswordTextbox.Text = "secret1";
-		login.ValidateAndBeginLogin();
-		TestScene.Frames(5);
 	}
 
 	private static void Type(TextInputControl input, string text)
