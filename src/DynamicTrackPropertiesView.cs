@@ -45,6 +45,8 @@ public class DynamicTrackPropertiesView : SubPanelView
 
     private static void UpdateBeatsPerMinute(float increment)
     {
+        Track.Metadata.BeatsPerMinute += increment;
+        ProgressProvider.BeatsPerMinute.Value = Track.Metadata.BeatsPerMinute;
     }
 
     /// <summary>
@@ -77,6 +79,8 @@ public class DynamicTrackPropertiesView : SubPanelView
 
     private void TrackLoading(TrackModel track)
     {
+        _outputMaterialObservable.Variable = (StringVariable) track.OutputMaterialComposite.GetFirstVariable();
+        _feedbackMaterialObservable.Variable = (StringVariable) track.FeedbackMaterialComposite.GetFirstVariable();
     }
     
     /// <summary>

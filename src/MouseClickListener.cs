@@ -29,18 +29,27 @@ public class MouseClickListener : MonoBehaviour
         {
             return;
         }
+        Source.MouseClicked(isDown, MouseInputSource.GetButton());
+    }
+
+    private static MouseInputSource Source
+    {
+        get { return IndexedSingletonDependency<MouseInputSource, MouseInputSource>.Instance; }
     }
     
     public void Update()
     {
+        Source.UpdateMousePosition();
     	if (!UseNGui)
         {
 	        if (Input.GetMouseButtonDown(0) && !UiClicked)
 	        {
+	            Source.MouseClicked(true, MouseButton.Left);
 	        }
 
 	        if (Input.GetMouseButtonUp(0))
 	        {
+	            Source.MouseClicked(false, MouseButton.Left);
 	        }
 	    }
 	}

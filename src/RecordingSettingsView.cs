@@ -9,7 +9,18 @@ public class RecordingSettingsView : SubPanelView
 	public override void Initialize()
 	{
 		base.Initialize();
+		ConstantButton.SetSourceObservable(RecordingState.IsEditingConstant);
+		SampledButton.SetSourceObservable(RecordingState.IsEditingSampled);
+		SubscribeButton(CancelButton, RecordingState.EnsureEndEditing);
+		RecordingState.IsEditingSampled.Changed += CancelVisibleChanged;
+		CancelVisibleChanged(false);
+		AddKeyTrigger(KeyCode.C, RecordingState.ToggleConstant);
+		AddKeyTrigger(KeyCode.S, RecordingState.ToggleSampled);
+		SetKeyTriggerEnabled(KeyCode.C, false);
+		SetKeyTriggerEnabled(KeyCode.S, false);
 	}
+
+	private static RecordingStateManager RecordingState { get { return RecordingStateManager.Instance; } }
     
 	private void CancelVisibleChanged(bool isVisible)
 	{

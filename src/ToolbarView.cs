@@ -58,7 +58,7 @@ public class ToolbarView : SubPanelView
 
     private void UpdatePlayButtonLabel()
     {
-        _playButtonLabel.text = TrackPlayer.State.Value == PlaybackState.Stopped ? "Play" : "Pause";
+        _playButtonLabel.text = TrackPlayer.State.Value == PlaybackState.Playing ? "Pause" : "Play";
     }
 
     public void VolumeSliderChanged()

@@ -26,6 +26,7 @@ public class TransformSettingsView : SubPanelView
         LoopLengthInput.InitializeFloat(_loopLengthMediator);
         
         _viewModel.LoopLengthVisible.Changed += SetLoopLengthVisible;
+        _viewModel.TransformType.Changed += TransformTypeChanged;
 
         NGuiUtility.SubscribeToggle(LoopingDisabled, LoopingDisabledToggled);
         NGuiUtility.SubscribeToggle(LoopingRepeat, LoopingRepeatToggled);
@@ -83,6 +84,7 @@ public class TransformSettingsView : SubPanelView
         bool value = UIToggle.current.value;
         if (value)
         {
+            _viewModel.TransformType.Value = transformType;
         }
     }
 }
