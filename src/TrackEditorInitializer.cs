@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Starts the track editor: a new dependency container, the singletons that others use before they
 /// would be created, and the collaborators that nothing else hands on. Runs first in the scene.

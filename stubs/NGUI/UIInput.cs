@@ -1,5 +1,4 @@
-// Stand-in for NGUI: UIInput. Setting value runs onChange when it changes, as typing does; the host's
-// Submit() runs onSubmit like the Enter key.
+// Stand-in for NGUI: UIInput. Setting value runs onChange when it changes, as typing does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,7 +22,6 @@ public class UIInput : MonoBehaviour
     public KeyboardType keyboardType;
     public Validation validation;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     [SerializeField] private string _value = "";
 
     public string value
@@ -35,11 +33,6 @@ public class UIInput : MonoBehaviour
             _value = value;
             Notify(onChange);
         }
-    }
-
-    public void Submit()
-    {
-        Notify(onSubmit);
     }
 
     private void Notify(List<EventDelegate> list)

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float time { get; set; }
 		public bool isPlaying { get; private set; }
-		public bool mute { get; set; }
 		public bool loop { get; set; }
 
 		public float volume

@@ -11,10 +11,6 @@ namespace UnityEngine
 		private bool _activeSelf;
 		private readonly Transform _transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false, true)
 		{
 		}

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Space = 32,
 		A = 97,
 		C = 99,
@@ -16,8 +15,6 @@ namespace UnityEngine
 		F9 = 290,
 		RightControl = 305,
 		LeftControl = 306,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		Mouse0 = 323
 	}
 }

@@ -24,18 +24,6 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; }
 
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
-		public Texture mainTexture
-		{
-			get { return GetTexture("_MainTex"); }
-			set { SetTexture("_MainTex", value); }
-		}
-
 		public void SetColor(string propertyName, Color color)
 		{
 			_values[propertyName] = color;

@@ -156,10 +156,5 @@ namespace UnityEngine
 		{
 			return !(x == y);
 		}
-
-		public static implicit operator bool(Object exists)
-		{
-			return exists != null;
-		}
 	}
 }

@@ -25,11 +25,5 @@ namespace UnityEngine
 		{
 			return min + (float)_random.NextDouble() * (max - min);
 		}
-
-		/// max is exclusive, like Unity.
-		public static int Range(int min, int max)
-		{
-			return max > min ? _random.Next(min, max) : min;
-		}
 	}
 }

@@ -3,10 +3,6 @@ namespace UnityEngine
 {
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32)
-		{
-		}
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : base(width, height)
 		{
 			this.format = format;
@@ -20,10 +16,6 @@ namespace UnityEngine
 		public bool Create()
 		{
 			return true;
-		}
-
-		public void Release()
-		{
 		}
 	}
 }

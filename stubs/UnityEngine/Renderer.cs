@@ -28,11 +28,6 @@ namespace UnityEngine
 				}
 				return _material;
 			}
-			set
-			{
-				_material = value;
-				_instanced = true;
-			}
 		}
 
 		public Material sharedMaterial

@@ -26,22 +26,9 @@ namespace UnityEngine
 			_floats[propertyName] = value;
 		}
 
-		public static float GetGlobalFloat(string propertyName)
-		{
-			float value;
-			return _floats.TryGetValue(propertyName, out value) ? value : 0;
-		}
-
 		public static void SetGlobalVector(string propertyName, Vector4 vec)
 		{
 			_vectors[propertyName] = vec;
-		}
-
-		public static Vector4 GetGlobalVector(string propertyName)
-		{
-			Vector4 value;
-			_vectors.TryGetValue(propertyName, out value);
-			return value;
 		}
 	}
 }

@@ -18,11 +18,6 @@ namespace UnityEngine
 			return (Color32[])pixels.Clone();
 		}
 
-		public void SetPixels32(Color32[] colors)
-		{
-			Array.Copy(colors, pixels, pixels.Length);
-		}
-
 		/// Copies a block of RenderTexture.active (nothing when no texture is active: there is no screen).
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -42,10 +37,6 @@ namespace UnityEngine
 					}
 				}
 			}
-		}
-
-		public void Apply()
-		{
 		}
 
 		public byte[] EncodeToPNG()

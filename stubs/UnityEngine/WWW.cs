@@ -43,11 +43,6 @@ namespace UnityEngine
 			get { return isDone ? 1 : 0; }
 		}
 
-		public string text
-		{
-			get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); }
-		}
-
 		private void Load(byte[] postData, Dictionary<string, string> headers)
 		{
 			try

@@ -5,9 +5,7 @@ using UnityEngine;
 [Flags]
 public enum dfMouseButtons
 {
-    None = 0,
-    Left = 1,
-    Right = 2
+    Left = 1
 }
 
 public class dfMouseEventArgs : dfControlEventArgs
