@@ -11,10 +11,7 @@ public class BrushTests
 	private static TrackModel OpenNewTrack(string email)
 	{
 		TestScene.Start();
-		TestScene.SignUp(email, "Painter");
-		UiScene.Find<CreateNewTrackBinder>().CreateButtonClicked();
-		TestScene.Frames(1);
-		return TrackPlayer.Instance.Track;
+		return TestScene.SignUpWithNewTrack(email, "Painter");
 	}
 
 	private static BrushesListBinder List { get { return UiScene.Find<BrushesListBinder>(); } }

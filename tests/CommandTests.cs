@@ -31,9 +31,7 @@ public class CommandTests
 	private static void OpenNewTrack(params System.Type[] testers)
 	{
 		TestScene.Start(testers);
-		TestScene.SignUp("keys@mail.example", "Keyboard");
-		UiScene.Find<CreateNewTrackBinder>().CreateButtonClicked();
-		TestScene.Frames(1);
+		TestScene.SignUpWithNewTrack("keys@mail.example", "Keyboard");
 	}
 
 	/// <summary>

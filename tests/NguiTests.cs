@@ -152,10 +152,7 @@ public class NguiTests
 
 	private static TrackModel CreateTrack()
 	{
-		TestScene.SignUp("ngui@mail.example", "Panels");
-		UiScene.Find<CreateNewTrackBinder>().CreateButtonClicked();
-		TestScene.Frames(1);
-		return TrackPlayer.Instance.Track;
+		return TestScene.SignUpWithNewTrack("ngui@mail.example", "Panels");
 	}
 
 	private static void Press(KeyCode key)

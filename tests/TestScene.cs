@@ -64,6 +64,17 @@ public static class TestScene
 	}
 
 	/// <summary>
+	/// Signs a new user up and opens a new track from the create dialog; the editor shows it.
+	/// </summary>
+	public static TrackModel SignUpWithNewTrack(string email, string displayName)
+	{
+		SignUp(email, displayName);
+		UiScene.Find<CreateNewTrackBinder>().CreateButtonClicked();
+		Frames(1);
+		return TrackPlayer.Instance.Track;
+	}
+
+	/// <summary>
 	/// Logs a signed-up user in through the login form, as a returning user would.
 	/// </summary>
 	public static void LogIn(string email)
