@@ -16,7 +16,6 @@ public static class Program
 			PlayerPrefs.Folder = args[1];
 			GameSparksServer.DataFolder = args[1];
 		}
-		NetworkUtility.LocalAddressOverride = System.Net.IPAddress.Loopback;
 		StartScene.Build().SetActive(true);
 		for (int frame = 0; frame < frames && !EngineHost.QuitRequested; frame++)
 		{

@@ -48,19 +48,11 @@ public static class Dependencies
 	}
 
 	/// <summary>
-	/// Creates the singleton now; a type that is not a singleton dependency is bound as one first.
+	/// Creates the singleton now.
 	/// </summary>
 	public static T CreateSingleton<T>()
 	{
-		if (_kernel == null)
-		{
-			Initialize();
-		}
-		if (!_kernel.GetBindings(typeof(T)).Any())
-		{
-			_kernel.Bind<T>().ToSelf().InSingletonScope();
-		}
-		return _kernel.Get<T>();
+		return Get<T>();
 	}
 
 	public static IAudioPlayer GetAudioPlayer()

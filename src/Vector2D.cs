@@ -44,12 +44,4 @@ public struct Vector2D {
 	public static bool operator !=(Vector2D a, Vector2D b) {
 		return !(a == b);
 	}
-
-	public override bool Equals(object obj) {
-		return obj is Vector2D && this == (Vector2D)obj;
-	}
-
-	public override int GetHashCode() {
-		return X.GetHashCode() ^ (Y.GetHashCode() * 31);
-	}
 }

@@ -117,7 +117,7 @@ public class AccountTests : IDisposable
 	public void SigningUpCreatesTheAccountAndSignsIn()
 	{
 		TestScene.Start();
-		SignUp("l4@mail.example", "secret1", "secret1", "Newcomer", true);
+		TestScene.SignUp("l4@mail.example", "Newcomer");
 		var user = LoginController.Instance.UserInfo;
 		Assert.True(UiScene.Find<TracksView>().IsVisible);
 		Assert.True(LoginController.Instance.IsAuthenticated);
@@ -167,7 +167,7 @@ public class AccountTests : IDisposable
 		}
 		else
 		{
-			SignUp(email, "secret1", "secret1", displayName, true);
+			TestScene.SignUp(email, displayName);
 		}
 		var view = UiScene.Find<LoginView>();
 		Assert.True(view.IsVisible);
@@ -194,7 +194,7 @@ public class AccountTests : IDisposable
 	{
 		TestScene.Start();
 		UiScene.Find<SignUpBinder>().SubscribeNotifications = true;
-		SignUp("mc1@mail.example", "secret1", "secret1", "Reader", true);
+		TestScene.SignUp("mc1@mail.example", "Reader");
 		WaitForLog("Subscription succeeded for mc1@mail.example");
 		Assert.True(Newsletter.IsSubscribed("mc1@mail.example"));
 

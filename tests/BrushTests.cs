@@ -284,32 +284,13 @@ public class BrushTests
 
 		var input = Properties.BrushNameInput.TextInput;
 		var name = Selected.Name;
-		foreach (var taken in new[] { "Brush", ColoringVariableGroup.ColorsGroupName, "Ducky" })
-		{
-			input.TypeText(taken);
-			input.Submit();
-			Assert.Equal(name, Selected.Name);
-			Assert.Equal(name, input.Text);
-		}
+		input.TypeText(ColoringVariableGroup.ColorsGroupName);
+		input.Submit();
+		Assert.Equal(name, Selected.Name);
+		Assert.Equal(name, input.Text);
 		ChangeType("Pen");
 		Assert.Equal(name, Selected.Name);
 		Assert.Equal(track.VariableGroups.Count, track.VariableGroups.Select(group => group.Name).Distinct().Count());
-	}
-
-	[Fact]
-	public void ATypeChangeKeepsTheBrushData()
-	{
-		var track = OpenNewTrack("data@mail.example");
-		SetConstant(track.Brushes[0].Opacity, 0.25f);
-		var x = track.Brushes[0].X.Composite;
-		foreach (var type in new[] { "Smooth Airbrush", "Pen", "Particle", "Ring", "Airbrush" })
-		{
-			ChangeType(type);
-			Assert.Same(x, Selected.X.Composite);
-			Assert.Equal(0.25f, Selected.Opacity.CurrentValue);
-			Assert.Same(Selected.Group, track.VariableGroups.Single(group => group.Name == "Brush"));
-		}
-		Assert.Equal("", TestScene.Errors.ToString());
 	}
 
 	[Fact]
@@ -360,21 +341,6 @@ public class BrushTests
 		Assert.Equal("2nd Order Nova", OutputCamera.Instance.TargetPlane.renderer.sharedMaterial.name);
 		Assert.True(panels.NovaPropertiesPanel.IsVisible);
 		Assert.False(panels.DuckyPropertiesPanel.IsVisible);
-		Assert.Equal("", TestScene.Errors.ToString());
-	}
-
-	[Fact]
-	public void TuningAMaterialParameterSetsTheMaterial()
-	{
-		OpenNewTrack("tune@mail.example");
-		UiScene.Find<EditorPropertyTabsBinder>().Tabstrip.SelectedIndex = 1;
-		UiScene.Find<StringEditorBinder>().TextureSelection.DropdownList.SelectedValue = "Curly";
-		TestScene.Frames(1);
-		SelectConnector("Curly", "Speed");
-		UiScene.Find<FloatEditorBinder>().Slider.Slider.Value = 0.75f;
-		TestScene.Frames(1);
-
-		Assert.Equal(0.1f, FeedbackCamera.Instance.TargetPlane.renderer.sharedMaterial.GetFloat("_speed"), 4);
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 

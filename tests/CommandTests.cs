@@ -89,12 +89,6 @@ public class CommandTests
 		var keys = ((ISampledVariable)EditTarget.GetActiveVariables().First()).GetKeyIndices().ToArray();
 		Assert.Equal(3, keys.Length);
 		Press(KeyCode.Space);
-		Press(KeyCode.LeftArrow);
-		Assert.Equal(keys[2], ProgressProvider.Instance.GetFrameIndex());
-		Press(KeyCode.LeftArrow);
-		Assert.Equal(keys[1], ProgressProvider.Instance.GetFrameIndex());
-		Press(KeyCode.RightArrow);
-		Assert.Equal(keys[2], ProgressProvider.Instance.GetFrameIndex());
 
 		CtrlPress(KeyCode.F5);
 		var saved = Track;

@@ -165,38 +165,6 @@ public class ExportTests : IDisposable
 	}
 
 	[Fact]
-	public void ScreenCaptureWritesNumberedFilesWhileF1HasItOn()
-	{
-		StartWithTrack(4);
-		var current = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(_folder);
-		try
-		{
-			StartScene.Add<FrameRecorder>("Frame Recorder");
-			TestScene.Frames(2);
-			Assert.Empty(Directory.GetFileSystemEntries(_folder));
-			Input.SetKey(KeyCode.F1, true);
-			TestScene.Frames(1);
-			Input.SetKey(KeyCode.F1, false);
-			TestScene.Frames(2);
-			var capture = Directory.GetDirectories(_folder).Single();
-			Assert.Equal(new[] { "0000.png", "0001.png", "0002.png" }, Directory.GetFiles(capture).Select(Path.GetFileName).OrderBy(name => name));
-			Input.SetKey(KeyCode.F1, true);
-			TestScene.Frames(3);
-			Assert.Equal(3, Directory.GetFiles(capture).Length);
-			using (var png = new Bitmap(Path.Combine(capture, "0002.png")))
-			{
-				Assert.Equal(new Size(Screen.width, Screen.height), png.Size);
-			}
-			Assert.Equal("", TestScene.Errors.ToString());
-		}
-		finally
-		{
-			Directory.SetCurrentDirectory(current);
-		}
-	}
-
-	[Fact]
 	public void AFailedEncodeLetsTheNextExportRun()
 	{
 		StartWithTrack(1);

@@ -175,7 +175,7 @@ public class NguiTests
 		Assert.True(Panel("recording").gameObject.activeSelf);
 		PanelManager.Instance.ShowTracksView();
 		Assert.Same(Panel("trackedit"), PanelManager.Instance.ActiveView);
-		Assert.Equal(1, _root.GetComponentsInChildren<PanelView>(false).Length);
+		Assert.Single(_root.GetComponentsInChildren<PanelView>(false));
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 

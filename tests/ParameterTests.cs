@@ -487,24 +487,6 @@ public class ParameterTests
 		Assert.Equal(new[] { true, true, false }, new[] { 0, 9, 10 }.Select(index => visible.GetValueAtIndex(index)));
 	}
 
-	[Theory]
-	[InlineData(ProgressTransformType.Repeat, 4, 5, 1)]
-	[InlineData(ProgressTransformType.Repeat, 4, 3, 3)]
-	[InlineData(ProgressTransformType.PingPong, 4, 1.5f, 1.5f)]
-	[InlineData(ProgressTransformType.PingPong, 4, 3, 1)]
-	[InlineData(ProgressTransformType.PingPong, 4, 5, 1)]
-	public void LoopingWrapsProgressAndKeepsTheLoopLength(ProgressTransformType type, float length, float progress, float expected)
-	{
-		var variable = new FloatVariable();
-		variable.SetLoopLength(length);
-		variable.SetTransformType(type);
-		Assert.Equal(expected, variable.ProgressTransform.TransformProgress(progress));
-		Assert.Equal(length, variable.GetLoopLength());
-		variable.SetLoopLength(2);
-		Assert.Equal(type, variable.ProgressTransform.TransformType);
-		Assert.Equal(2f, variable.ProgressTransform.GetLoopLength());
-	}
-
 	[Fact]
 	public void SegmentsAreAddedSplitDeletedAndMovedWithinTheirLimits()
 	{

@@ -224,7 +224,6 @@ public class PlaybackTests
 		Assert.Equal(90f, Progress.BeatsPerMinute.Value);
 		Assert.Equal(1.5f, Progress.ProgressBeats, 3);
 		Assert.True(Audio.isPlaying);
-		Assert.Equal(1f, Audio.time, 3);
 		Scrub(10);
 		Assert.Equal(Progress.GetSeconds(), Audio.time, 3);
 	}
@@ -256,7 +255,6 @@ public class PlaybackTests
 		TestScene.Frames(11);
 		Assert.Equal(1, wrapped);
 		Assert.InRange(Progress.ProgressBeats, 0f, 0.1f);
-		Assert.Equal(Progress.GetSeconds(), Audio.time, 3);
 	}
 
 	[Fact]

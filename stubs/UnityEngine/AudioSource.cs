@@ -8,7 +8,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float time { get; set; }
 		public bool isPlaying { get; private set; }
-		public bool loop { get; set; }
 
 		public float volume
 		{
@@ -41,14 +40,7 @@ namespace UnityEngine
 			time += deltaTime;
 			if (clip.length > 0 && time >= clip.length)
 			{
-				if (loop)
-				{
-					time %= clip.length;
-				}
-				else
-				{
-					Stop();
-				}
+				Stop();
 			}
 		}
 	}

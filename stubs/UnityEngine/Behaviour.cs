@@ -10,18 +10,7 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return _enabled; }
-			set
-			{
-				if (_enabled == value)
-				{
-					return;
-				}
-				_enabled = value;
-				if (awoken && owner.activeInHierarchy)
-				{
-					EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
-				}
-			}
+			set { _enabled = value; }
 		}
 
 		internal override void CopyFrom(Component original, Dictionary<Object, Object> map)

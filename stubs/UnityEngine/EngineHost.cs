@@ -79,14 +79,11 @@ namespace UnityEngine
 					_coroutines.Remove(coroutine);
 				}
 			}
-			foreach (var methodName in new[] { "LateUpdate", "OnGUI" })
+			foreach (var behaviour in current)
 			{
-				foreach (var behaviour in current)
+				if (IsRunning(behaviour))
 				{
-					if (IsRunning(behaviour))
-					{
-						Call(behaviour, methodName);
-					}
+					Call(behaviour, "OnGUI");
 				}
 			}
 			while (_destroyed.Count > 0)
@@ -158,10 +155,6 @@ namespace UnityEngine
 		private static void RemoveComponent(Component component)
 		{
 			var behaviour = component as Behaviour;
-			if (behaviour != null && behaviour.enabled && behaviour.awoken && component.gameObject.activeInHierarchy)
-			{
-				Call(component, "OnDisable");
-			}
 			if (component.awoken)
 			{
 				Call(component, "OnDestroy");
@@ -173,7 +166,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// Awake (first time) and OnEnable for the components of an object that became active.
+		/// Awake (first time) for the components of an object that became active.
 		internal static void Activate(GameObject gameObject)
 		{
 			if (!gameObject.activeInHierarchy)
@@ -186,10 +179,6 @@ namespace UnityEngine
 				{
 					Awake(component);
 				}
-				else if (component is Behaviour && ((Behaviour)component).enabled)
-				{
-					Call(component, "OnEnable");
-				}
 			}
 			foreach (var child in gameObject.transform.children.ToArray())
 			{
@@ -197,32 +186,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Deactivate(GameObject gameObject)
-		{
-			foreach (var component in gameObject.components.ToArray())
-			{
-				if (component.awoken && component is Behaviour && ((Behaviour)component).enabled)
-				{
-					Call(component, "OnDisable");
-				}
-			}
-			foreach (var child in gameObject.transform.children.ToArray())
-			{
-				if (child.gameObject.activeSelf)
-				{
-					Deactivate(child.gameObject);
-				}
-			}
-		}
-
 		internal static void Awake(Component component)
 		{
 			component.awoken = true;
 			Call(component, "Awake");
-			if (component is Behaviour && ((Behaviour)component).enabled && !component.destroyed)
-			{
-				Call(component, "OnEnable");
-			}
 		}
 
 		internal static void ApplicationQuit()

@@ -67,10 +67,6 @@ namespace UnityEngine
 			{
 				EngineHost.Activate(this);
 			}
-			else if (was && !activeInHierarchy)
-			{
-				EngineHost.Deactivate(this);
-			}
 		}
 
 		internal void Attach(Component component)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity 4.6): Screen; the host may set the size (real Unity's is read-only).
+// Stand-in for UnityEngine (Unity 4.6): Screen.
 namespace UnityEngine
 {
 	public static class Screen
@@ -9,7 +9,7 @@ namespace UnityEngine
 			height = 720;
 		}
 
-		public static int width { get; set; }
-		public static int height { get; set; }
+		public static int width { get; private set; }
+		public static int height { get; private set; }
 	}
 }

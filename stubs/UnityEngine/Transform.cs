@@ -86,10 +86,6 @@ namespace UnityEngine
 				{
 					EngineHost.Activate(gameObject);
 				}
-				else if (was && !gameObject.activeInHierarchy)
-				{
-					EngineHost.Deactivate(gameObject);
-				}
 			}
 		}
 
