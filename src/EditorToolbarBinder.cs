@@ -38,7 +38,7 @@ public class EditorToolbarBinder : BinderBase
 		if (Track != null) { 
 			TrackMetadata trackMetadata = Track.Metadata;
 			// A saved version id or a derived-from id is what makes a revert possible.
-			RevertButton.IsEnabled = trackMetadata.GetTrackVersionId() != null || trackMetadata.DerivedFromId != null;
+			RevertButton.IsEnabled = !string.IsNullOrEmpty(trackMetadata.GetTrackVersionId()) || trackMetadata.DerivedFromId != null;
 		}
 		else
 		{

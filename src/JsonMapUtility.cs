@@ -108,7 +108,7 @@ public static class JsonMapUtility {
 
     public static DateTime ParseDateModified (long dateModified) {
         var utc = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        var d = utc.AddMilliseconds(dateModified);
+        var d = utc.AddMilliseconds(dateModified).ToLocalTime();
         return d;
     }
 

@@ -55,7 +55,7 @@ public class RemoteTracksRepository : SingletonDependency<RemoteTracksRepository
         var trackId = metadata.GetTrackVersionId();
 
         // An empty version id marks a track that was never saved, so its metadata is dropped from
-        // the master set on unload. Through TrackRemoved, that also issues a delete request.
+        // the master set on unload. TrackRemoved then takes it off the lists; no delete request is sent.
         if (trackId == string.Empty && TrackMetadata.Contains(metadata))
         {
             DebugUtility.Assert(MyTracks.Contains(metadata));

@@ -59,6 +59,7 @@ public class TrackPropertiesBinder : EditorBinder {
 			// The title subscription is made only for the user's own tracks, and TrackUnloading
 			// removes it under the same check.
 			SubscribeTitleUpdates(track.Metadata);
+			TrackVersionIdChanged(track.Metadata.GetTrackVersionId());
 		} else {
 			TrackPropertiesPanel.IsVisible = false;
 		}

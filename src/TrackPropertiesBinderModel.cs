@@ -81,7 +81,7 @@ public class TrackPropertiesBinderModel {
 		TrackMetadata metadata = Metadata;
 		TrackPlayer.Track = null;
 		// Only metadata with a version id is removed from the repository.
-		if (metadata.GetTrackVersionId() != null) {
+		if (!string.IsNullOrEmpty(metadata.GetTrackVersionId())) {
 			RemoteTracksRepository.Instance.TrackMetadata.Remove(metadata);
 		}
 	}

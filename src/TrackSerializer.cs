@@ -126,12 +126,11 @@ public class TrackSerializer : ITrackSerializer
     }
 
     /// <summary>
-    /// Only a null id is skipped; an empty id still sends a delete request. The response is
-    /// ignored.
+    /// A track without an id (never saved) is skipped. The response is ignored.
     /// </summary>
     public void DeleteTrack(TrackMetadata metadata)
     {
-        if (metadata.GetTrackVersionId() == null)
+        if (string.IsNullOrEmpty(metadata.GetTrackVersionId()))
         {
             return;
         }

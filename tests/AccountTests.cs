@@ -209,7 +209,7 @@ public class AccountTests : IDisposable
 		TestScene.Start(typeof(ApiTester));
 		WaitForLog("Subscription succeeded for test.user@mail.example");
 		Assert.True(Newsletter.IsSubscribed("test.user@mail.example"));
-		Assert.Contains("ValidateDisplayNameAvailableCallback" + Environment.NewLine + "scriptData : ", _log.ToString());
+		Assert.Contains("ValidateDisplayNameAvailableCallback" + Environment.NewLine + "scriptData : {\"Available\":true}", _log.ToString());
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 

@@ -47,6 +47,7 @@ public class TrackTests
 		Assert.False(row.EditButton.IsVisible);
 		Assert.True(row.DeleteButton.IsVisible);
 		Assert.Equal(track.Metadata.DateModified.Value, Track.Metadata.DateModified.Value);
+		Assert.Equal(System.DateTimeKind.Local, Track.Metadata.DateModified.Value.Kind);
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 
@@ -78,6 +79,10 @@ public class TrackTests
 		ShareWith("Everyone");
 		Save();
 		var sourceId = track.Metadata.GetTrackVersionId();
+		TestScene.Restart();
+		TestScene.LogIn("ann@mail.example");
+		Assert.Single(Rows<MyTracksListBinder>());
+		Assert.Empty(Rows<PublicTracksListBinder>());
 		TestScene.Restart();
 		TestScene.SignUp("bob@mail.example", "Bobby");
 		TestScene.Frames(3);
@@ -211,14 +216,12 @@ public class TrackTests
 		Assert.Equal("Saving Failed", dialog.HeaderLabel.Text);
 
 		NewTrack("Never Saved");
-		Click(UiScene.Find<TrackPropertiesBinder>().DeleteButton);
-		Yes();
-		Assert.Null(Track);
-		Assert.Equal(new[] { "Lost" }, Rows<MyTracksListBinder>().Select(row => row.NameLabel.Text));
+		Assert.False(UiScene.Find<TrackPropertiesBinder>().DeleteButton.IsVisible);
+		Assert.False(UiScene.Find<EditorToolbarBinder>().RevertButton.IsEnabled);
 
 		Click(UiScene.Find<ViewNavigationBinder>().TracksButton);
-		Click(Rows<MyTracksListBinder>().Single().EditButton);
-		Assert.Null(Track);
+		Click(Rows<MyTracksListBinder>().Single(row => row.NameLabel.Text == "Lost").EditButton);
+		Assert.Equal("Never Saved", Track.Metadata.Name.Value);
 		Assert.False(UiScene.Find<TrackLoadingDialog>().OverlayPanel.IsVisible);
 		Assert.True(UiScene.Find<TracksView>().IsVisible);
 		Assert.Equal("", TestScene.Errors.ToString());

@@ -121,10 +121,10 @@ namespace GameSparks
                     return ListTracks(request, metadata => Equals(metadata["CreatorId"], _userId));
 
                 case "ListInboxTracks":
-                    return ListTracks(request, metadata => IsSharedTo(metadata, _userId));
+                    return ListTracks(request, metadata => IsSharedTo(metadata, _userId) && !Equals(metadata["CreatorId"], _userId));
 
                 case "ListPublicTracks":
-                    return ListTracks(request, metadata => IsSharedTo(metadata, "all"));
+                    return ListTracks(request, metadata => IsSharedTo(metadata, "all") && !Equals(metadata["CreatorId"], _userId));
 
                 case "ListUsers":
                     var users = new JsonArray();

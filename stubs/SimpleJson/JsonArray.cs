@@ -5,5 +5,9 @@ namespace SimpleJson
 {
     public class JsonArray : List<object>
     {
+        public override string ToString()
+        {
+            return SimpleJson.SerializeObject(this);
+        }
     }
 }

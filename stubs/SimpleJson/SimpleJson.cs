@@ -1,5 +1,4 @@
 // Stand-in for SimpleJson (single-file JSON library): SimpleJson, reading and writing through Newtonsoft.Json.
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
@@ -8,7 +7,7 @@ using Newtonsoft.Json.Linq;
 namespace SimpleJson
 {
     /// <summary>
-    /// Objects become Dictionary&lt;string, object&gt; (keys in document order), arrays JsonArray,
+    /// Objects become JsonObject (keys in document order), arrays JsonArray,
     /// numbers long or double.
     /// </summary>
     public static class SimpleJson
@@ -31,7 +30,7 @@ namespace SimpleJson
         {
             if (token.Type == JTokenType.Object)
             {
-                var map = new Dictionary<string, object>();
+                var map = new JsonObject();
                 foreach (var property in ((JObject)token).Properties())
                 {
                     map[property.Name] = ToObject(property.Value);
