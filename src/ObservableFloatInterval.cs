@@ -18,6 +18,8 @@ public class ObservableFloatInterval : IFloatInterval
 		End = new ObservableValue<float>(end);
 		Begin.Changed += BoundChanged;
 		End.Changed += BoundChanged;
+		Begin.Changed += BeginChanged;
+		End.Changed += EndChanged;
 	}
 
 	public event Notification Changed;
@@ -61,6 +63,22 @@ public class ObservableFloatInterval : IFloatInterval
 		if (!_updating)
 		{
 			Changed.SafeInvoke();
+		}
+	}
+
+	private void BeginChanged(float begin)
+	{
+		if (PreviousInterval != null)
+		{
+			PreviousInterval.End.Value = begin;
+		}
+	}
+
+	private void EndChanged(float end)
+	{
+		if (NextInterval != null)
+		{
+			NextInterval.Begin.Value = end;
 		}
 	}
 

@@ -14,6 +14,7 @@ public class RecordingSettingsBinderModel
         EditTargetManager.ActiveVariablesChanged += ActiveVariablesChanged;
         EditTargetManager.EditTarget.Changed += EditTargetChanged;
         EditTargetManager.EditTarget.Changing += EditTargetChanging;
+        PlaybackInterval.Changed += UpdateDeleteButtonState;
     }
 
     private static InputEditTarget EditTarget
@@ -230,7 +231,7 @@ public class RecordingSettingsBinderModel
 
     public void SplitVariableClicked()
     {
-        if (SelectedConnector != null)
+        if (SelectedConnector != null && SelectedConnector.Composite.GetVariableBeginIndex(FrameIndex) != FrameIndex)
         {
             SelectedConnector.Composite.SplitVariableAtIndex(FrameIndex);
         }

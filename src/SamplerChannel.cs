@@ -126,7 +126,8 @@ public class SamplerChannel<DataType> : ISamplerChannel
       {
          float beats = IndexToBeats(index);
          float loopedBeats = GetLoopedBeats(beats);
-         return BeatsToIndex(loopedBeats);
+         // Rounding can land on the loop's length, which is the next loop's first frame.
+         return BeatsToIndex(loopedBeats) % TimeConverter.BeatsToIndexRoundUp(Variable.ProgressTransform.GetLoopLength());
       }
       return offsettedIndex;
    }

@@ -60,12 +60,14 @@ public class SliderViewModel
     void MinPresentationValueChanged(float value)
     {
         _mediator.CurrentIntervalBeginPresentation = value;
+        UpdateCurrentScale();
         UpdateSliderPosition();
     }
 
     void MaxPresentationValueChanged(float value)
     {
         _mediator.CurrentIntervalEndPresentation = value;
+        UpdateCurrentScale();
         UpdateSliderPosition();
     }
 

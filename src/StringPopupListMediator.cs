@@ -19,6 +19,10 @@ public class StringPopupListMediator<VariableType> : IDropdownListMediator
     /// </summary>
     public void SetTargetConnector(StringConnector connector)
     {
+        if (_connector != null)
+        {
+            ResetTextureConnector();
+        }
         _connector = connector;
         _connector.ValueChanged += ValueChanged;
         DelegateUtility.SafeInvoke(ItemsChanged);

@@ -333,9 +333,14 @@ public class BrushTests
 		var panels = UiScene.Find<ColoringPropertiesBinder>();
 		Assert.True(panels.DuckyPropertiesPanel.IsVisible);
 		Assert.False(panels.NovaPropertiesPanel.IsVisible);
+		UiScene.Find<EditorPropertyTabsBinder>().Tabstrip.SelectedIndex = 1;
 		UiScene.Find<EditorPropertyTabsBinder>().Tabstrip.SelectedIndex = 2;
-		UiScene.Find<StringEditorBinder>().TextureSelection.DropdownList.SelectedValue = "2nd Order Nova";
-		TestScene.Frames(1);
+		var dropdown = UiScene.Find<StringEditorBinder>().TextureSelection.DropdownList;
+		dropdown.SelectedValue = "2nd Order Nova";
+		track.FeedbackMaterialComposite.AddVariable(0.1f, new StringVariable("Curly"));
+		TestScene.Frames(5);
+
+		Assert.Equal("2nd Order Nova", dropdown.SelectedValue);
 
 		Assert.Equal("2nd Order Nova", track.CurrentState.OutputMaterial.Value.GetName());
 		Assert.Equal("2nd Order Nova", OutputCamera.Instance.TargetPlane.renderer.sharedMaterial.name);

@@ -174,7 +174,10 @@ public class ParameterTests
 		Type(Slider.MinValueInput, "1");
 		Assert.Equal(1f / 3, Slider.Slider.Value, 4);
 		Slider.DecrementScaleClicked();
-		Assert.Equal(new[] { 1f, 3f }, Range(size.CurrentInterval));
+		Assert.Equal(new[] { 1.25f, 2.75f }, Range(size.CurrentInterval));
+		Type(Slider.MaxValueInput, "3.25");
+		Slider.DecrementScaleClicked();
+		Assert.Equal(new[] { 1.5f, 2.5f }, Range(size.CurrentInterval));
 		Slider.IncrementScaleClicked();
 		Slider.IncrementScaleClicked();
 		Assert.Equal(new[] { 0f, 4f }, Range(size.CurrentInterval));
@@ -288,6 +291,8 @@ public class ParameterTests
 		Slider.Slider.Value = 1;
 		Segment(12, 14);
 		Assert.Equal(new[] { 0, 240, 360 }, Begins(size));
+		Progress.PlaybackInterval.Begin.Value = 4;
+		Assert.False(Recording.DeleteVariableButton.IsVisible);
 		Progress.PlaybackInterval.Update(8, 10);
 		Scrub(9);
 		Recording.DeleteVariableButton.PerformClick();
@@ -310,6 +315,8 @@ public class ParameterTests
 		Assert.Equal(new[] { 0, 240, 270 }, Begins(size));
 		Assert.Equal(Enumerable.Range(270, 30), KeyIndices(size, 9));
 		Assert.Equal(new[] { 1.16f, 1.2f, 1.8f }, new[] { At(size, 8.99f), At(size, 9), At(size, 9.5f) });
+		Recording.SplitVariableButton.PerformClick();
+		Assert.Equal(new[] { 0, 240, 270 }, Begins(size));
 		NoErrors();
 	}
 
@@ -344,7 +351,7 @@ public class ParameterTests
 	public void V10LoopRepeatAndPingPongWithLoopLength()
 	{
 		var size = OpenOnSize();
-		Segment(8, 10);
+		Segment(7, 9);
 		Record(i => i / 100f);
 		var looping = UiScene.Find<LoopingSettingsBinder>();
 		Assert.True(looping.LoopingSettingsPanel.IsVisible);
@@ -353,15 +360,20 @@ public class ParameterTests
 		Assert.True(looping.LoopLengthInput.TextInput.IsVisible);
 		Type(looping.LoopLengthInput, "0.5");
 		Type(looping.LoopLengthInput, "0");
+		// Frame 255 begins the fourth loop.
+		Pause();
+		Scrub(8.5f);
+		TestScene.Frames(1);
+		Assert.Equal(0f, size.CurrentValue);
 		// Mid-frame beats: 6.5 frames into the segment and 15 frames (one loop) later.
-		Assert.Equal(0.24f, At(size, 8 + 6.5f / 30), 4);
-		Assert.Equal(0.24f, At(size, 8 + 21.5f / 30), 4);
+		Assert.Equal(0.24f, At(size, 7 + 6.5f / 30), 4);
+		Assert.Equal(0.24f, At(size, 7 + 21.5f / 30), 4);
 		looping.LoopingSelection.DropdownList.SelectedIndex = 2;
 		// Index 11 of the segment plays index 15 - 11.
-		Assert.Equal(0.16f, At(size, 8 + 11.5f / 30), 4);
+		Assert.Equal(0.16f, At(size, 7 + 11.5f / 30), 4);
 		var reloaded = SaveAndReload().Brushes.First().Size;
 		Assert.Equal(0.5f, ((FloatVariable)reloaded.Composite.GetVariableAt(8)).GetLoopLength());
-		Assert.Equal(0.16f, At(reloaded, 8 + 11.5f / 30), 4);
+		Assert.Equal(0.16f, At(reloaded, 7 + 11.5f / 30), 4);
 		NoErrors();
 	}
 
@@ -371,6 +383,7 @@ public class ParameterTests
 		var size = OpenOnSize();
 		var control = UiScene.Find<VariableIntervalsControl>();
 		control.IntervalSlider.Background.Width = 320;
+		control.IntervalsList.Panel.Width = 320;
 		Segment(8, 10);
 		Assert.True(control.IntervalsPanel.IsVisible);
 		Assert.Equal(2, control.IntervalsList.Panel.GetComponentsInChildren<ListItemBinder>(true).Length);
@@ -382,6 +395,8 @@ public class ParameterTests
 		thumb.PerformMouseUp(new Vector2(120, 0));
 		Assert.Equal(new[] { 0, 360 }, Begins(size));
 		Assert.Equal(12f, Progress.PlaybackInterval.GetBegin(), 4);
+		var blocks = control.IntervalsList.Panel.GetComponentsInChildren<ListItemBinder>(true).Select(row => row.Control);
+		Assert.Equal(new[] { 0f, 120f, 120f, 200f }, blocks.SelectMany(block => new[] { block.Position.x, block.Width }));
 		thumb.PerformMouseDown(new Vector2(120, 0));
 		thumb.PerformMouseMove(new Vector2(-100, 0));
 		Assert.Equal(new[] { 0, 30 }, Begins(size));
