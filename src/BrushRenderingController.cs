@@ -42,7 +42,7 @@ public class BrushRenderingController : SingletonDependency<BrushRenderingContro
     }
 
     /// <summary>
-    /// Any move can change every index, so all depths are updated.
+    /// Any move or removal can change every index, so all depths are updated.
     /// </summary>
     private void BrushMoved ()
     {
@@ -82,6 +82,7 @@ public class BrushRenderingController : SingletonDependency<BrushRenderingContro
     {
         GetRenderer(brush).Delete(brush);
         brush.Group.ClearSubscriptions();
+        BrushMoved();
     }
 
     private static void RefreshBrushValues(BrushModel brush)

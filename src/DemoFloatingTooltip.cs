@@ -75,6 +75,12 @@ public class DemoFloatingTooltip : MonoBehaviour
 			_tooltipLabel.MakePixelPerfect();
 		}
 
+		// Follows the mouse while shown.
+		if (_tooltipLabel.IsVisible)
+		{
+			setPosition(Input.mousePosition);
+		}
+
 		// Stored every frame, including null, so leaving a control and coming back restarts the
 		// delay.
 		_lastControl = control;

@@ -31,6 +31,7 @@ public class DynamicTrackPropertiesView : SubPanelView
         
         PanelViewBase.SubscribeButton(BpmIncrementButton, IncrementBeatsPerMinute);
         PanelViewBase.SubscribeButton(BpmDecrementButton, DecrementBeatsPerMinute);
+        SetInputEnabled(false);
     }
     
     private void IncrementBeatsPerMinute()
@@ -81,6 +82,7 @@ public class DynamicTrackPropertiesView : SubPanelView
     {
         _outputMaterialObservable.Variable = (StringVariable) track.OutputMaterialComposite.GetFirstVariable();
         _feedbackMaterialObservable.Variable = (StringVariable) track.FeedbackMaterialComposite.GetFirstVariable();
+        SetInputEnabled(true);
     }
     
     /// <summary>
@@ -91,6 +93,7 @@ public class DynamicTrackPropertiesView : SubPanelView
     {
         _outputMaterialObservable.Variable = null;
         _feedbackMaterialObservable.Variable = null;
+        SetInputEnabled(false);
     }
     
     private readonly ColoringMaterialPopupListMediator _coloringMaterialMediator = new ColoringMaterialPopupListMediator();

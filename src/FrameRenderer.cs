@@ -7,6 +7,7 @@ using UnityEngine;
 public abstract class FrameRenderer : MonoBehaviour
 {
 	public OutputCamera OutputCamera;
+	public PreviewPlayerBinder PreviewPlayer;
 	public string TargetDirectory = @"E:\Render\framerender";
 	public string ImageExtension = ".png";
 	protected Texture2D _saveTexture;
@@ -20,12 +21,6 @@ public abstract class FrameRenderer : MonoBehaviour
 
 	protected void CreateTextures()
 	{
-		if (!string.IsNullOrEmpty(TargetDirectory) && !Directory.Exists(TargetDirectory))
-		{
-			DebugUtility.LogWarning("Directory " + TargetDirectory + " does not exist - using " + Directory.GetCurrentDirectory() + " instead.");
-			// A null directory makes GetDirectory fall back to the current directory.
-			TargetDirectory = null; // use current path instead
-		}
 		var w = GetPixelWidth();
 		var h = GetPixelHeight();
 		// Ends any earlier render-to-texture first so the new resolution takes effect.
@@ -52,10 +47,17 @@ public abstract class FrameRenderer : MonoBehaviour
 		Graphics.SetRenderTarget(null);
 		Destroy(_saveTexture);
 		_saveTexture = null;
+		PreviewPlayer.RenderAtPreviewSize();
 	}
 
 	protected string GetDirectory()
 	{
+		if (!string.IsNullOrEmpty(TargetDirectory) && !Directory.Exists(TargetDirectory))
+		{
+			DebugUtility.LogWarning("Directory " + TargetDirectory + " does not exist - using " + Directory.GetCurrentDirectory() + " instead.");
+			// A null directory falls back to the current directory below.
+			TargetDirectory = null; // use current path instead
+		}
 		if (!string.IsNullOrEmpty(TargetDirectory))
 		{
 			return TargetDirectory;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -10,6 +11,7 @@ public class NetworkServer
 
     private readonly List<TcpClient> _clients = new List<TcpClient>();
     private TcpListener _listener;
+    private bool _disposed;
 
     /// <summary>
     /// The hostFinder argument is not used.
@@ -33,8 +35,16 @@ public class NetworkServer
                 NetworkUtility.GetLocalHostIPV4Address(),
                 ServerPort);
 
-            listener.Start();
-            _listener = listener;
+            lock (_clients)
+            {
+                // A Dispose that came before the listener existed keeps it from starting.
+                if (_disposed)
+                {
+                    return;
+                }
+                listener.Start();
+                _listener = listener;
+            }
 
             while (true)
             {
@@ -68,7 +78,7 @@ public class NetworkServer
         var sent = false;
         lock (_clients)
         {
-            foreach (var client in _clients)
+            foreach (var client in _clients.ToArray())
             {
                 try
                 {
@@ -78,6 +88,9 @@ public class NetworkServer
                 catch (Exception exception)
                 {
                     DebugUtility.LogException(exception);
+                    // A client whose write fails has gone, so it is dropped.
+                    _clients.Remove(client);
+                    client.Close();
                 }
             }
         }
@@ -86,12 +99,13 @@ public class NetworkServer
 
     public void Dispose()
     {
-        if (_listener != null)
-        {
-            _listener.Stop();
-        }
         lock (_clients)
         {
+            _disposed = true;
+            if (_listener != null)
+            {
+                _listener.Stop();
+            }
             foreach (var client in _clients)
             {
                 client.Close();

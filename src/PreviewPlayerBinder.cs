@@ -65,7 +65,14 @@ public class PreviewPlayerBinder : BinderBase
 		if (!IsVisible) {
 			return;
 		}
+		RenderAtPreviewSize();
+	}
 
+	/// <summary>
+	/// Also called when an export ends, to take the output camera back from the renderer.
+	/// </summary>
+	public void RenderAtPreviewSize()
+	{
 		CameraController.Instance.OutputCamera.ResizeOutput(GetResolution());
 		// Reassigned so the sprite shows the texture the output camera holds after resizing.
 		PreviewSprite.Texture = OutputCamera.Instance.RenderTexture;

@@ -10,9 +10,10 @@ public class VolumeControl : MonoBehaviour {
     private readonly IObservable<float> _volumeObservable = new ObservableValue<float>();
 
     public void Start() {
-        // Seeded before the subscription, so the starting value neither sets the volume nor
-        // changes the icon.
+        // Seeded before the subscription, so the starting value does not set the volume again;
+        // the icon is set from it.
         _volumeObservable.Value = IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume;
+        VolumeIcon.IconCode = GetVolumeIcon(_volumeObservable.Value);
         _volumeObservable.Changed += VolumeChanged;
         VolumeSlider.Initialize(_volumeObservable, new ObservableFloatInterval(0f, 1f));
     }

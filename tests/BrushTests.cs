@@ -95,6 +95,7 @@ public class BrushTests
 		Assert.Equal(new[] { "Brush 2" }, Rows.Select(Label));
 		Assert.Empty(Instances("Brush"));
 		Assert.False(track.GroupExists("Brush"));
+		Assert.Equal(1001, Instances("Brush 2").Single().sharedMaterial.renderQueue);
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 

@@ -127,7 +127,18 @@ public class ExportTests : IDisposable
 	{
 		StartWithTrack(1);
 		UiScene.Find<OffscreenVideoRenderer>().ImageExtension = ".jpg";
-		ExportVideo(32, 18, true);
+		// The default folder does not exist here: the current one is used instead.
+		UiScene.Find<OffscreenVideoRenderer>().TargetDirectory = @"E:\Render\framerender";
+		var current = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(_folder);
+		try
+		{
+			ExportVideo(32, 18, true);
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(current);
+		}
 
 		var video = WaitForVideo();
 		Assert.Equal(30, Frames(".jpg").Length);

@@ -71,14 +71,18 @@ public class NetworkTests
 		NetworkUtility.LocalAddressOverride = IPAddress.Loopback;
 		var errors = new StringWriter();
 		Console.SetError(errors);
+		// Disposed at once, now and then before its thread listens (so a hundred of them): the port stays free.
+		for (int i = 0; i < 100; i++)
+		{
+			new NetworkServer(null).Dispose();
+		}
 		var server = new NetworkServer(null);
 		Assert.False(server.Send("nobody\n"));
-		TcpClient client = null;
-		Assert.True(WaitFor(delegate
-		{
-			try { client = new TcpClient("127.0.0.1", NetworkServer.ServerPort); } catch (SocketException) { }
-			return client != null;
-		}));
+		// A client that leaves is dropped at its first failed write, so that failure is logged once.
+		Connect().Close();
+		Assert.True(WaitFor(delegate { server.Send("gone\n"); return errors.ToString() != ""; }));
+		var logged = errors.ToString();
+		var client = Connect();
 		using (var reader = new StreamReader(client.GetStream()))
 		{
 			client.ReceiveTimeout = 5000;
@@ -88,6 +92,17 @@ public class NetworkTests
 			Assert.Null(reader.ReadLine());
 		}
 		Assert.Throws<SocketException>(delegate { new TcpClient("127.0.0.1", NetworkServer.ServerPort); });
-		Assert.Equal("", errors.ToString());
+		Assert.Equal(logged, errors.ToString());
+	}
+
+	static TcpClient Connect()
+	{
+		TcpClient client = null;
+		Assert.True(WaitFor(delegate
+		{
+			try { client = new TcpClient("127.0.0.1", NetworkServer.ServerPort); } catch (SocketException) { }
+			return client != null;
+		}));
+		return client;
 	}
 }

@@ -225,8 +225,12 @@ public class NguiTests
 	public void G3_MaterialPopupsAndTempoFollowTheTrack()
 	{
 		Build();
-		var track = CreateTrack();
 		var view = Find<DynamicTrackPropertiesView>();
+		// With no track, the + button and the popups take no input.
+		view.BpmIncrementButton.Click();
+		Assert.False(view.FeedbackMaterialSelection.collider.enabled);
+		var track = CreateTrack();
+		Assert.True(view.OutputMaterialSelection.collider.enabled);
 		var feedback = view.FeedbackMaterialSelection.GetComponent<UIPopupList>();
 		Assert.Equal(new[] { "Basic", "Curly", "Gnarlie" }, feedback.items);
 		Assert.Equal(track.FeedbackMaterialComposite.Value, feedback.value);
@@ -384,8 +388,11 @@ public class NguiTests
 	public void Q4_TooltipShowsForTheHoveredControl()
 	{
 		TestScene.Start();
-		var tooltip = Child(StartScene.Root, "Tooltip");
+		var gui = Child(StartScene.Root, "GUI");
+		gui.AddComponent<dfGUIManager>();
+		var tooltip = Child(gui, "Tooltip");
 		var label = tooltip.AddComponent<dfLabel>();
+		label.Height = 30;
 		// A negative delay: the tooltip's clock is real time, which a test does not wait for.
 		tooltip.AddComponent<DemoFloatingTooltip>().TooltipDelay = -1;
 		var button = Child(StartScene.Root, "Button").AddComponent<dfButton>();
@@ -396,9 +403,12 @@ public class NguiTests
 		TestScene.Frames(1);
 		Assert.Equal("Save the track", label.Text);
 		Assert.False(label.IsVisible);
+		Input.SetMousePosition(new Vector3(100, 300, 0));
 		TestScene.Frames(1);
 		dfInputManager.ControlUnderMouse = null;
 		Assert.True(label.IsVisible);
+		// Above the mouse by the label's height plus 25, in GUI coordinates (y down).
+		Assert.Equal(new Vector3(100, Screen.height - 300 - 55, 0), label.RelativePosition);
 		TestScene.Frames(1);
 		Assert.False(label.IsVisible);
 	}

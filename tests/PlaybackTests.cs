@@ -90,6 +90,11 @@ public class PlaybackTests
 		Assert.Equal(640, texture.width);
 		Assert.Equal(360, texture.height);
 		Assert.Equal(RenderTextureFormat.ARGB32, texture.format);
+		// An export takes the output camera over and gives it back at the preview's size.
+		UiScene.Find<OffscreenImageRenderer>().TargetDirectory = TestScene.Folder;
+		UiScene.Find<RenderingSettingsBinder>().RenderImageButton.PerformClick();
+		Assert.Same(OutputCamera.Instance.RenderTexture, preview.PreviewSprite.Texture);
+		Assert.Equal(640, OutputCamera.Instance.RenderTexture.width);
 	}
 
 	[Fact]
@@ -151,6 +156,7 @@ public class PlaybackTests
 		TestScene.Restart();
 		Assert.Equal(0.2f, AudioPlayer.Instance.Volume);
 		Assert.Equal(0.2f, UiScene.Find<VolumeControl>().VolumeSlider.Slider.Value);
+		Assert.Equal("f026", UiScene.Find<VolumeControl>().VolumeIcon.IconCode);
 	}
 
 	[Fact]

@@ -21,5 +21,10 @@ namespace UnityEngine
 		{
 			return new Vector3(v.x, v.y);
 		}
+
+		public static implicit operator Vector2(Vector3 v)
+		{
+			return new Vector2(v.x, v.y);
+		}
 	}
 }
