@@ -66,7 +66,7 @@ public class TrackItemBinder : ListItemBinder {
 
 		UpdateDeleteButtonVisible();
 
-		// These handlers are removed in OnDestroy; other subscriptions here are never removed.
+		// These handlers and the metadata ones above are removed in OnDestroy.
 		TrackPlayer.Loaded += TrackLoaded;
 		TrackPlayer.Unloading += TrackUnloading;
 
@@ -117,11 +117,16 @@ public class TrackItemBinder : ListItemBinder {
 	}
 
 	/// <summary>
-	/// Unhooks the player events so the singleton holds no reference to a destroyed row.
+	/// Unhooks the player and metadata events so neither holds a reference to a destroyed row.
 	/// </summary>
 	public void OnDestroy() {
 		TrackPlayer.Loaded -= TrackLoaded;
 		TrackPlayer.Unloading -= TrackUnloading;
+		_metadata.Name.Changed -= UpdateTrackName;
+		_metadata.Comments.Changed -= UpdateTrackComments;
+		_metadata.TrackVersion.Changed -= UpdateVersion;
+		_metadata.DateModified.Changed -= UpdateDateModified;
+		_metadata.TrackVersionId.Changed -= TrackVersionIdChanged;
 	}
 
 	/// <summary>

@@ -56,6 +56,7 @@ public class TrackLoadingDialog : DialogBase<TrackLoadingDialog> {
 			SoundtrackSerializer.Instance.LoadSoundtrackUrl(track.Soundtrack.ShortCode, BeginLoadSoundtrackAndPlay, LoadTrackFailed);
 		} else {
 			PlayTrack(track);
+			_viewModel.Track = null;
 		}
 	}
 
@@ -93,19 +94,24 @@ public class TrackLoadingDialog : DialogBase<TrackLoadingDialog> {
 	/// Polls every 0.1 seconds and reports progress until the download finishes.
 	/// </summary>
 	private IEnumerator LoadSoundtrackAndPlay(string url) {
-		WWW audioLoader = new WWW(url);
+		using (WWW audioLoader = new WWW(url)) {
+			do {
+				_viewModel.UpdateBytesDownloaded(audioLoader.progress);
+				yield return new WaitForSeconds(0.1f);
+			} while (!audioLoader.isDone && audioLoader.progress < 1.0f);
 
-		do {
-			_viewModel.UpdateBytesDownloaded(audioLoader.progress);
-			yield return new WaitForSeconds(0.1f);
-		} while (!audioLoader.isDone && audioLoader.progress < 1.0f);
-
-		// The download is read as Ogg Vorbis, non-3D and not streamed.
-		AudioClip clip = audioLoader.GetAudioClip(false, false, AudioType.OGGVORBIS);
-		// Cached by short code so reloading the same soundtrack skips the download.
-		AudioPlayer.ClipCache.AddClip(_viewModel.Track.Soundtrack.ShortCode, clip);
-		PlayTrack(_viewModel.Track);
-		// Cleared so the dialog does not keep the track after playback starts.
-		_viewModel.Track = null;
+			// A failed download is reported like a failed address: nothing is cached or played.
+			if (audioLoader.error != null) {
+				LoadTrackFailed(audioLoader.error);
+				yield break;
+			}
+			// The download is read as Ogg Vorbis, non-3D and not streamed.
+			AudioClip clip = audioLoader.GetAudioClip(false, false, AudioType.OGGVORBIS);
+			// Cached by short code so reloading the same soundtrack skips the download.
+			AudioPlayer.ClipCache.AddClip(_viewModel.Track.Soundtrack.ShortCode, clip);
+			PlayTrack(_viewModel.Track);
+			// Cleared so the dialog does not keep the track after playback starts.
+			_viewModel.Track = null;
+		}
 	}
 }

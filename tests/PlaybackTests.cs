@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -303,6 +304,21 @@ public class PlaybackTests
 		Assert.False(TrackLoadingDialog.Instance.OverlayPanel.IsVisible);
 		Assert.Null(TrackPlayer.Instance.Track);
 		Assert.False(AudioPlayer.Instance.ClipCache.Contains("GONE"));
+
+		// The address is given but the file is missing: no clip is cached and nothing plays.
+		var file = Path.Combine(Path.GetDirectoryName(typeof(GameSparks.GameSparksServer).Assembly.Location), "soundtracks", "DRIVE.ogg");
+		File.Move(file, file + ".missing");
+		try
+		{
+			Create(2);
+		}
+		finally
+		{
+			File.Move(file + ".missing", file);
+		}
+		Assert.False(TrackLoadingDialog.Instance.OverlayPanel.IsVisible);
+		Assert.Null(TrackPlayer.Instance.Track);
+		Assert.False(AudioPlayer.Instance.ClipCache.Contains("DRIVE"));
 	}
 
 	[Fact]

@@ -24,6 +24,9 @@ public class TrackTests
 		TestScene.SignUp("ann@mail.example", "Annie");
 		var track = NewTrack("Waves");
 		var properties = UiScene.Find<TrackPropertiesBinder>();
+		// Unloaded unsaved, the track leaves the list; its row is destroyed and a new one shows it.
+		var oldRow = Rows<MyTracksListBinder>().Single();
+		Click(properties.UpdateSoundtrackButton);
 		Save();
 		var id = track.Metadata.GetTrackVersionId();
 		Type(properties.NameInput, "Calm Waves");
@@ -31,6 +34,7 @@ public class TrackTests
 		Size(track).SetValueAt(2f, 1.5f);
 		Click(properties.SaveButton);
 		Assert.Equal(id, track.Metadata.GetTrackVersionId());
+		Assert.Equal("Waves", oldRow.NameLabel.Text);
 
 		TestScene.Restart();
 		TestScene.LogIn("ann@mail.example");

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW
+	public sealed class WWW : IDisposable
 	{
 		private static readonly HttpClient _client = new HttpClient();
 		private readonly Task _task;
@@ -91,6 +91,12 @@ namespace UnityEngine
 			{
 				error = e.Message;
 			}
+		}
+
+		/// Frees the download's buffer, as Unity frees its native one; bytes is null afterwards.
+		public void Dispose()
+		{
+			bytes = null;
 		}
 
 		/// A clip named after the URL; its length is read from the Ogg Vorbis headers when it can be.
