@@ -94,24 +94,26 @@ public class TrackLoadingDialog : DialogBase<TrackLoadingDialog> {
 	/// Polls every 0.1 seconds and reports progress until the download finishes.
 	/// </summary>
 	private IEnumerator LoadSoundtrackAndPlay(string url) {
-		using (WWW audioLoader = new WWW(url)) {
-			do {
-				_viewModel.UpdateBytesDownloaded(audioLoader.progress);
-				yield return new WaitForSeconds(0.1f);
-			} while (!audioLoader.isDone && audioLoader.progress < 1.0f);
+		WWW audioLoader = new WWW(url);
 
-			// A failed download is reported like a failed address: nothing is cached or played.
-			if (audioLoader.error != null) {
-				LoadTrackFailed(audioLoader.error);
-				yield break;
-			}
-			// The download is read as Ogg Vorbis, non-3D and not streamed.
-			AudioClip clip = audioLoader.GetAudioClip(false, false, AudioType.OGGVORBIS);
-			// Cached by short code so reloading the same soundtrack skips the download.
-			AudioPlayer.ClipCache.AddClip(_viewModel.Track.Soundtrack.ShortCode, clip);
-			PlayTrack(_viewModel.Track);
-			// Cleared so the dialog does not keep the track after playback starts.
-			_viewModel.Track = null;
+		do {
+			_viewModel.UpdateBytesDownloaded(audioLoader.progress);
+			yield return new WaitForSeconds(0.1f);
+		} while (!audioLoader.isDone && audioLoader.progress < 1.0f);
+
+		// A failed download is reported like a failed address: nothing is cached or played.
+		if (audioLoader.error != null) {
+			LoadTrackFailed(audioLoader.error);
+			audioLoader.Dispose();
+			yield break;
 		}
+		// The download is read as Ogg Vorbis, non-3D and not streamed.
+		AudioClip clip = audioLoader.GetAudioClip(false, false, AudioType.OGGVORBIS);
+		audioLoader.Dispose();
+		// Cached by short code so reloading the same soundtrack skips the download.
+		AudioPlayer.ClipCache.AddClip(_viewModel.Track.Soundtrack.ShortCode, clip);
+		PlayTrack(_viewModel.Track);
+		// Cleared so the dialog does not keep the track after playback starts.
+		_viewModel.Track = null;
 	}
 }
