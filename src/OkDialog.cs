@@ -25,9 +25,10 @@ public class OkDialog : DialogBase<OkDialog> {
 	}
 
 	public void OkClicked(dfControl control, dfMouseEventArgs mouseEvent) {
-		// The handler runs before the dialog hides, so it may open a new dialog.
-		DelegateUtility.SafeInvoke(_okHandler);
+		// The dialog hides before the handler runs, so the handler may open a new dialog, this
+		// one included.
 		SetVisible(false);
+		DelegateUtility.SafeInvoke(_okHandler);
 	}
 
 	public void ShowSaveFailedDialog() {

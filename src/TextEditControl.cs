@@ -53,6 +53,8 @@ public class TextEditControl : MonoBehaviour
 	private void TextInputSubmitted(dfControl control, string value)
 	{
 		EndEdit();
+		// Goes through UpdateText, so the label and the mediator take the submitted text.
+		Text = value;
 	}
 
 	private void TextInputCancelled(dfControl control, string value)

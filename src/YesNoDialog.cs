@@ -29,15 +29,15 @@ public class YesNoDialog : DialogBase<YesNoDialog> {
 	}
 
 	public void YesClicked(dfControl control, dfMouseEventArgs mouseEvent) {
-		// The handler runs before the dialog hides, so it can open another dialog that the hide
-		// then closes.
-		DelegateUtility.SafeInvoke(_yesHandler);
+		// The dialog hides before the handler runs, so a follow-up prompt that the handler opens
+		// stays shown.
 		SetVisible(false);
+		DelegateUtility.SafeInvoke(_yesHandler);
 	}
 
 	public void NoClicked(dfControl control, dfMouseEventArgs mouseEvent) {
-		DelegateUtility.SafeInvoke(_noHandler);
 		SetVisible(false);
+		DelegateUtility.SafeInvoke(_noHandler);
 	}
 
 }

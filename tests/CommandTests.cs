@@ -137,6 +137,27 @@ public class CommandTests
 		Assert.False(KeyCommandController.Instance.KeyCommandsEnabled);
 		field.GetComponent<TextInputComponent>().OnSelect(false);
 		Assert.True(KeyCommandController.Instance.KeyCommandsEnabled);
+
+		// A text edit control, a label with an edit button: the submitted text reaches its mediator
+		// and label, and the shortcuts come back.
+		var edit = new GameObject("Text Edit");
+		edit.SetActive(false);
+		var control = edit.AddComponent<TextEditControl>();
+		control.TextLabel = new GameObject("Label").AddComponent<dfLabel>();
+		control.EditButton = new GameObject("Edit").AddComponent<dfButton>();
+		control.OkButton = new GameObject("Ok").AddComponent<dfButton>();
+		control.TextInput = new GameObject("Input").AddComponent<dfTextbox>();
+		edit.SetActive(true);
+		var mediator = new StringObservableInputMediator();
+		mediator.SetObservable(new ObservableReference<string>(false, "Untitled"));
+		control.InitializeText(mediator);
+		control.BeginEdit();
+		Assert.False(KeyCommandController.Instance.KeyCommandsEnabled);
+		control.TextInput.TypeText("Comet");
+		control.TextInput.Submit();
+		Assert.Equal("Comet", mediator.CurrentText);
+		Assert.Equal("Comet", control.TextLabel.Text);
+		Assert.True(KeyCommandController.Instance.KeyCommandsEnabled);
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 
@@ -152,6 +173,15 @@ public class CommandTests
 		dialog.NoButton.PerformClick();
 		Assert.Equal("no", chosen);
 		Assert.False(dialog.OverlayPanel.IsVisible);
+
+		// A yes handler that asks a follow-up question leaves that question shown.
+		dialog.ShowYesNoDialog("Delete", "Delete it?", () => dialog.ShowYesNoDialog("Sure", "Really?", () => chosen = "sure"));
+		dialog.YesButton.PerformClick();
+		Assert.True(dialog.OverlayPanel.IsVisible);
+		Assert.Equal("Really?", dialog.MessageLabel.Text);
+		dialog.YesButton.PerformClick();
+		Assert.Equal("sure", chosen);
+		Assert.False(dialog.OverlayPanel.IsVisible);
 	}
 
 	[Fact]
@@ -164,6 +194,12 @@ public class CommandTests
 		Assert.Equal("Saving Failed", dialog.HeaderLabel.Text);
 		dialog.OkButton.PerformClick();
 		Assert.False(dialog.OverlayPanel.IsVisible);
+
+		// An OK handler that shows a further message leaves it shown.
+		dialog.ShowOkDialog("Saved", "Track saved.", () => dialog.ShowOkDialog("Shared", "Track shared."));
+		dialog.OkButton.PerformClick();
+		Assert.True(dialog.OverlayPanel.IsVisible);
+		Assert.Equal("Track shared.", dialog.MessageLabel.Text);
 	}
 
 	[Fact]
