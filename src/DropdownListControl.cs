@@ -22,7 +22,10 @@ public class DropdownListControl : MonoBehaviour
 
     public void ClearSelection()
     {
+        // Like SelectItem, clearing is not reported back to the mediator.
+        _suppressItemSelected = true;
         DropdownList.SelectedIndex = -1;
+        _suppressItemSelected = false;
     }
 
     public void Initialize(IDropdownListMediator mediator) {
@@ -73,8 +76,8 @@ public class DropdownListControl : MonoBehaviour
             return;
         }
 
-        // Index is used directly, so it must lie in the current items; a cleared selection of -1
-        // would fail here.
+        // Index is used directly, so it must lie in the current items; ClearSelection's -1 is
+        // suppressed above.
         string selection = DropdownList.Items[index];
         _mediator.SetCurrentSelection(selection == EmptySelection ? null : selection);
     }

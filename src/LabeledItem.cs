@@ -9,6 +9,7 @@ public class LabeledItem
 {
     private readonly UILabel _label;
     private readonly UIButton _button;
+    private readonly Named _named;
     public readonly GameObject Item;
 
     public LabeledItem(GameObject item, Named named)
@@ -16,9 +17,10 @@ public class LabeledItem
         Item = item;
         _label = item.GetComponentsInChildren<UILabel>(true).First();
         _button = item.GetComponentsInChildren<UIButton>(true).First();
+        _named = named;
 
-        // Subscribes for the row's lifetime and then sets the current name at once, so the label
-        // is right before any change arrives.
+        // Subscribes for the row's lifetime, until Destroy, and then sets the current name at once,
+        // so the label is right before any change arrives.
         named.NameObservable.Changed += UpdateLabel;
         UpdateLabel(named.NameObservable.Value);
     }
@@ -40,6 +42,7 @@ public class LabeledItem
 
     public void Destroy()
     {
+        _named.NameObservable.Changed -= UpdateLabel;
         Object.Destroy(Item.gameObject);
     }
 

@@ -157,8 +157,13 @@ public abstract class ScrollListMediator<ItemType> : IScrollListMediator
 	/// </summary>
 	public void RemoveItem(ItemType item)
 	{
-		// The scroll list must be set and the item added. The reverse lookup throws
-		// KeyNotFoundException otherwise.
+		// Items are only added once the scroll list is set, so before that there is nothing to
+		// remove. The reverse lookup throws KeyNotFoundException for an item never added.
+		if (_scrollList == null)
+		{
+			return;
+		}
+
 		_scrollList.Remove(_itemsMap[item]);
 		var scrollListItem = _itemsMap[item];
 		_sortedItems.Remove(scrollListItem);
@@ -246,12 +251,17 @@ public abstract class ScrollListMediator<ItemType> : IScrollListMediator
 	/// <param name="delta">+1 or -1</param>
 	private void OffsetSelect(int delta)
 	{
-		// The observable's current value must be in the map. Example: 5 items, index 0, delta -1
-		// gives (0 - 1 + 5) % 5 = 4.
-		var currentItem = _itemsMap[_observable.Value];
-		DebugUtility.Assert(_sortedItems.Contains(currentItem));
-		var currentIndex = _sortedItems.IndexOf(currentItem);
+		// Example: 5 items, index 0, delta -1 gives (0 - 1 + 5) % 5 = 4. With nothing selected the
+		// index sits before the first item for next and after the last for previous.
+		var currentItem = GetListItem(_observable.Value);
+		DebugUtility.Assert(currentItem == null || _sortedItems.Contains(currentItem));
 		var itemCount = _sortedItems.Count;
+		var currentIndex = currentItem != null ? _sortedItems.IndexOf(currentItem) : (delta > 0 ? -1 : itemCount);
+		// An empty list has nothing to select.
+		if (itemCount == 0)
+		{
+			return;
+		}
 		var nextIndex = (currentIndex + delta + itemCount) % itemCount;
 
 		var nextItem = _sortedItems[nextIndex];

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -84,10 +85,15 @@ public class BrushTests
 	public void DeleteBrushRemovesItAndSelectsTheNext()
 	{
 		var track = OpenNewTrack("delete@mail.example");
+		// A second brush list mediator given its brushes before any list control, an order that
+		// SetScrollList allows; the delete reaches it, and so does clearing it.
+		var lazy = new BrushesListMediator();
+		lazy.SetSourceCollection(track.Brushes);
 		List.AddBrushButton.PerformClick();
 		Rows.First(row => Label(row) == "Brush").Control.PerformClick();
 		List.DeleteBrushButton.PerformClick();
 		TestScene.Frames(1);
+		lazy.ClearSourceCollection();
 
 		Assert.Equal("Brush 2", track.Brushes.Single().Name);
 		Assert.Same(track.Brushes[0], Selected);
@@ -152,6 +158,23 @@ public class BrushTests
 		Assert.Equal("Airbrush", Properties.BrushTypeDropdown.DropdownList.SelectedValue);
 		Assert.Same(first.Group.GetEditTargetByName("Size"), EditTarget);
 		Assert.Equal(new[] { BrushType.Airbrush }, Properties.BrushProperties.Where(panel => panel.GetComponent<dfPanel>().IsVisible).Select(panel => panel.TargetType));
+
+		// The list's mediator steps the selection with wrap-around, also from no selection, and an
+		// empty list selects nothing.
+		var mediator = (BrushesListMediator)typeof(BrushesListBinder).GetField("_mediator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(List);
+		mediator.SelectPrevious();
+		Assert.Same(track.Brushes[1], Selected);
+		SelectionManager.Instance.SelectedBrush.Value = null;
+		mediator.SelectPrevious();
+		Assert.Same(track.Brushes[1], Selected);
+		SelectionManager.Instance.SelectedBrush.Value = null;
+		mediator.SelectNext();
+		Assert.Same(first, Selected);
+		var empty = new BrushesListMediator();
+		var emptySelection = new ObservableReference<BrushModel>();
+		empty.SetSelectionObservable(emptySelection);
+		empty.SelectNext();
+		Assert.Null(emptySelection.Value);
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 
@@ -176,6 +199,9 @@ public class BrushTests
 		List.AddBrushButton.PerformClick();
 		Rows.First(row => Label(row) == "Brush").Control.PerformClick();
 		var old = Selected;
+		// Clearing the dropdown's selection reports nothing back and changes no type.
+		Properties.BrushTypeDropdown.ClearSelection();
+		Assert.Same(old, Selected);
 		ChangeType("Ring");
 
 		var ring = (RingBrushModel)track.Brushes[0];

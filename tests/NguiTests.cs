@@ -30,6 +30,8 @@ public class NguiTests
 
 		public void Show(params Item[] items) { CreateListItems(items); }
 
+		public void Clear() { RemoveListItems(); }
+
 		protected override void ButtonClicked(Item item) { Clicked.Add(item); }
 
 		protected override Notification CreateButtonHandler(Item item) { return () => { }; }
@@ -335,6 +337,12 @@ public class NguiTests
 		Assert.Equal(new[] { second, first }, list.Clicked);
 		Assert.Equal(Red, rows[0].defaultColor);
 		Assert.Equal(list.DefaultColor, rows[1].defaultColor);
+		// A destroyed row no longer follows its item's name.
+		var label = rows[0].GetComponent<UILabel>();
+		list.Clear();
+		TestScene.Frames(1);
+		first.Name = "Gone";
+		Assert.Equal("Renamed", label.text);
 	}
 
 	[Fact]
