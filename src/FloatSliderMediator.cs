@@ -45,7 +45,7 @@ public class FloatSliderMediator : ISliderMediator
 
     public bool IsValueOutsideCurrentRange()
     {
-        return _connector.CurrentInterval.Contains(CurrentRawValue);
+        return !_connector.CurrentInterval.Contains(CurrentRawValue);
     }
 
     private FloatInterval CurrentInterval { get { return _connector.CurrentInterval; } }

@@ -159,12 +159,11 @@ public class SliderViewModel
     }
 
     /// <summary>
-    /// Returns the negation of the mediator's check of the same name; the callers here rely on that
-    /// result as it stands.
+    /// Passes on the mediator's check of the same name.
     /// </summary>
     private bool IsValueOutsideCurrentRange()
     {
-        return !_mediator.IsValueOutsideCurrentRange();
+        return _mediator.IsValueOutsideCurrentRange();
     }
 
     /// <summary>

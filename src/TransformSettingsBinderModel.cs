@@ -136,11 +136,16 @@ public class TransformSettingsBinderModel
     
     private void TransformTypeChanged(ProgressTransformType transformType)
     {
-        // EditTarget is dereferenced without a check. This handler runs only when TransformType
-        // changes, and UpdateVisibility changes it only after checking for a null target.
+        // The looping controls set TransformType too, and they may still be shown after the
+        // target became null; there is nothing to set then.
+        if (EditTarget == null)
+        {
+            return;
+        }
         EditTarget.SetTransformType(transformType);
-        // The loop length applies to every type except Linear, which does not loop.
-        LoopLengthVisible.Value = transformType != ProgressTransformType.Linear;
+        // The loop length applies to every type except Linear, which does not loop, and is shown
+        // only when all looping variables have the same length, as in UpdateVisibility.
+        LoopLengthVisible.Value = transformType != ProgressTransformType.Linear && EditTarget.IdenticalLoopLengths();
         if (EditTarget.IsLooping() && EditTarget.IdenticalLoopLengths())
     		LoopLength.Value = EditTarget.GetLoopLength();
     }
@@ -148,8 +153,12 @@ public class TransformSettingsBinderModel
     private void LoopLengthChanged(float loopLength)
     {
         // This also runs when UpdateVisibility copies the target's own length back in, which
-        // writes the same value to the target.
-        EditTarget.SetLoopLength(loopLength);
+        // writes the same value to the target. Without a target the input may still be shown,
+        // since UpdateVisibility then leaves LoopLengthVisible as it was; there is nothing to set.
+        if (EditTarget != null)
+        {
+            EditTarget.SetLoopLength(loopLength);
+        }
     }
     
     private void UpdateTransformType(ProgressTransformType variable)

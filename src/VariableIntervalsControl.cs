@@ -41,7 +41,10 @@ public class VariableIntervalsControl : MonoBehaviour
 	{
 		IntervalSlider.SetInterval(interval);
 		// GetMoveInterval throws when the neighbouring intervals leave less than two beats of
-		// room.
-		IntervalSlider.SetMoveInterval(_viewModel.GetMoveInterval());
+		// room. With no interval under the playhead there is nothing to move.
+		if (interval != null)
+		{
+			IntervalSlider.SetMoveInterval(_viewModel.GetMoveInterval());
+		}
 	}
 }

@@ -106,9 +106,12 @@ public class VariableIntervalsControlModel
 	private void CurrentIntervalChanged(ObservableFloatInterval interval)
 	{
 		// Handlers move with the current interval; CurrentIntervalChanging removes them from the
-		// one being replaced.
-		interval.Begin.Changed += VariableBeginChanged;
-		interval.End.Changed += VariableEndChanged;
+		// one being replaced. Null means no interval lies under the playhead.
+		if (interval != null)
+		{
+			interval.Begin.Changed += VariableBeginChanged;
+			interval.End.Changed += VariableEndChanged;
+		}
 
 		// Selecting the interval in the list should not also reset the playback interval, so
 		// ListSelectionChanged skips its work while this flag is set.

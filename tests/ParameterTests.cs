@@ -168,6 +168,7 @@ public class ParameterTests
 		var size = OpenOnSize();
 		Slider.Slider.Value = 0.75f;
 		Assert.Equal(3f, size.CurrentValue);
+		Assert.False(Slider.Mediator.IsValueOutsideCurrentRange());
 		Assert.Equal("3.000", Slider.CurrentValueInput.TextInput.Text);
 		Type(Slider.CurrentValueInput, "2");
 		Assert.Equal(0.5f, Slider.Slider.Value);
@@ -370,6 +371,14 @@ public class ParameterTests
 		Assert.Equal(0.24f, At(size, 7 + 21.5f / 30), 4);
 		looping.LoopingSelection.DropdownList.SelectedIndex = 2;
 		// Index 11 of the segment plays index 15 - 11.
+		Assert.Equal(0.16f, At(size, 7 + 11.5f / 30), 4);
+		// Without an edit target the loop inputs stay shown; what is entered there changes nothing.
+		var target = EditTargetManager.Instance.EditTarget.Value;
+		EditTargetManager.Instance.EditTarget.Value = null;
+		Assert.True(looping.LoopLengthInput.TextInput.IsVisible);
+		Type(looping.LoopLengthInput, "1");
+		looping.LoopingSelection.DropdownList.SelectedIndex = 1;
+		EditTargetManager.Instance.EditTarget.Value = target;
 		Assert.Equal(0.16f, At(size, 7 + 11.5f / 30), 4);
 		var reloaded = SaveAndReload().Brushes.First().Size;
 		Assert.Equal(0.5f, ((FloatVariable)reloaded.Composite.GetVariableAt(8)).GetLoopLength());
