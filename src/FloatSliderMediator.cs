@@ -18,6 +18,14 @@ public class FloatSliderMediator : ISliderMediator
     
     public event Notification<float> SliderRawValueChanged;
     public event Notification<float> VariableValueChanged;
+
+    /// <summary>
+    /// Stops following the connector, once the slider has moved on to another mediator.
+    /// </summary>
+    public void Release()
+    {
+        _connector.ValueChanged -= InvokeVariableValueChanged;
+    }
     
     public IFloatInterval GetMaxPresentationInterval()
     {

@@ -14,4 +14,5 @@ public interface ISliderMediator {
 	bool IsValueOutsideCurrentRange();
 	void UpdateCurrentPresentationRange(float presentationMin, float presentationMax);
 	void UpdateCurrentRawRange();
+	void Release();
 }

@@ -14,6 +14,12 @@ public class MouseClickPrinter : MonoBehaviour
 		MouseInputSource.Instance.MouseUp += MouseUp;
 	}
 
+	public void OnDestroy()
+	{
+		MouseInputSource.Instance.MouseDown -= MouseDown;
+		MouseInputSource.Instance.MouseUp -= MouseUp;
+	}
+
 	void MouseUp(MouseClickData data)
 	{
 		AddMessage("Up " + data.Button + GetPosition(data));

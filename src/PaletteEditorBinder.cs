@@ -33,8 +33,10 @@ public class PaletteEditorBinder : RecorderEditorBinder<PaletteConnector, Palett
 
 	protected override void BeginShowVariable() {
 		// Set before subscribing, so the list already matches the connector when the first change
-		// arrives.
+		// arrives. Suppressed like UpdateSelectedPalette, so the connector's value is not recorded.
+		_suppressSelectedPaletteChanged = true;
 		_selectedPalette.Value = ActiveConnector.CurrentValue;
+		_suppressSelectedPaletteChanged = false;
 		ActiveConnector.ValueChanged += UpdateSelectedPalette;
 		UpdateSelectedPalette(ActiveConnector.CurrentValue);
 	}

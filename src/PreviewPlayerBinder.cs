@@ -82,9 +82,12 @@ public class PreviewPlayerBinder : BinderBase
 	{
 		base.Shown();
 		// Track events are handled only while the preview is shown and are detached again in
-		// Hidden.
+		// Hidden, together with the loaded track's material handler.
 		TrackPlayer.Loading += TrackLoading;
 		TrackPlayer.Unloading += TrackUnloading;
+		if (TrackPlayer.Track != null) {
+			TrackLoading(TrackPlayer.Track);
+		}
 	}
 	
 	private Resolution GetResolution()
@@ -98,6 +101,9 @@ public class PreviewPlayerBinder : BinderBase
 		base.Hidden();
 		TrackPlayer.Loading -= TrackLoading;
 		TrackPlayer.Unloading -= TrackUnloading;
+		if (TrackPlayer.Track != null) {
+			TrackUnloading(TrackPlayer.Track);
+		}
 	}
 	
 	private void TrackLoading(TrackModel track)

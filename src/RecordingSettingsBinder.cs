@@ -45,7 +45,7 @@ public class RecordingSettingsBinder : EditorBinder
 		IsEditing.Changed += UpdateRecordingOverlayVisible;
 		// Same initial push for the overlay, since IsEditing may have changed before Initialize
 		// ran.
-		UpdateRecordingOverlayVisible(false);
+		UpdateRecordingOverlayVisible(IsEditing.Value);
 
 		// setup event handlers
 		AddVariableButton.Click += AddVariableClicked;

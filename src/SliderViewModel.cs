@@ -105,7 +105,8 @@ public class SliderViewModel
     }
 
     /// <summary>
-    /// Swapping the mediator unhooks the old one first so its changes no longer reach this model.
+    /// Swapping the mediator unhooks and releases the old one first so its changes no longer reach
+    /// this model.
     /// </summary>
     public ISliderMediator Mediator
     {
@@ -115,6 +116,7 @@ public class SliderViewModel
             if (_mediator != null)
             {
                 _mediator.VariableValueChanged -= VariableValueChanged;
+                _mediator.Release();
                 _intervalMinValidator.Connector = null;
                 _intervalMaxValidator.Connector = null;
             }
