@@ -70,9 +70,15 @@ public class EditorStateManager : SingletonDependency<EditorStateManager>  {
     public void RemoveBrush () {
         if (SelectedBrush != null) {
             var brushIndex = Track.Brushes.IndexOf(SelectedBrush);
+            // BrushRemoved hands the removed brush's edit target to the first brush; it goes to the
+            // next brush instead, or to none when that brush lacks it.
+            var editTargetName = BrushContainsSelectedEditTarget(SelectedBrush) ? EditTarget.GetName() : null;
 
             Track.Brushes.Remove(SelectedBrush);
             SelectedBrush = GetNextBrush(brushIndex);
+            if (editTargetName != null) {
+                EditTarget = SelectedBrush != null && SelectedBrush.Group.EditTargetExists(editTargetName) ? SelectedBrush.Group.GetEditTargetByName(editTargetName) : null;
+            }
         }
     }
 

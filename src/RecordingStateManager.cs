@@ -192,7 +192,9 @@ public class RecordingStateManager : SingletonDependency<RecordingStateManager>
     
     private void BeginConstantMode()
     {
-        ActiveEditor.EditConstant();
+        // The C key can toggle constant mode while no editor is active.
+        if (ActiveEditor != null)
+            ActiveEditor.EditConstant();
     }
     
     private void BeginSampledMode()

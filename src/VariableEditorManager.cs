@@ -95,6 +95,6 @@ public class VariableEditorManager : SingletonDependency<VariableEditorManager>
     
     public bool EditorExists(IConnector connector)
     {
-        return _editors.ContainsKey(connector.GetType());
+        return _editors.ContainsKey(connector.GetEditorKey());
     }
 }

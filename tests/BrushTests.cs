@@ -102,6 +102,19 @@ public class BrushTests
 		Assert.Empty(Instances("Brush"));
 		Assert.False(track.GroupExists("Brush"));
 		Assert.Equal(1001, Instances("Brush 2").Single().sharedMaterial.renderQueue);
+
+		// Smoothing on the middle of two smooth airbrushes and an airbrush: deleting the middle one
+		// selects the airbrush, which has no Smoothing, and leaves no edit target on the first brush.
+		ChangeType("Smooth Airbrush");
+		List.AddBrushButton.PerformClick();
+		ChangeType("Smooth Airbrush");
+		var middle = Selected;
+		List.AddBrushButton.PerformClick();
+		Rows.First(row => Label(row) == middle.Name).Control.PerformClick();
+		SelectConnector(middle.Name, "Smoothing");
+		List.DeleteBrushButton.PerformClick();
+		Assert.Same(track.Brushes[1], Selected);
+		Assert.Null(EditTarget);
 		Assert.Equal("", TestScene.Errors.ToString());
 	}
 
@@ -330,6 +343,7 @@ public class BrushTests
 		Assert.Same(UiScene.Find<StringEditorBinder>(), VariableEditorManager.Instance.ActiveEditor.Value);
 		tabs.SelectedIndex = 2;
 		Assert.Same(track.OutputEditTarget, EditTarget);
+		Assert.True(VariableEditorManager.Instance.EditorExists(track.OutputMaterial));
 		Assert.Equal(new[] { "Ducky", "2nd Order Nova", "Palette" }, UiScene.Find<StringEditorBinder>().TextureSelection.DropdownList.Items);
 		tabs.SelectedIndex = 0;
 		Assert.Same(track.Brushes[0].StrokeEditTarget, EditTarget);

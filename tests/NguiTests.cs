@@ -268,6 +268,11 @@ public class NguiTests
 		Assert.True(state.IsEditingConstant.Value);
 		Assert.False(state.IsEditingSampled.Value);
 		Assert.Equal("Active", view.ConstantButton.GetComponent<UILabel>().text);
+		// With the only brush deleted no editor is active; C still toggles the mode.
+		UiScene.Find<BrushesListBinder>().DeleteBrushButton.PerformClick();
+		Assert.Null(VariableEditorManager.Instance.ActiveEditor.Value);
+		Press(KeyCode.C);
+		Assert.True(state.IsEditingConstant.Value);
 		PanelManager.Instance.ShowCreateView();
 		Press(KeyCode.S);
 		Assert.False(state.IsEditingSampled.Value);
