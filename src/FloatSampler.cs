@@ -25,7 +25,7 @@ public class Interpolator
 public class FloatSampler : Sampler<float>
 {
     private ZoomTransform _transform;
-    private readonly Interpolator _interpolator = new Interpolator();
+    private readonly Interpolator _interpolator = new Interpolator { Interpolation = InterpolationMode.Linear };
     
     public InterpolationMode Interpolation
     {
@@ -52,6 +52,6 @@ public class FloatSampler : Sampler<float>
             return _transform.RelativeToRaw(unitProgress);
         }
         else
-            return MathUtility.InterpolateLinear(unitProgress, previous.Value, next.Value);
+            return _interpolator.Interpolate(unitProgress, previous.Value, next.Value);
     }
 }

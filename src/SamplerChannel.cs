@@ -268,8 +268,9 @@ public class SamplerChannel<DataType> : ISamplerChannel
    {
       int index = BeatsToIndex(position);
       Keypoint<DataType> sample = _sampler.GetKeypointBeforeOrAt(index);
-      // A found keypoint at index zero is kept, since it holds the starting value.
-      if (sample.Index > 0)
+      // A found keypoint at index zero is kept, since it holds the starting value; none found
+      // leaves the channel as it is.
+      if (sample != null && sample.Index > 0)
       {
          _sampler.Keypoints.Remove(sample);
       }

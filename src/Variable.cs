@@ -71,8 +71,8 @@ public abstract class Variable<DataType> : VariableBase<DataType>, IRefreshable,
 
    public float GetLoopLength()
    {
-      // Throws if the transform does not loop.
-      return (ProgressTransform as LoopingProgressTransformBase).LoopLength;
+      // A linear transform reports the default loop length.
+      return ProgressTransform.GetLoopLength();
    }
 
    /// <summary>

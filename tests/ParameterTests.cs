@@ -382,6 +382,7 @@ public class ParameterTests
 		Assert.Equal(0.16f, At(size, 7 + 11.5f / 30), 4);
 		var reloaded = SaveAndReload().Brushes.First().Size;
 		Assert.Equal(0.5f, ((FloatVariable)reloaded.Composite.GetVariableAt(8)).GetLoopLength());
+		Assert.Equal(Variable<float>.DefaultLoopLength, ((FloatVariable)reloaded.Composite.GetFirstVariable()).GetLoopLength());
 		Assert.Equal(0.16f, At(reloaded, 7 + 11.5f / 30), 4);
 		NoErrors();
 	}
@@ -509,6 +510,13 @@ public class ParameterTests
 		var visible = new BoolComposite(true);
 		((BoolVariable)visible.GetFirstVariable()).SetValueAtIndex(10, false);
 		Assert.Equal(new[] { true, true, false }, new[] { 0, 9, 10 }.Select(index => visible.GetValueAtIndex(index)));
+		var discrete = new FloatSampler { Interpolation = InterpolationMode.Discrete };
+		discrete.AddKeypoint(0, 1);
+		discrete.AddKeypoint(30, 3);
+		Assert.Equal(new[] { 1f, 1f, 3f }, new[] { 15, 29, 30 }.Select(index => discrete.GetValueAt(index)));
+		var empty = new SamplerChannel<float>();
+		empty.RemoveSampleBeforeOrAt(1);
+		Assert.True(empty.IsEmpty());
 	}
 
 	[Fact]
