@@ -49,10 +49,12 @@ public class FloatVariable : SampledVariable<float, FloatVariable>
             if(FloatConnector != null && FloatConnector.Exponential)
             {
                 // The sampler picks up an exponential connector's ZoomTransform when the connector
-                // is assigned. A non-exponential connector leaves any earlier transform in place.
+                // is assigned. A non-exponential connector or none removes an earlier transform.
                 FloatSamplerChannel samplerChannel = (FloatSamplerChannel)(Values);
                 samplerChannel.SetTransform(FloatConnector.Transform);
             }
+            else
+                ((FloatSamplerChannel)Values).SetTransform(null);
         }
     }
     

@@ -42,7 +42,7 @@ public static class TimeConverter {
 
     public static int BeatsToIndexRoundUp (float beats) {
         if (beats == 0) return 0;
-        return Mathf.CeilToInt(BeatsToSeconds(beats) / SamplingInterval);
+        return Mathf.CeilToInt(BeatsToSeconds(beats) / SamplingInterval - 0.00005f);
     }
 
     public static int SecondsToIndex (float seconds) {
