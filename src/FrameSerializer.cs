@@ -76,6 +76,7 @@ public class FrameSerializer
 		{
 			CreateWorkerThread();
 		}
+		_stopwatch.Reset();
 		_stopwatch.Start();
 		return _frameQueue;
 	}
@@ -192,16 +193,28 @@ public class FrameSerializer
 				var frameData = _frameQueue.DequeueFrame();
 				if (frameData != null)
 				{
-					SaveFrameToFile(frameData);
+					// A frame that cannot be saved is logged and skipped, so the worker keeps draining
+					// the queue.
+					try
+					{
+						SaveFrameToFile(frameData);
+					}
+					catch (Exception ex)
+					{
+						DebugUtility.LogException(ex);
+					}
 				}
 				// Yields the thread so that busy polling on an empty queue does not hold the CPU.
 				Thread.Sleep(0);
 			}
-			Interlocked.Decrement(ref _activeThreadsCount);
 		}
 		catch (Exception ex)
 		{
 			DebugUtility.LogException(ex);
+		}
+		finally
+		{
+			Interlocked.Decrement(ref _activeThreadsCount);
 		}
 	}
 

@@ -176,14 +176,19 @@ public class ExportTests : IDisposable
 	}
 
 	[Fact]
-	public void AFailedEncodeLetsTheNextExportRun()
+	public void AFailedFrameOrEncodeLetsTheNextExportRun()
 	{
 		StartWithTrack(1);
 		var path = Environment.GetEnvironmentVariable("PATH");
 		// Neither cmd.exe nor a desktop shell to open it with: starting the encoder throws.
 		Environment.SetEnvironmentVariable("PATH", _folder);
+		// A folder with the name of frame 25 keeps that frame from being saved; the others are.
+		var blocked = Path.Combine(_folder, FrameFileUtility.FrameIndexToFilename(25, ".png"));
+		Directory.CreateDirectory(blocked);
 		ExportVideo(32, 18, false);
 		Until(() => TestScene.Errors.ToString().Contains("Win32Exception"));
+		Assert.Equal(29, Frames(".png").Length);
+		Directory.Delete(blocked);
 		Environment.SetEnvironmentVariable("PATH", path);
 		Until(delegate
 		{
