@@ -18,8 +18,8 @@ public class HostFinder
     private const int SendPeriodMilliseconds = 1000;
 
     /// <summary>
-    /// Stays null if setup in the constructor fails; the send and receive paths then throw inside
-    /// their own handlers and only log.
+    /// Stays null or unbound if setup in the constructor fails; StartSendReceive then leaves
+    /// discovery off.
     /// </summary>
     private readonly Socket _socket;
     private readonly IPAddress _localIp;
@@ -132,6 +132,8 @@ public class HostFinder
 
     internal void Dispose()
     {
+        // Stops a running send timer, which would otherwise go on sending on the closed socket.
+        StopSendReceive();
         if (_socket != null)
         {
             _socket.Close();
@@ -145,6 +147,13 @@ public class HostFinder
     /// </summary>
     public void StartSendReceive()
     {
+        // Discovery stays off when the constructor could not bind the socket, e.g. the port is in
+        // use.
+        if (_socket == null || !_socket.IsBound)
+        {
+            return;
+        }
+
         _receiveMessages = true;
 
         StartReceive();
@@ -165,12 +174,15 @@ public class HostFinder
 
     /// <summary>
     /// Clears the flag first, so a receive already in flight is dropped and no new receive is
-    /// posted. Calling this without a prior start throws on the null timer.
+    /// posted. Without a running start there is no timer to dispose.
     /// </summary>
     public void StopSendReceive()
     {
         _receiveMessages = false;
-        _sendTimer.Dispose();
+        if (_sendTimer != null)
+        {
+            _sendTimer.Dispose();
+        }
         _sendTimer = null;
     }
 
