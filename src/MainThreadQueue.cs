@@ -16,12 +16,13 @@ public class MainThreadQueue : SingletonBehaviour<MainThreadQueue> {
 
 	public void Update() {
 		// Runs under the lock, so an Enqueue from another thread waits until the queue has been
-		// cleared.
+		// run. The callbacks are taken out first, so one that enqueues another runs it next frame.
 		lock (_queue) {
-			foreach (var work in _queue) {
+			var queue = _queue.ToArray();
+			_queue.Clear();
+			foreach (var work in queue) {
 				work();
 			}
-			_queue.Clear();
 		}
 	}
 

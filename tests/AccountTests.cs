@@ -59,6 +59,13 @@ public class AccountTests : IDisposable
 		Assert.Equal(1, view.LoginTabStrip.SelectedIndex);
 		Assert.Equal("", UiScene.Find<LoginBinder>().EmailTextbox.Text);
 		Assert.Equal("", TestScene.Errors.ToString());
+
+		// A callback on the main thread's queue, as the connection's, may queue another.
+		var ran = "";
+		MainThreadQueue.Instance.Enqueue(delegate { ran += "1"; MainThreadQueue.Instance.Enqueue(delegate { ran += "2"; }); });
+		TestScene.Frames(2);
+		Assert.Equal("12", ran);
+		Assert.Equal("", TestScene.Errors.ToString());
 	}
 
 	[Fact]
