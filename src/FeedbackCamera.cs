@@ -47,8 +47,10 @@ public class FeedbackCamera : CameraBase<FeedbackCamera>, IFeedbackCamera
 	public void OnDestroy()
 	{
 		// Detaches the render texture before the camera goes away so the camera keeps no reference
-		// to it.
+		// to it, then destroys both textures made in Start so their memory is freed.
 		GetCamera ().targetTexture = null;
+		Destroy (_cameraRenderTexture);
+		Destroy (_feedbackRenderTexture);
 	}
 
 	public static void GetRenderTextureSize(out int width, out int height)

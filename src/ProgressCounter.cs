@@ -55,7 +55,8 @@ public class ProgressCounter
     {
         // Fraction left: at progress 6.5 with end 8 and length 3 this gives 0.5.
         var progress = (_endProgress - CurrentProgress) / _length;
-        if (progress <= 0f)
+        // Above 1 progress has jumped back, as at a wrap, whose change comes before the wrap event.
+        if (progress <= 0f || progress > 1f)
         {
             CompleteCounting();
         }

@@ -41,7 +41,7 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
         currentState.FeedbackMaterial.Changed += new Notification<FeedbackMaterialModel>(this.UpdateFeedbackMaterial);
         this.UpdateFeedbackMaterial(currentState.FeedbackMaterial.Value);
         this.UpdateColoringMaterial(currentState.OutputMaterial.Value);
-        // These FeedbackGroup handlers are added here but never removed in TrackUnloading.
+        // These FeedbackGroup handlers are removed again in TrackUnloading.
         track.FeedbackGroup.EdgeDistance.ValueChanged += new Notification<float>(this.EdgeDistanceChanged);
         track.FeedbackGroup.BackgroundColorOffset.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
         track.FeedbackGroup.BackgroundPalette.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
@@ -74,6 +74,10 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
         TrackStateModel currentState = track.CurrentState;
         currentState.OutputMaterial.Changed -= new Notification<ColoringMaterialModel>(this.UpdateColoringMaterial);
         currentState.FeedbackMaterial.Changed -= new Notification<FeedbackMaterialModel>(this.UpdateFeedbackMaterial);
+        track.FeedbackGroup.EdgeDistance.ValueChanged -= new Notification<float>(this.EdgeDistanceChanged);
+        track.FeedbackGroup.BackgroundColorOffset.ValueChanged -= new Notification<float>(this.BackgroundColorChanged);
+        track.FeedbackGroup.BackgroundPalette.ValueChanged -= new Notification<float>(this.BackgroundColorChanged);
+        track.FeedbackGroup.BackgroundIterations.ValueChanged -= new Notification<float>(this.BackgroundColorChanged);
     }
     private void UpdateColoringMaterial(ColoringMaterialModel material)
     {
