@@ -11,7 +11,7 @@ public class ApiTester : MonoBehaviour
     public string DisplayName = "Testi Testinen";
     public void Awake()
     {
-        IndexedSingletonDependency<LoginController, LoginController>.Instance.IsConnectedChanged += new Notification<bool>(this.IsConnectedChanged);
+        LoginController.Instance.IsConnectedChanged += new Notification<bool>(this.IsConnectedChanged);
     }
     /// <summary>
     /// Subscribed in Awake: the display-name check runs once the connection is up.
@@ -26,7 +26,7 @@ public class ApiTester : MonoBehaviour
     }
     public void Start()
     {
-        IndexedSingletonDependency<MailChimpController, MailChimpController>.Instance.SubscribeToUpdates("test.user@mail.example");
+        MailChimpController.Instance.SubscribeToUpdates("test.user@mail.example");
     }
     private void BeginValidateDisplayNameAvailable()
     {

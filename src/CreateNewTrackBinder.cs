@@ -42,7 +42,7 @@ public class CreateNewTrackBinder : BinderBase
         base.Initialize();
         
         _soundtrackListMediator = new SoundtracksListMediator();
-        _soundtrackListMediator.SetSourceCollection(IndexedSingletonDependency<RemoteSoundtrackRepository, RemoteSoundtrackRepository>.Instance.LoadedAssets);
+        _soundtrackListMediator.SetSourceCollection(RemoteSoundtrackRepository.Instance.LoadedAssets);
         // The true argument allows a null selection, which means no soundtrack. The empty list
         // entry offers that choice.
         _selectedSoundtrack = new ObservableReference<SoundtrackModel>(true);
@@ -97,7 +97,7 @@ public class CreateNewTrackBinder : BinderBase
             newTrackModel.Metadata.BeatsPerMinute = 60;
         }
         
-        IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Stop();
-        IndexedSingletonBehaviour<TrackLoadingDialog, TrackLoadingDialog>.Instance.ShowLoadingNewTrack(newTrackModel);
+        TrackPlayer.Instance.Stop();
+        TrackLoadingDialog.Instance.ShowLoadingNewTrack(newTrackModel);
     }
 }

@@ -31,7 +31,7 @@ public class FriendSettingsBinderModel
 {
     public FriendSettingsBinderModel()
     {
-        FriendsListMediator.SetSourceCollection(IndexedSingletonDependency<UsersController, UsersController>.Instance.Friends);
+        FriendsListMediator.SetSourceCollection(UsersController.Instance.Friends);
         FriendsListMediator.SetSelectionObservable(SelectedFriendObservable);
         
         SharedToListMediator.SetSourceCollection(_sharedToUsers);
@@ -50,12 +50,12 @@ public class FriendSettingsBinderModel
 
     protected static TrackPlayer TrackPlayer
     {
-        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance; }
+        get { return TrackPlayer.Instance; }
     }
 
     protected static TrackModel Track
     {
-        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track; }
+        get { return TrackPlayer.Instance.Track; }
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class FriendSettingsBinderModel
     /// </summary>
     private void TrackLoaded(TrackModel track)
     {
-        var users = track.Metadata.SharedTo.Select(id => IndexedSingletonDependency<UsersController, UsersController>.Instance.Users[id]);
+        var users = track.Metadata.SharedTo.Select(id => UsersController.Instance.Users[id]);
         
         _sharedToUsers.AddRange(users);
     }
@@ -142,7 +142,7 @@ public class FriendSettingsBinderModel
     
     private static UsersController UsersController
     {
-        get { return IndexedSingletonDependency<UsersController, UsersController>.Instance; }
+        get { return UsersController.Instance; }
     }
 }
 
@@ -189,7 +189,7 @@ public class FriendSettingsBinder : EditorBinder
     /// </summary>
     private void AddFriendFailed()
     {
-        IndexedSingletonBehaviour<OkDialog, OkDialog>.Instance.ShowOkDialog("User Not Found",
+        OkDialog.Instance.ShowOkDialog("User Not Found",
                                                                               "Failed to find user " +
                                                                               _viewModel.DisplayNameInputObservable.Value +
                                                                               ".");

@@ -9,6 +9,6 @@ public class InboxTracksListBinder : TrackIdsListBinder
     
     protected override ObservableList<TrackMetadata> TrackIdList
     {
-        get { return IndexedSingletonDependency<RemoteTracksRepository, RemoteTracksRepository>.Instance.InboxTracks; }
+        get { return RemoteTracksRepository.Instance.InboxTracks; }
     }
 }

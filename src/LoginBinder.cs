@@ -42,7 +42,7 @@ public class LoginBinder : LoginBinderBase {
 		// Options are stored only once validation has passed, right before the login call.
 		UserInfo.RememberMe = RememberMeCheckbox.IsChecked;
 		UserInfo.AutoLogin = AutoSignInCheckbox.IsChecked;
-		IndexedSingletonDependency<LoginController>.Instance.LogIn(LoginSuccess, LoginFailed);
+		LoginController.Instance.LogIn(LoginSuccess, LoginFailed);
 	}
 
 	/// <summary>

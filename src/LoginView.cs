@@ -54,6 +54,6 @@ public class LoginView : ViewBase {
 	public void LoginProceed() {
 		// The dialog is made visible again so the form is back the next time this view opens.
 		SetLoginDialogVisible(true);
-		IndexedSingletonDependency<ViewManager>.Instance.ShowTracksView();
+		ViewManager.Instance.ShowTracksView();
 	}
 }

@@ -15,7 +15,7 @@ public class MailChimpController : SingletonDependency<MailChimpController> {
 	public void SubscribeToUpdates(string email) {
 		// Run as a coroutine on MainThreadQueue, because WWW must be driven from Unity's main
 		// thread.
-		IndexedSingletonBehaviour<MainThreadQueue>.Instance.Enqueue(BeginSubscribe(email));
+		MainThreadQueue.Instance.Enqueue(BeginSubscribe(email));
 	}
 
 	private IEnumerator BeginSubscribe(string email) {

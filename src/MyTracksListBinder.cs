@@ -9,6 +9,6 @@ public class MyTracksListBinder : TrackIdsListBinder
 
     protected override ObservableList<TrackMetadata> TrackIdList
     {
-        get { return IndexedSingletonDependency<RemoteTracksRepository, RemoteTracksRepository>.Instance.MyTracks; }
+        get { return RemoteTracksRepository.Instance.MyTracks; }
     }
 }

@@ -9,6 +9,6 @@ public class PublicTracksListBinder : TrackIdsListBinder
     
     protected override ObservableList<TrackMetadata> TrackIdList
     {
-        get { return IndexedSingletonDependency<RemoteTracksRepository, RemoteTracksRepository>.Instance.PublicTracks; }
+        get { return RemoteTracksRepository.Instance.PublicTracks; }
     }
 }

@@ -32,7 +32,7 @@ public class SignUpBinder : LoginBinderBase {
 		DebugUtility.Assert(Password == RepeatPassword);
 		UserInfo.DisplayName = DisplayName;
 		UserInfo.RememberMe = RememberMe;
-		IndexedSingletonDependency<LoginController>.Instance.SignUpNewUser(Email, Password, DisplayName,
+		LoginController.Instance.SignUpNewUser(Email, Password, DisplayName,
 			LoginSuccess, LoginFailed);
 	}
 
@@ -75,7 +75,7 @@ public class SignUpBinder : LoginBinderBase {
 		// Subscribes only after a successful sign-up, with the email UserInfo stored during
 		// validation.
 		if (SubscribeNotifications) {
-			IndexedSingletonDependency<MailChimpController>.Instance.SubscribeToUpdates(UserInfo.Email);
+			MailChimpController.Instance.SubscribeToUpdates(UserInfo.Email);
 		}
 	}
 

@@ -11,7 +11,7 @@ public class TrackMaterialCollection
         _track = track;
     }
 
-    private static MaterialModelMapper Materials { get { return IndexedSingletonDependency<MaterialModelMapper, MaterialModelMapper>.Instance; } }
+    private static MaterialModelMapper Materials { get { return MaterialModelMapper.Instance; } }
 
     /// <summary>
     /// Materials are keyed by name, so one model is shared per name and created lazily.

@@ -7,23 +7,23 @@ public class TrackStorageTester : MonoBehaviour
 {
     public void Awake()
     {
-        IndexedSingletonDependency<LoginController, LoginController>.Instance.IsConnectedChanged += new Notification<bool>(this.Connected);
+        LoginController.Instance.IsConnectedChanged += new Notification<bool>(this.Connected);
     }
     private void Connected(bool value)
     {
         // Login is attempted only when the connection comes up, not when it drops.
         if (value)
         {
-            IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.Email = "test.user@mail.example";
-            IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.Password = "PASSWORD_PLACEHOLDER";
+            LoginController.Instance.UserInfo.Email = "test.user@mail.example";
+            LoginController.Instance.UserInfo.Password = "PASSWORD_PLACEHOLDER";
             // SaveTrack runs after login succeeds.
-            IndexedSingletonDependency<LoginController, LoginController>.Instance.LogIn(new Notification(this.SaveTrack), null);
+            LoginController.Instance.LogIn(new Notification(this.SaveTrack), null);
         }
     }
     private void SaveTrack()
     {
         TrackModel track = TrackModel.CreateWithBrush();
-        track.Metadata = new TrackMetadata(IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo.UserId, "Storage Test");
-        IndexedSingletonDependency<RemoteTracksRepository, RemoteTracksRepository>.Instance.OverwriteTrackVersion(track, null, null);
+        track.Metadata = new TrackMetadata(LoginController.Instance.UserInfo.UserId, "Storage Test");
+        RemoteTracksRepository.Instance.OverwriteTrackVersion(track, null, null);
     }
 }

@@ -11,7 +11,7 @@ public class UserSettings {
     const string HasLoggedInKey = "HasLoggedIn";
 
     protected static TrackPlayer TrackPlayer {
-        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance; }
+        get { return TrackPlayer.Instance; }
     }
 
     protected static TrackModel Track {
@@ -27,7 +27,7 @@ public class UserSettings {
     }
 
     static UserInfo UserInfo {
-        get { return IndexedSingletonDependency<LoginController, LoginController>.Instance.UserInfo; }
+        get { return LoginController.Instance.UserInfo; }
     }
 
     public static void Save () {
