@@ -11,7 +11,7 @@ public class ApiTester : MonoBehaviour
     public string DisplayName = "Testi Testinen";
     public void Awake()
     {
-        LoginController.Instance.IsConnectedChanged += new Notification<bool>(this.IsConnectedChanged);
+        LoginController.Instance.IsConnectedChanged += IsConnectedChanged;
     }
     /// <summary>
     /// Subscribed in Awake: the display-name check runs once the connection is up.
@@ -21,7 +21,7 @@ public class ApiTester : MonoBehaviour
         DebugUtility.LogDebug("IsConnectedChanged " + isConnected);
         if (isConnected)
         {
-            this.BeginValidateDisplayNameAvailable();
+            BeginValidateDisplayNameAvailable();
         }
     }
     public void Start()
@@ -33,8 +33,8 @@ public class ApiTester : MonoBehaviour
         // The event's parameters and response are printed only for inspection; nothing else is
         // done with the result.
         GameSparksSender logEventRequest = GameSparksApi.logEventRequest("IsDisplayNameAvailable");
-        logEventRequest.addParameter("displayName", this.DisplayName);
-        logEventRequest.sendAsync(new Action<IDictionary<string, object>>(this.ValidateDisplayNameAvailableCallback));
+        logEventRequest.addParameter("displayName", DisplayName);
+        logEventRequest.sendAsync(ValidateDisplayNameAvailableCallback);
     }
     private void ValidateDisplayNameAvailableCallback(IDictionary<string, object> response)
     {

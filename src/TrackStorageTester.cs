@@ -7,7 +7,7 @@ public class TrackStorageTester : MonoBehaviour
 {
     public void Awake()
     {
-        LoginController.Instance.IsConnectedChanged += new Notification<bool>(this.Connected);
+        LoginController.Instance.IsConnectedChanged += Connected;
     }
     private void Connected(bool value)
     {
@@ -17,7 +17,7 @@ public class TrackStorageTester : MonoBehaviour
             LoginController.Instance.UserInfo.Email = "test.user@mail.example";
             LoginController.Instance.UserInfo.Password = "PASSWORD_PLACEHOLDER";
             // SaveTrack runs after login succeeds.
-            LoginController.Instance.LogIn(new Notification(this.SaveTrack), null);
+            LoginController.Instance.LogIn(SaveTrack, null);
         }
     }
     private void SaveTrack()
