@@ -72,7 +72,7 @@ public class CreateNewTrackBinder : BinderBase
     {
         base.Shown();
         _nameObservable.Value = "My Track";
-        _lengthObservable.Value = 32.0f;
+        _lengthObservable.Value = TrackModel.DefaultLength;
     }
     
     /// <summary>
@@ -94,7 +94,7 @@ public class CreateNewTrackBinder : BinderBase
         else
         { 
             // Without a soundtrack the tempo defaults to 60 beats per minute.
-            newTrackModel.Metadata.BeatsPerMinute = 60;
+            newTrackModel.Metadata.BeatsPerMinute = TrackModel.DefaultBeatsPerMinute;
         }
         
         TrackPlayer.Instance.Stop();

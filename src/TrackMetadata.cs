@@ -84,8 +84,8 @@ public class TrackMetadata : JsonSerializable, INamed, IAsset
 		this.CreatorId = creatorId;
 		Name.Value = name;
 		DateModified.Value = DateTime.Now;
-		BeatsPerMinute = 60;
-		LengthBeats.Value = 32;
+		BeatsPerMinute = TrackModel.DefaultBeatsPerMinute;
+		LengthBeats.Value = TrackModel.DefaultLength;
 	}
 
 	/// <summary>

@@ -70,7 +70,7 @@ public class TrackPropertiesBinderModel {
 		} else {
 		    tempTrack.Soundtrack = null;
 			tempTrack.Metadata.SoundtrackShortCode.Value = null;
-			tempTrack.Metadata.BeatsPerMinute = 60f;
+			tempTrack.Metadata.BeatsPerMinute = TrackModel.DefaultBeatsPerMinute;
 		}
 		TrackLoadingDialog.Instance.ShowLoadingNewTrack(tempTrack);
 	}
