@@ -15,21 +15,21 @@ public static class JsonMapUtility {
         if (!response.IsErrorSet()) {
             throw new InvalidOperationException("Error is not set");
         }
-        var control = response[ErrorKey] as IDictionary<string, object>;
-        return control[key] as string;
+        var errorData = response[ErrorKey] as IDictionary<string, object>;
+        return errorData[key] as string;
     }
 
     public static bool IsErrorSet (this IDictionary<string, object> response, string key, string value) {
         if (!response.IsErrorSet()) {
             return false;
         }
-        var control = response[ErrorKey] as IDictionary<string, object>;
-        if (control == null) {
+        var errorData = response[ErrorKey] as IDictionary<string, object>;
+        if (errorData == null) {
             return false;
         }
 
         object errorValue;
-        control.TryGetValue(key, out errorValue);
+        errorData.TryGetValue(key, out errorValue);
         var error = errorValue as string;
         return error == value;
     }
@@ -43,12 +43,12 @@ public static class JsonMapUtility {
         return SimpleJson.SimpleJson.DeserializeObject(json) as IDictionary<string, object>;
     }
 
-    public static string JsonMapToString (IDictionary<string, object> trackData) {
-        return SimpleJson.SimpleJson.SerializeObject(trackData);
+    public static string JsonMapToString (IDictionary<string, object> jsonMap) {
+        return SimpleJson.SimpleJson.SerializeObject(jsonMap);
     }
 
-    public static string JsonArrayToString (JsonArray trackData) {
-        return SimpleJson.SimpleJson.SerializeObject(trackData);
+    public static string JsonArrayToString (JsonArray jsonArray) {
+        return SimpleJson.SimpleJson.SerializeObject(jsonArray);
     }
 
     public static IDictionary<string, object> JsonStringToMap (string json) {
@@ -107,8 +107,8 @@ public static class JsonMapUtility {
     }
 
     public static DateTime ParseDateModified (long dateModified) {
-        var utc = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        var d = utc.AddMilliseconds(dateModified).ToLocalTime();
+        var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        var d = epoch.AddMilliseconds(dateModified).ToLocalTime();
         return d;
     }
 

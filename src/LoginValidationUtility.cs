@@ -16,8 +16,8 @@ public static class LoginValidationUtility {
 		return ValidateStringLength(password, 6, 20);
 	}
 
-	private static bool ValidateStringLength(string password, int min, int max) {
-		return !string.IsNullOrEmpty(password) && min <= password.Length && password.Length <= max;
+	private static bool ValidateStringLength(string value, int min, int max) {
+		return !string.IsNullOrEmpty(value) && min <= value.Length && value.Length <= max;
 	}
 
 	public static bool ValidateDisplayNameLength(string displayName) {
