@@ -11,10 +11,10 @@ public class TrackListItem : ScrollListItem<TrackMetadata> {
 	public override string GetSortKey() {
 		// Newer tracks give smaller differences, so an ascending string sort lists the most
 		// recently modified first.
-		long ticksToSubtract = MaxTicks - Item.DateModified.Value.Ticks;
+		long ticksBeforeMax = MaxTicks - Item.DateModified.Value.Ticks;
 		// Zero-padding to 19 digits makes string order match numeric order for non-negative
 		// differences.
-		return ticksToSubtract.ToString("D19", CultureInfo.InvariantCulture);
+		return ticksBeforeMax.ToString("D19", CultureInfo.InvariantCulture);
 	}
 
 }

@@ -11,7 +11,7 @@ public class TrackMaterialCollection
         _track = track;
     }
 
-    private static MaterialModelMapper Materials { get { return MaterialModelMapper.Instance; } }
+    private static MaterialModelMapper ModelMapper { get { return MaterialModelMapper.Instance; } }
 
     /// <summary>
     /// Materials are keyed by name, so one model is shared per name and created lazily.
@@ -30,7 +30,7 @@ public class TrackMaterialCollection
     {
         DebugUtility.Assert(!_materials.ContainsKey(materialName));
 
-        _materials[materialName] = Materials.CreateModel(materialName, _track);
+        _materials[materialName] = ModelMapper.CreateModel(materialName, _track);
     }
 
     public void ReleaseMaterial(string materialName)

@@ -110,7 +110,7 @@ public class TrackMetadata : JsonSerializable, INamed, IAsset
 
 	public static TrackMetadata[] LoadMetadataArray(SimpleJson.JsonArray dataArray)
 	{
-		var trackDataArray = new TrackMetadata[dataArray.Count];
+		var metadataArray = new TrackMetadata[dataArray.Count];
 		int i = 0;
 		foreach (IDictionary<string, object> entry in dataArray)
 		{
@@ -118,9 +118,9 @@ public class TrackMetadata : JsonSerializable, INamed, IAsset
 			// entry itself.
 			var metadataObject = entry["Metadata"] as IDictionary<string, object>;
 			var metadata = LoadFromJsonMap(metadataObject, JsonMapUtility.GetId(entry));
-			trackDataArray[i++] = metadata;
+			metadataArray[i++] = metadata;
 		}
-		return trackDataArray;
+		return metadataArray;
 	}
 
 	protected override object CreateDto()

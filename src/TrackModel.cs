@@ -65,10 +65,10 @@ public class TrackModel : JsonSerializable
 
         // The initial value of each composite's first variable selects the starting feedback and
         // output materials.
-        var basicVariable = (StringVariable)feedback.GetFirstVariable();
-        var checkerboardVariable = (StringVariable)output.GetFirstVariable();
-        CurrentState.FeedbackMaterial.Value = Materials.GetOrCreateFeedbackMaterial(basicVariable.GetInitialValue());
-        CurrentState.OutputMaterial.Value = Materials.GetOrCreateOutputMaterial(checkerboardVariable.GetInitialValue());
+        var feedbackVariable = (StringVariable)feedback.GetFirstVariable();
+        var outputVariable = (StringVariable)output.GetFirstVariable();
+        CurrentState.FeedbackMaterial.Value = Materials.GetOrCreateFeedbackMaterial(feedbackVariable.GetInitialValue());
+        CurrentState.OutputMaterial.Value = Materials.GetOrCreateOutputMaterial(outputVariable.GetInitialValue());
     }
 
     public static TrackModel Create()

@@ -38,7 +38,7 @@ public class TrackPropertiesBinder : EditorBinder {
 		TrackPlayer.Loaded += TrackLoaded;
 		TrackPlayer.Unloading += TrackUnloading;
 
-		SoundtracksListControl.SetMediator(_viewModel._soundtrackListMediator);
+		SoundtracksListControl.SetMediator(_viewModel.SoundtrackListMediator);
 		// Adds an empty entry to the soundtrack list, so "no soundtrack" can be chosen.
 		SoundtracksListControl.AddEmptySelection();
 

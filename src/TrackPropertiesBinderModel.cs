@@ -8,7 +8,7 @@ public class TrackPropertiesBinderModel {
 	public	readonly	TagsListMediator				TagsListMediator				= new TagsListMediator();	
 	public	readonly	StringObservableInputMediator	CommentsInputMediator			= new StringObservableInputMediator();
 	public	readonly	StringObservableInputMediator	NameInputMediator				= new StringObservableInputMediator();
-	public	readonly	SoundtracksListMediator			_soundtrackListMediator			= new SoundtracksListMediator();
+	public	readonly	SoundtracksListMediator			SoundtrackListMediator			= new SoundtracksListMediator();
 
 	/// <summary>
 	/// The selected soundtrack; null stands for the empty selection.
@@ -16,8 +16,8 @@ public class TrackPropertiesBinderModel {
 	private	readonly	Observable<SoundtrackModel>		_selectedSoundtrack				= new ObservableReference<SoundtrackModel>(true);
 
 	public TrackPropertiesBinderModel() {
-		_soundtrackListMediator.SetSourceCollection(RemoteSoundtrackRepository.Instance.LoadedAssets);
-		_soundtrackListMediator.SetSelectionObservable(_selectedSoundtrack);
+		SoundtrackListMediator.SetSourceCollection(RemoteSoundtrackRepository.Instance.LoadedAssets);
+		SoundtrackListMediator.SetSelectionObservable(_selectedSoundtrack);
 		TrackPlayer.Loaded += TrackLoaded;
 		TrackPlayer.Unloading += TrackUnloading;
 	}
@@ -58,21 +58,21 @@ public class TrackPropertiesBinderModel {
 		DebugUtility.Assert(Track != null);
 
 		// Kept in a local because setting TrackPlayer.Track to null clears Track.
-		TrackModel tempTrack = Track;
+		TrackModel track = Track;
 
 		// Unloading first lets listeners run their unload handlers before the metadata changes.
 		TrackPlayer.Track = null;
 		if (_selectedSoundtrack.Value != null) {
-			tempTrack.Soundtrack = _selectedSoundtrack.Value;
-			tempTrack.Metadata.SoundtrackShortCode.Value = _selectedSoundtrack.Value.ShortCode;
-			tempTrack.Metadata.BeatsPerMinute = _selectedSoundtrack.Value.Bpm;
-			tempTrack.Metadata.LengthBeats.Value = _selectedSoundtrack.Value.LengthBeats;
+			track.Soundtrack = _selectedSoundtrack.Value;
+			track.Metadata.SoundtrackShortCode.Value = _selectedSoundtrack.Value.ShortCode;
+			track.Metadata.BeatsPerMinute = _selectedSoundtrack.Value.Bpm;
+			track.Metadata.LengthBeats.Value = _selectedSoundtrack.Value.LengthBeats;
 		} else {
-		    tempTrack.Soundtrack = null;
-			tempTrack.Metadata.SoundtrackShortCode.Value = null;
-			tempTrack.Metadata.BeatsPerMinute = TrackModel.DefaultBeatsPerMinute;
+		    track.Soundtrack = null;
+			track.Metadata.SoundtrackShortCode.Value = null;
+			track.Metadata.BeatsPerMinute = TrackModel.DefaultBeatsPerMinute;
 		}
-		TrackLoadingDialog.Instance.ShowLoadingNewTrack(tempTrack);
+		TrackLoadingDialog.Instance.ShowLoadingNewTrack(track);
 	}
 
 	public void DeleteTrack() {
