@@ -108,8 +108,7 @@ public static class JsonMapUtility {
 
     public static DateTime ParseDateModified (long dateModified) {
         var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        var d = epoch.AddMilliseconds(dateModified).ToLocalTime();
-        return d;
+        return epoch.AddMilliseconds(dateModified).ToLocalTime();
     }
 
     public static DateTime ParseDateModifiedFromScriptData (this IDictionary<string, object> response) {

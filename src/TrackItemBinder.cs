@@ -107,8 +107,7 @@ public class TrackItemBinder : ListItemBinder {
 	/// </summary>
 	private void SharedTrackLoaded(TrackModel track) {
 		string userId = LoginController.Instance.UserInfo.UserId;
-		TrackMetadata newMetaData = track.Metadata.EditAsNew(userId);
-		track.Metadata = newMetaData;
+		track.Metadata = track.Metadata.EditAsNew(userId);
 	}
 
 	public void EditMyTrackClicked(dfControl control, dfMouseEventArgs mouseEvent) {

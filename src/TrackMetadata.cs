@@ -151,9 +151,7 @@ public class TrackMetadata : JsonSerializable, INamed, IAsset
 	public static TrackMetadata LoadFromText(string id, string json)
 	{
 		TrackMetadataDto metadataDto = JsonUtility.Deserialize<TrackMetadataDto>(json);
-		var metadata = new TrackMetadata(metadataDto, id);
-
-		return metadata;
+		return new TrackMetadata(metadataDto, id);
 	}
 
 	public string GetAssetId()

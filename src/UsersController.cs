@@ -88,8 +88,7 @@ public class UsersController : SingletonDependency<UsersController>
         IDictionary<string, object> response,
         string arrayKey)
     {
-        var result = DeserializeArray<UserModel>(response, arrayKey);
-        return result;
+        return DeserializeArray<UserModel>(response, arrayKey);
     }
 
     private static ItemType[] DeserializeArray<ItemType>(
@@ -98,8 +97,7 @@ public class UsersController : SingletonDependency<UsersController>
     {
         var scriptArray = (SimpleJson.JsonArray)JsonMapUtility.GetResponseScriptData(response, arrayKey);
         var json = JsonMapUtility.JsonArrayToString(scriptArray);
-        var items = JsonUtility.Deserialize<ItemType[]>(json);
-        return items;
+        return JsonUtility.Deserialize<ItemType[]>(json);
     }
 
     public void SaveNewFriend(string displayName, Notification failedHandler)
