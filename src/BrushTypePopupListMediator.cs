@@ -24,7 +24,7 @@ public class BrushTypePopupListMediator : IDropdownListMediator {
 		_brush = brush;
 		if (brush != null) {
 			// The brush type is shown by its display name; with no brush the selection is null.
-			string name = IndexedSingletonDependency<BrushTypeNameMapper>.Instance.TypeToName(brush.Type);
+			string name = BrushTypeNameMapper.Instance.TypeToName(brush.Type);
 			DelegateUtility.SafeInvoke(SelectionChanged, name);
 		} else {
 			DelegateUtility.SafeInvoke(SelectionChanged, null as string);
@@ -36,7 +36,7 @@ public class BrushTypePopupListMediator : IDropdownListMediator {
 
 	public string CurrentSelection {
 		get {
-			return _brush != null ? IndexedSingletonDependency<BrushTypeNameMapper>.Instance.TypeToName(_brush.Type) : null;
+			return _brush != null ? BrushTypeNameMapper.Instance.TypeToName(_brush.Type) : null;
 		}
 		set {
 			DebugUtility.Assert(Track != null);
@@ -45,7 +45,7 @@ public class BrushTypePopupListMediator : IDropdownListMediator {
 			var changed = Track.Brushes.ChangeBrushType(_brush, value);
 			// The group's values are refreshed so the new brush shows straight away.
 			changed.Group.RefreshCurrentValues();
-			IndexedSingletonDependency<SelectionManager>.Instance.SelectedBrush.Value = changed;
+			SelectionManager.Instance.SelectedBrush.Value = changed;
 		}
 	}
 
@@ -56,11 +56,11 @@ public class BrushTypePopupListMediator : IDropdownListMediator {
 		DebugUtility.Assert(Track != null);
 		var changed = Track.Brushes.ChangeBrushType(_brush, brushTypeName);
 		changed.Group.RefreshCurrentValues();
-		IndexedSingletonDependency<SelectionManager>.Instance.SelectedBrush.Value = changed;
+		SelectionManager.Instance.SelectedBrush.Value = changed;
 	}
 
 	public IEnumerable<string> GetItemNames() {
-		return IndexedSingletonDependency<BrushTypeNameMapper>.Instance.GetNames();
+		return BrushTypeNameMapper.Instance.GetNames();
 	}
 
 	public bool AllowEmptySelection() {

@@ -45,7 +45,7 @@ public class BrushesList : OrderableList<BrushModel>
 
     public BrushModel ChangeBrushType(BrushModel brush, string brushTypeName)
     {
-        return ChangeBrushType(brush, IndexedSingletonDependency<BrushTypeNameMapper, BrushTypeNameMapper>.Instance.NameToType(brushTypeName));
+        return ChangeBrushType(brush, BrushTypeNameMapper.Instance.NameToType(brushTypeName));
     }
 
     /// <summary>

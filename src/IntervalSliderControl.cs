@@ -227,7 +227,7 @@ public class IntervalSliderControl : MonoBehaviour
 	private float GetIntervalMax()
 	{
 		// Every beat and pixel conversion divides by this track length, so it must be above zero.
-		var track = IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track;
+		var track = TrackPlayer.Instance.Track;
 		return track.Metadata.LengthBeats.Value;
 	}
 

@@ -26,6 +26,6 @@ public class ColoringMaterialPopupListMediator : MaterialPopupListMediator
     /// </summary>
     public override System.Collections.Generic.IEnumerable<string> GetItemNames()
     {
-        return IndexedSingletonBehaviour<ColoringMaterialRepository, ColoringMaterialRepository>.Instance.GetAssetNames();
+        return ColoringMaterialRepository.Instance.GetAssetNames();
     }
 }

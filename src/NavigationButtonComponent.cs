@@ -14,6 +14,6 @@ public class NavigationButtonComponent : MonoBehaviour {
     }
 
     private void ButtonClicked() {
-        IndexedSingletonBehaviour<PanelManager>.Instance.ShowPanel(NavigationKey);
+        PanelManager.Instance.ShowPanel(NavigationKey);
     }
 }

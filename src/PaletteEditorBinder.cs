@@ -16,7 +16,7 @@ public class PaletteEditorBinder : RecorderEditorBinder<PaletteConnector, Palett
 		base.Initialize();
 
 		// Assumes the repository holds at least one palette: First() throws on an empty sequence.
-		var palettes = IndexedSingletonBehaviour<PaletteRepository>.Instance.GetAssetNames().ToArray();
+		var palettes = PaletteRepository.Instance.GetAssetNames().ToArray();
 
 		// Seeds the selection before the mediator is bound, so the list opens with a palette
 		// selected.

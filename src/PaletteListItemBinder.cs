@@ -11,7 +11,7 @@ public class PaletteListItemBinder : ListItemBinder {
 		var typedItem = (PaletteScrollListItem) item;
 		// The item text is a palette asset name, used as the repository key for its preview
 		// texture.
-		var texture = IndexedSingletonBehaviour<PaletteRepository>.Instance.GetAsset(typedItem.Item);
+		var texture = PaletteRepository.Instance.GetAsset(typedItem.Item);
 		TextureSprite.Texture = texture;
 	}
 }

@@ -29,7 +29,7 @@ public abstract class RecorderEditorBinder<ConnectorType, RecorderType> : Variab
 
 	protected static IFloatInterval PlaybackInterval {
 		get {
-			return IndexedSingletonDependency<ProgressProvider>.Instance.PlaybackInterval;
+			return ProgressProvider.Instance.PlaybackInterval;
 		}
 	}
 
@@ -51,6 +51,6 @@ public abstract class RecorderEditorBinder<ConnectorType, RecorderType> : Variab
 	
 	protected override IFloatInterval GetRecordingInterval() {
 		// The recording range is derived from the active connector's composite.
-		return IndexedSingletonDependency<EditorPlaybackManager>.Instance.GetRecordingPlaybackInterval(Composite);
+		return EditorPlaybackManager.Instance.GetRecordingPlaybackInterval(Composite);
 	}
 }

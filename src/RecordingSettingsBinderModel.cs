@@ -24,12 +24,12 @@ public class RecordingSettingsBinderModel
 
     private static EditTargetManager EditTargetManager
     {
-        get { return IndexedSingletonDependency<EditTargetManager, EditTargetManager>.Instance; }
+        get { return EditTargetManager.Instance; }
     }
 
     private static VariableEditorManager EditorManager
     {
-        get { return IndexedSingletonDependency<VariableEditorManager, VariableEditorManager>.Instance; }
+        get { return VariableEditorManager.Instance; }
     }
 
     private static IVariableEditor ActiveEditor
@@ -39,12 +39,12 @@ public class RecordingSettingsBinderModel
 
     private static RecordingStateManager RecordingState
     {
-        get { return IndexedSingletonDependency<RecordingStateManager, RecordingStateManager>.Instance; }
+        get { return RecordingStateManager.Instance; }
     }
 
     protected static IConnector SelectedConnector
     {
-        get { return IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance.SelectedConnector.Value; }
+        get { return SelectionManager.Instance.SelectedConnector.Value; }
     }
 
     private static ObservableFloatInterval PlaybackInterval
@@ -54,7 +54,7 @@ public class RecordingSettingsBinderModel
 
     private static EditorPlaybackManager PlaybackManager
     {
-        get { return IndexedSingletonDependency<EditorPlaybackManager, EditorPlaybackManager>.Instance; }
+        get { return EditorPlaybackManager.Instance; }
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class RecordingSettingsBinderModel
 
     private static int FrameIndex
     {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.GetFrameIndex(); }
+        get { return ProgressProvider.Instance.GetFrameIndex(); }
     }
 
     public void SelectPreviousKey()
@@ -204,11 +204,11 @@ public class RecordingSettingsBinderModel
     /// </summary>
     private void UpdateFrameIndexOnPlaybackInterval(int index)
     {
-        var playbackBeginIndex = IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.GetPlaybackBeginIndex();
-        var playbackEndIndex = IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.GetPlaybackEndIndex();
+        var playbackBeginIndex = ProgressProvider.Instance.GetPlaybackBeginIndex();
+        var playbackEndIndex = ProgressProvider.Instance.GetPlaybackEndIndex();
         if (playbackBeginIndex <= index && index <= playbackEndIndex)
         {
-            IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.FrameIndex.Value = index;
+            ProgressProvider.Instance.FrameIndex.Value = index;
         }
     }
 

@@ -5,7 +5,7 @@ public class SelectBrushConnectorButton : SelectConnectorButtonBase {
     public string ConnectorName;
 
     protected static SelectionManager SelectionManager {
-        get { return IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance; }
+        get { return SelectionManager.Instance; }
     }
     static BrushModel SelectedBrush {
         get { return SelectionManager.SelectedBrush.Value; }

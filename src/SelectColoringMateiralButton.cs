@@ -5,7 +5,7 @@ public class SelectColoringMateiralButton : SelectConnectorButtonBase {
 	}
 
     static ConnectorEditTarget OutputMaterialEditTarget {
-        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track.OutputEditTarget;}
+        get { return TrackPlayer.Instance.Track.OutputEditTarget;}
     }
 
     protected override void ButtonClicked () {

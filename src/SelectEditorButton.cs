@@ -1,16 +1,16 @@
 public abstract class SelectEditorButton : ColoredButtonControlBase {
 
     protected static EditTargetManager EditTargetManager {
-        get { return IndexedSingletonDependency<EditTargetManager, EditTargetManager>.Instance; }
+        get { return EditTargetManager.Instance; }
     }
 
     protected static VariableEditorManager EditorManager {
-        get { return IndexedSingletonDependency<VariableEditorManager, VariableEditorManager>.Instance; }
+        get { return VariableEditorManager.Instance; }
     }
 
     protected static IConnector SelectedConnector {
-        get { return IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance.SelectedConnector.Value; }
-        set { IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance.SelectedConnector.Value = value; }
+        get { return SelectionManager.Instance.SelectedConnector.Value; }
+        set { SelectionManager.Instance.SelectedConnector.Value = value; }
     }
 
     protected static InputEditTarget EditTarget {
@@ -19,7 +19,7 @@ public abstract class SelectEditorButton : ColoredButtonControlBase {
     }
 
     protected static TrackModel Track {
-        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track; }
+        get { return TrackPlayer.Instance.Track; }
     }
 
 

@@ -5,7 +5,7 @@ public class SelectFeedbackMateiralButton : SelectConnectorButtonBase {
 	}
 
     static ConnectorEditTarget FeedbackMaterialEditTarget {
-        get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track.FeedbackEditTarget;}
+        get { return TrackPlayer.Instance.Track.FeedbackEditTarget;}
     }
 
     protected override void ButtonClicked () {

@@ -16,7 +16,7 @@ public class SelectPositionEditorButton : SelectEditorButton {
     }
 
     protected override void ButtonClicked () {
-        var group = IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.Track.GetGroupByName(GroupName);
+        var group = TrackPlayer.Instance.Track.GetGroupByName(GroupName);
         EditTargetManager.EditTarget.Value = group.GetEditTargetByName(EditTargetName);
     }
 }

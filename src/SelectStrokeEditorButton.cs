@@ -12,7 +12,7 @@ public class SelectStrokeEditorButton : SelectEditorButton {
     }
 
     protected override void ButtonClicked () {
-        var selectedBrush = IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance.SelectedBrush.Value;
+        var selectedBrush = SelectionManager.Instance.SelectedBrush.Value;
         EditTargetManager.EditTarget.Value = selectedBrush.StrokeEditTarget;
     }
 

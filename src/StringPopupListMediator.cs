@@ -48,7 +48,7 @@ public class StringPopupListMediator<VariableType> : IDropdownListMediator
 
     public void SetCurrentSelection(string name)
     {
-        var time = IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.PlaybackInterval.GetBegin();
+        var time = ProgressProvider.Instance.PlaybackInterval.GetBegin();
         ((VariableType) _connector.Composite.GetVariableAt(time)).SetConstant(name);
     }
 

@@ -100,6 +100,6 @@ public class TextEditControl : MonoBehaviour
 
 		// Key commands stay off while editing, so keystrokes in the textbox are not also taken as
 		// commands.
-		IndexedSingletonBehaviour<KeyCommandController, KeyCommandController>.Instance.KeyCommandsEnabled = !isEditing;
+		KeyCommandController.Instance.KeyCommandsEnabled = !isEditing;
 	}
 }

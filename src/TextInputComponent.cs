@@ -17,7 +17,7 @@ public class TextInputComponent : RectangularComponent
     /// </summary>
     public void OnSelect(bool selected)
     {
-        IndexedSingletonBehaviour<KeyCommandController, KeyCommandController>.Instance.KeyCommandsEnabled = !selected;
+        KeyCommandController.Instance.KeyCommandsEnabled = !selected;
     }
     
     public void InitializeFloat(ITextInputMediator mediator)

@@ -90,7 +90,7 @@ public class TextInputControl : MonoBehaviour
 
 	private void SetIsEditing(bool isEditing)
 	{
-		IndexedSingletonBehaviour<KeyCommandController, KeyCommandController>.Instance.KeyCommandsEnabled = !isEditing;
+		KeyCommandController.Instance.KeyCommandsEnabled = !isEditing;
 	}
 
     public void SetInputEnabled(bool inputEnabled)
