@@ -77,8 +77,7 @@ public class DfGuiMouseInputSource : MonoBehaviour, IMouseInputSource {
 		var fromOriginX = Input.mousePosition.x - rectangle.x - xBlank;
 		var fromOriginY = Input.mousePosition.y - convertedYOrigin - yBlank;
 
-		var result = MathUtility.ScreenToRelativeCoordinates(fromOriginX, fromOriginY, renderWidth, renderHeight);
-		return result;
+		return MathUtility.ScreenToRelativeCoordinates(fromOriginX, fromOriginY, renderWidth, renderHeight);
 	}
 
 	public void Update() {

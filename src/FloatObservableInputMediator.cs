@@ -21,8 +21,7 @@ public class FloatObservableInputMediator : ObservableInputMediator<float>
     {
         // NaN never equals itself, so Equals is used here rather than == to detect the NaN
         // default.
-        var value = _scale.Equals(float.NaN) ? GuiUtility.FormatFloat(input) : GuiUtility.FormatFloat(input, Scale, 2);
-        return value;
+        return _scale.Equals(float.NaN) ? GuiUtility.FormatFloat(input) : GuiUtility.FormatFloat(input, Scale, 2);
     }
 
     protected override bool TextToValue(string text, out float result)

@@ -155,8 +155,7 @@ public class FloatSliderMediator : ISliderMediator
                 // A ZoomTransform is rescaled to the current interval before use, because
                 // FloatSampler may have rescaled the same transform between keypoints.
                 UpdateZoomTransform();
-                float relativePosition = _connector.Transform.RawToRelative(CurrentRawValue);
-                return relativePosition;
+                return _connector.Transform.RawToRelative(CurrentRawValue);
             }
             else
             {

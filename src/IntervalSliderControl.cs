@@ -339,8 +339,7 @@ public class IntervalSliderControl : MonoBehaviour
 		var exactBeats = GetIntervalMax() * relative;
 		var roundedBeats = Mathf.Round(exactBeats);
 		var roundedRelative = roundedBeats / GetIntervalMax();
-		var roundedPixels = RelativeToPixels(roundedRelative);
-		return roundedPixels;
+		return RelativeToPixels(roundedRelative);
 	}
 
 
@@ -380,8 +379,7 @@ public class IntervalSliderControl : MonoBehaviour
 		var xAbsolute = Mathf.Round(RoundToBeatPixels(xIndicate));
 		var xLocalCenter = xAbsolute - _absoluteToLocalOffset;
 		var center = (thumb == LeftThumb) ? _thumbWidth : 0;
-		var positon = new Vector3(xLocalCenter - center, thumb.Position.y);
-		thumb.Position = positon;
+		thumb.Position = new Vector3(xLocalCenter - center, thumb.Position.y);
 	}
 
 	/// <summary>

@@ -11,12 +11,10 @@ public class MousePositionConverter {
 	/// The x and y parameters are unused; the live Input.mousePosition is read instead.
 	/// </summary>
 	public Vector2D Convert(float x, float y) {
-		var result = MathUtility.ScreenToRelativeCoordinates(
+		return MathUtility.ScreenToRelativeCoordinates(
 			Input.mousePosition.x - OffsetX,
 			Input.mousePosition.y - OffsetY,
 			ScreenResolution.Width,
 			ScreenResolution.Height);
-
-		return result;
 	}
 }

@@ -11,7 +11,6 @@ public class PaletteListItemBinder : ListItemBinder {
 		var typedItem = (PaletteScrollListItem) item;
 		// The item text is a palette asset name, used as the repository key for its preview
 		// texture.
-		var texture = PaletteRepository.Instance.GetAsset(typedItem.Item);
-		TextureSprite.Texture = texture;
+		TextureSprite.Texture = PaletteRepository.Instance.GetAsset(typedItem.Item);
 	}
 }

@@ -211,8 +211,7 @@ public abstract class ScrollListMediator<ItemType> : IScrollListMediator
 	{
 		if (_itemsMap.Contains(item))
 		{
-			var listItem = _itemsMap[item];
-			return listItem;
+			return _itemsMap[item];
 		}
 
 		return null;

@@ -15,8 +15,7 @@ public class SelectBrushConnectorButton : SelectConnectorButtonBase {
         if (SelectedBrush == null || editTarget == null) {
             SetButtonState(false);
         }else {
-            var selectedBrush = SelectedBrush;
-            SetButtonState(editTarget.Owner == selectedBrush.Group &&
+            SetButtonState(editTarget.Owner == SelectedBrush.Group &&
                            editTarget.GetName() == ConnectorName);
         }
     }

@@ -85,10 +85,9 @@ public class TextEditControl : MonoBehaviour
 
 	private void UpdateText(string text)
 	{
-		string cleanedText = text;
-		TextInput.Text = cleanedText;
-		TextLabel.Text = cleanedText;
-		_mediator.CurrentText = cleanedText;
+		TextInput.Text = text;
+		TextLabel.Text = text;
+		_mediator.CurrentText = text;
 	}
 
 	private void SetIsEditing(bool isEditing)
