@@ -66,7 +66,7 @@ public class DfGuiMouseInputSource : MonoBehaviour, IMouseInputSource {
 		float renderWidth, renderHeight;
 		// Finds the 16:9 area letterboxed inside the panel; the blanks are the margins on each
 		// side.
-		MathUtility.FitRectangle(rectangle.width, rectangle.height, 16f / 9f, out renderWidth, out renderHeight);
+		MathUtility.FitRectangle(rectangle.width, rectangle.height, CameraController.TrackAspectRatio, out renderWidth, out renderHeight);
 		var xBlank = (rectangle.width - renderWidth) / 2;
 		var yBlank = (rectangle.height - renderHeight) / 2;
 
