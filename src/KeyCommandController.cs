@@ -13,10 +13,10 @@ public class KeyCommandController : SingletonBehaviour<KeyCommandController>
     {
         KeyCommandsEnabled = true;
 
-        AddKeyTrigger(KeyCode.Space, new Notification(Commands.TogglePlay));
+        AddKeyTrigger(KeyCode.Space, Commands.TogglePlay);
         // Save and revert fire only with Ctrl held (CheckInvokeTrigger reads RequireCtrl).
-        AddKeyTrigger(KeyCode.F5, true, new Notification(Commands.SaveChanges));
-        AddKeyTrigger(KeyCode.F9, true, new Notification(Commands.RevertChanges));
+        AddKeyTrigger(KeyCode.F5, true, Commands.SaveChanges);
+        AddKeyTrigger(KeyCode.F9, true, Commands.RevertChanges);
     }
 
     public void AddKeyTrigger(KeyCode key, Notification handler)
