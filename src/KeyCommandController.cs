@@ -24,11 +24,11 @@ public class KeyCommandController : SingletonBehaviour<KeyCommandController>
         AddKeyTrigger(key, false, handler);
     }
 
-    public void SetKeyTriggerEnabled(KeyCode key, bool isenabled)
+    public void SetKeyTriggerEnabled(KeyCode key, bool isEnabled)
     {
     	// First throws InvalidOperationException when no trigger has this key; with duplicates
     	// only the first one changes.
-    	_triggers.First (trigger => trigger.Key == key).Enabled = isenabled;
+    	_triggers.First (trigger => trigger.Key == key).Enabled = isEnabled;
     }
 
     private void AddKeyTrigger(KeyCode key, bool ctrl, Notification handler)

@@ -45,10 +45,10 @@ public class LabeledSliderControl : StepSliderControl
 		base.UpdateValue(value);
 
 		// Precision might be lost if the step size does not provide enough decimals
-		var roundedValaue = RoundToOneDecimal(value);
+		var roundedValue = RoundToOneDecimal(value);
 
-		CurrentIntegersLabel.Text = GuiUtility.FormatFloatIntegerPart(roundedValaue);
-		CurrentDecimalLabel.Text = GuiUtility.FormatFloatDecimalPart(roundedValaue);
+		CurrentIntegersLabel.Text = GuiUtility.FormatFloatIntegerPart(roundedValue);
+		CurrentDecimalLabel.Text = GuiUtility.FormatFloatDecimalPart(roundedValue);
 
 		// Formatting needs to be the same as above
 		var roundedRelativeValue = RoundToOneDecimal(value - _interval.GetBegin());

@@ -234,22 +234,22 @@ public class SliderViewModel
         float min, max;
 
         var limits = Mediator.GetMaxPresentationInterval();
-        var max_begin = limits.GetBegin();
-        var max_end = limits.GetEnd();
-        if (minCurrentLimit < max_begin)
+        var maxBegin = limits.GetBegin();
+        var maxEnd = limits.GetEnd();
+        if (minCurrentLimit < maxBegin)
         {
-            min = max_begin;
-            max = Math.Min(min + _scale, max_end); 
+            min = maxBegin;
+            max = Math.Min(min + _scale, maxEnd); 
         }
-        else if (maxCurrentLimit > max_end)
+        else if (maxCurrentLimit > maxEnd)
         {
-            max = max_end;
-            min = Math.Max(max - _scale, max_begin);
+            max = maxEnd;
+            min = Math.Max(max - _scale, maxBegin);
         }
         else
         {
-            min = Math.Max(center - halfScale, max_begin);
-            max = Math.Min(min + _scale, max_end);
+            min = Math.Max(center - halfScale, maxBegin);
+            max = Math.Min(min + _scale, maxEnd);
         }
 
         UpdateMediatorCurrentPresentationRange(min, max);
