@@ -214,9 +214,9 @@ public class IntervalSliderControl : MonoBehaviour
 		// as raw beats.
 		SetThumbVisible(LeftThumb, _interval.Begin.Value > 0);
 
-		var intervalIndex = TimeConverter.BeatsToIndex(GetIntervalMax());
+		var trackLengthIndex = TimeConverter.BeatsToIndex(GetIntervalMax());
 		var endIndex = TimeConverter.BeatsToIndex(_interval.End.Value);
-		SetThumbVisible(RightThumb, endIndex < intervalIndex);
+		SetThumbVisible(RightThumb, endIndex < trackLengthIndex);
 	}
 
 	private static void SetThumbVisible(dfButton button, bool isVisible)
@@ -378,8 +378,8 @@ public class IntervalSliderControl : MonoBehaviour
 		// lands on it. The left thumb is shifted left a width so its right edge lands there.
 		var xAbsolute = Mathf.Round(RoundToBeatPixels(xIndicate));
 		var xLocalCenter = xAbsolute - _absoluteToLocalOffset;
-		var center = (thumb == LeftThumb) ? _thumbWidth : 0;
-		thumb.Position = new Vector3(xLocalCenter - center, thumb.Position.y);
+		var thumbShift = (thumb == LeftThumb) ? _thumbWidth : 0;
+		thumb.Position = new Vector3(xLocalCenter - thumbShift, thumb.Position.y);
 	}
 
 	/// <summary>

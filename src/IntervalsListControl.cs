@@ -22,8 +22,8 @@ public class IntervalsListControl : ListControl
 	{
 		// Both values are fractions of the track length in beats, e.g. begin 8, length 4, track 32
 		// gives offset 0.25 and width 0.125.
-		float width = interval.Length / PlaybackLength;
-		float proportion = interval.Begin.Value / PlaybackLength;
-		SetProportional(item, proportion, width);
+		float relativeLength = interval.Length / PlaybackLength;
+		float relativeBegin = interval.Begin.Value / PlaybackLength;
+		SetProportional(item, relativeBegin, relativeLength);
 	}
 }

@@ -8,9 +8,9 @@ public class PaletteListItemBinder : ListItemBinder {
 		base.Initialize(item, mediator);
 		// This binder is only given palette items, so the cast holds; any other item type throws
 		// here.
-		var typedItem = (PaletteScrollListItem) item;
+		var paletteItem = (PaletteScrollListItem) item;
 		// The item text is a palette asset name, used as the repository key for its preview
 		// texture.
-		TextureSprite.Texture = PaletteRepository.Instance.GetAsset(typedItem.Item);
+		TextureSprite.Texture = PaletteRepository.Instance.GetAsset(paletteItem.Item);
 	}
 }

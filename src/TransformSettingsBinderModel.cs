@@ -161,9 +161,9 @@ public class TransformSettingsBinderModel
         }
     }
     
-    private void UpdateTransformType(ProgressTransformType variable)
+    private void UpdateTransformType(ProgressTransformType transformType)
     {
-        TransformType.Value = variable;
+        TransformType.Value = transformType;
     }
 
 }
