@@ -6,7 +6,7 @@ public class ButtonListItemBinder : ListItemBinder
 	{
 		// Normal and focus colours are set the same so the colour does not change when the button
 		// gains focus.
-		var button = ((Component)Control).GetComponentInChildren<dfButton>();
+		var button = Control.GetComponentInChildren<dfButton>();
 		button.NormalBackgroundColor = color;
 		button.FocusBackgroundColor = color;
 	}
