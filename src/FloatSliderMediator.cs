@@ -92,8 +92,8 @@ public class FloatSliderMediator : ISliderMediator
     {
         get
         {
-            FloatComposite values = (FloatComposite)_connector.Composite;
-            return values.Value;
+            FloatComposite composite = (FloatComposite)_connector.Composite;
+            return composite.Value;
         }
     }
 
@@ -101,8 +101,8 @@ public class FloatSliderMediator : ISliderMediator
     {
         get
         {
-            FloatComposite values = (FloatComposite)_connector.Composite;
-            return _connector.GetPresentationValue(values.Value);
+            FloatComposite composite = (FloatComposite)_connector.Composite;
+            return _connector.GetPresentationValue(composite.Value);
         }
         set
         {

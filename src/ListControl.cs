@@ -137,12 +137,12 @@ public class ListControl : MonoBehaviour, IScrollListControl
 
 		DebugUtility.Assert(listItem.transform.localScale == Vector3.one);
 
-		var listItemInitializer = GetItemBinder(listItem);
-		DebugUtility.Assert(listItemInitializer != null, "No item binder found from " + listItem.name + " for list " + name);
+		var itemBinder = GetItemBinder(listItem);
+		DebugUtility.Assert(itemBinder != null, "No item binder found from " + listItem.name + " for list " + name);
 
 		// The mediator is captured per binder at creation. SetMediator must therefore run before
 		// items are added.
-		listItemInitializer.Initialize(item, _mediator);
+		itemBinder.Initialize(item, _mediator);
 		return listItem;
 	}
 
