@@ -27,7 +27,7 @@ public class BrushTypePopupListMediator : IDropdownListMediator {
 			string name = BrushTypeNameMapper.Instance.TypeToName(brush.Type);
 			DelegateUtility.SafeInvoke(SelectionChanged, name);
 		} else {
-			DelegateUtility.SafeInvoke(SelectionChanged, null as string);
+			DelegateUtility.SafeInvoke(SelectionChanged, null);
 		}
 		
 	}
