@@ -402,10 +402,10 @@ public class IntervalSliderControl : MonoBehaviour
 		if (_interval != null)
 		{
 			// Both ends are rounded to whole beats before TimeConverter.GetSampledBeats.
-			var relativeBegin = Mathf.Round(GetIntervalMax() * GetBeginRelative());
-			var relativeEnd = Mathf.Round(GetIntervalMax() * GetEndRelative());
-			var begin = TimeConverter.GetSampledBeats(relativeBegin);
-			var end = TimeConverter.GetSampledBeats(relativeEnd);
+			var roundedBegin = Mathf.Round(GetIntervalMax() * GetBeginRelative());
+			var roundedEnd = Mathf.Round(GetIntervalMax() * GetEndRelative());
+			var begin = TimeConverter.GetSampledBeats(roundedBegin);
+			var end = TimeConverter.GetSampledBeats(roundedEnd);
 
 			_interval.Begin.Value = begin;
 			_interval.End.Value = end;
