@@ -95,7 +95,7 @@ public abstract class PanelViewBase : SubViewInitializer
     /// </summary>
     protected BehaviourType RequireComponent<BehaviourType>(GameObject source) where BehaviourType : MonoBehaviour
     {
-        var behaviour = (BehaviourType) source.GetComponentsInChildren(typeof (BehaviourType), true).First();
+        var behaviour = source.GetComponentsInChildren<BehaviourType>(true).First();
         DebugUtility.Assert(behaviour != null, GetType().Name + " failed to find component " + typeof (BehaviourType).Name);
         return behaviour;
     }
