@@ -58,10 +58,10 @@ public class EditorStateManager : SingletonDependency<EditorStateManager>  {
         SelectedBrush = Track.Brushes.CreateBrush();
         var begin = PlaybackInterval.GetBegin();
         IComposite visibleValues = SelectedBrush.Visible.Composite;
-        var newV = (BoolVariable)visibleValues.GetFirstVariable();
-        newV.SetConstant(false);
-        var v = (BoolVariable)visibleValues.AddVariable(begin);
-        v.SetConstant(true);
+        var firstVariable = (BoolVariable)visibleValues.GetFirstVariable();
+        firstVariable.SetConstant(false);
+        var addedVariable = (BoolVariable)visibleValues.AddVariable(begin);
+        addedVariable.SetConstant(true);
         if (EditTarget == null) {
             EditTarget = SelectedBrush.StrokeEditTarget;
         }
@@ -146,11 +146,11 @@ public class EditorStateManager : SingletonDependency<EditorStateManager>  {
             SelectedBrush = Track.Brushes.GetBrushByName(_restoreBrushName);
         }
 
-        bool keyframeExists =  _restoreEditTargetName != null &&
-                               _restoreGroupName != null &&
-                               Track.GroupExists(_restoreGroupName);
+        bool editTargetGroupExists =  _restoreEditTargetName != null &&
+                                      _restoreGroupName != null &&
+                                      Track.GroupExists(_restoreGroupName);
 
-        if (keyframeExists) {
+        if (editTargetGroupExists) {
             var group = Track.GetGroupByName(_restoreGroupName);
             if (group.EditTargetExists(_restoreEditTargetName)) {
                 EditTarget = group.GetEditTargetByName(_restoreEditTargetName);
