@@ -89,14 +89,14 @@ public class VariableIntervalsControlModel
 		connector.Composite.VariableRemoved -= VariableRemoved;
 	}
 
-	private void VariableAdded(IVariable value)
+	private void VariableAdded(IVariable variable)
 	{
 		// note: this update here is a bit redundant, but serves to keep the visualization updated in the game world.
 		// a smarter way would be to update only the added variable.
 		UpdateCurrentInterval();
 	}
 
-	private void VariableRemoved(IVariable owner, float value)
+	private void VariableRemoved(IVariable variable, float position)
 	{
 		// note: this update here is a bit redundant, but serves to keep the visualization updated in the game world.
 		// a smarter way would be to update only the removed variable.
@@ -155,14 +155,13 @@ public class VariableIntervalsControlModel
 		// playback 10 to 11.
 		if (begin > PlaybackInterval.Begin.Value)
 		{
-			float interval_begin = begin;
-			float interval_length = Mathf.Max(1, PlaybackInterval.End.Value - begin);
-			float interval_end = interval_begin + interval_length;
+			float intervalLength = Mathf.Max(1, PlaybackInterval.End.Value - begin);
+			float intervalEnd = begin + intervalLength;
 
 			// Stops the playback update from replacing CurrentInterval while the interval is still
 			// being dragged.
 			_suppressUpdateCurrentInterval = true;
-			PlaybackInterval.Update(interval_begin, interval_end);
+			PlaybackInterval.Update(begin, intervalEnd);
 			_suppressUpdateCurrentInterval = false;
 		}
 
@@ -224,17 +223,17 @@ public class VariableIntervalsControlModel
 		var current = CurrentInterval.Value;
 		var previous = current.PreviousInterval;
 		var next = current.NextInterval;
-		var epsilon = 1f;
-		var beginLimit = epsilon;
-		var endLimit = TrackLength - epsilon;
+		var margin = 1f;
+		var beginLimit = margin;
+		var endLimit = TrackLength - margin;
 
 		if (previous != null)
 		{
-			beginLimit = previous.GetBegin() + epsilon;
+			beginLimit = previous.GetBegin() + margin;
 		}
 		if (next != null)
 		{
-			endLimit = next.GetEnd() - epsilon;
+			endLimit = next.GetEnd() - margin;
 		}
 
 		if (beginLimit < endLimit)
