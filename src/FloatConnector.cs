@@ -20,12 +20,12 @@ public class FloatConnector : Connector<float>
     }
 
     public FloatConnector(string name, float defaultValue, float minValue, float maxValue) :
-        this(name, defaultValue, minValue, maxValue, (string)null)
+        this(name, defaultValue, minValue, maxValue, null)
     {
     }
 
     public FloatConnector(string name, float defaultValue, float minValue, float maxValue, string propertyName) :
-        this(name, defaultValue, minValue, maxValue, (VariableTransform)null, propertyName)
+        this(name, defaultValue, minValue, maxValue, null, propertyName)
     {
     }
 
@@ -39,7 +39,7 @@ public class FloatConnector : Connector<float>
     /// defaultInterval, for example [0.01, 100].
     /// </summary>
     public FloatConnector(string name, float defaultValue, FloatInterval maxInterval, FloatInterval defaultInterval, bool exponential, string propertyName) :
-        this(name, defaultValue, maxInterval, defaultInterval, (VariableTransform)null, propertyName)
+        this(name, defaultValue, maxInterval, defaultInterval, null, propertyName)
     {
         if (exponential)
         {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class GnarlieMaterialModel : FeedbackMaterialModel {
@@ -76,7 +77,7 @@ public class GnarlieMaterialModel : FeedbackMaterialModel {
 	}
 
 	private FloatConnector GetConnector(string name, IConnector[] connectors) {
-		return (FloatConnector)(System.Linq.Enumerable.First(connectors, connector => connector.GetName() == name));
+		return (FloatConnector)connectors.First(connector => connector.GetName() == name);
 	}
 
 	private IEnumerable<IConnector> CreateComponentConnectors(string index, float defaultDensityMultiplier) {

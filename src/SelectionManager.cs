@@ -14,7 +14,7 @@ public class SelectionManager : SingletonDependency<SelectionManager>
         _trackPlayer.Unloading += TrackUnloading;
 
         EditTargetManager.EditTarget.Changed += EditTargetChanged;
-        SelectedConnector = new ObservableReference<IConnector>(true, (IConnector)null);
+        SelectedConnector = new ObservableReference<IConnector>(true, null);
 
         SelectedBrush.Changed += SelectedBrushChanged;
         SelectedBrush.Changing += SelectedBrushChanging;
