@@ -265,12 +265,11 @@ public abstract class CompositeBase<VariableType, DataType, CompositeVariableTyp
         int relativeSplitIndex = splitIndex - beginIndex;
 
         // move every sample that comes after the split (including the one exactly at the split) into the new variable
-        int offset = splitIndex - beginIndex;
         foreach (Keypoint<DataType> point in splitVariable.Values.GetKeypoints()) {
             // Sample indices are relative to the variable's begin; with begin 8 and split 12, a
             // sample at 5 moves to 1.
             if (point.Index >= relativeSplitIndex) {
-                int newIndex = point.Index - offset;
+                int newIndex = point.Index - relativeSplitIndex;
                 newVariable.SetValueAtIndex(newIndex, point.Value);
             }
         }

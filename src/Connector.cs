@@ -32,8 +32,7 @@ public abstract class Connector<DataType>: ConnectorBase, ITypedConnector<DataTy
 	/// </summary>
 	protected override void SubscribeVariable(IComposite variable)
 	{
-        var v = (VariableBase<DataType>)variable;
-	    v.Changed += InvokeValueChanged;
+	    ((VariableBase<DataType>)variable).Changed += InvokeValueChanged;
 	}
 
     /// <summary>
@@ -46,8 +45,7 @@ public abstract class Connector<DataType>: ConnectorBase, ITypedConnector<DataTy
 
     protected override void UnsubscribeVariable(IComposite variable)
 	{
-        var v = (VariableBase<DataType>)variable;
-		v.Changed -= InvokeValueChanged;
+		((VariableBase<DataType>)variable).Changed -= InvokeValueChanged;
 	}
 
 	/// <summary>

@@ -50,8 +50,7 @@ public class FloatVariable : SampledVariable<float, FloatVariable>
             {
                 // The sampler picks up an exponential connector's ZoomTransform when the connector
                 // is assigned. A non-exponential connector or none removes an earlier transform.
-                FloatSamplerChannel samplerChannel = (FloatSamplerChannel)(Values);
-                samplerChannel.SetTransform(FloatConnector.Transform);
+                ((FloatSamplerChannel)Values).SetTransform(FloatConnector.Transform);
             }
             else
                 ((FloatSamplerChannel)Values).SetTransform(null);

@@ -11,8 +11,7 @@ public class FloatSamplerChannel : SamplerChannel<float>
 
    public void SetTransform(VariableTransform transform)
    {
-      FloatSampler floatSampler = (FloatSampler)_sampler;
-      floatSampler.SetTransform(transform);
+      ((FloatSampler)_sampler).SetTransform(transform);
    }
 }
 

@@ -56,10 +56,9 @@ public class VariableIntervalsController
 
 	public IVariable GetNextVariableByEndPosition(float end)
 	{
-		var first = Intervals.First(i => i.GetEnd() == end);
-		var nextInterval = first.NextInterval;
-		IVariable next = nextInterval != null ? _variables[nextInterval] : null;
-		return next;
+		var interval = Intervals.First(i => i.GetEnd() == end);
+		var nextInterval = interval.NextInterval;
+		return nextInterval != null ? _variables[nextInterval] : null;
 	}
 
 	private void LoadComposite()

@@ -38,8 +38,7 @@ public class ZoomTransform : VariableTransform
    public float RelativeToRaw(float relative)
    {
       float exponent = MathUtility.InterpolateLinear(relative, _minRelative, _maxRelative);
-      float raw = _min + _multiplier*((float)Math.Pow(_ratio, exponent) - 1);
-      return raw;
+      return _min + _multiplier*((float)Math.Pow(_ratio, exponent) - 1);
    }
 
    public float RawToRelative(float raw)
