@@ -1,13 +1,13 @@
 /// <summary>
-/// Observable of a reference type. allowDelete tells views whether null (no value) may be chosen;
+/// Observable of a reference type. allowNull tells views whether null (no value) may be chosen;
 /// the value itself accepts null either way.
 /// </summary>
 public class ObservableReference<T> : Observable<T> where T : class
 {
 	private readonly bool _allowNull;
 
-	public ObservableReference(bool allowDelete = false)
-		: this(allowDelete, null)
+	public ObservableReference(bool allowNull = false)
+		: this(allowNull, null)
 	{
 	}
 

@@ -307,7 +307,7 @@ public class SamplerChannel<DataType> : ISamplerChannel
          throw new InvalidOperationException("Cannot remove first sample of a variable");
       }
       // Throws if no keypoint has exactly this index.
-      Keypoint<DataType> key = _sampler.Keypoints.First(key2 => key2.Index == normalizedIndex);
-      _sampler.Keypoints.Remove(key);
+      Keypoint<DataType> keypoint = _sampler.Keypoints.First(candidate => candidate.Index == normalizedIndex);
+      _sampler.Keypoints.Remove(keypoint);
    }
 }

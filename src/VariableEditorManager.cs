@@ -9,7 +9,7 @@ public class VariableEditorManager : SingletonDependency<VariableEditorManager>
     public event Notification EditingStarted;
     
     private bool _editorVisible;
-    public readonly Observable<IVariableEditor> ActiveEditor = new ObservableReference<IVariableEditor>(allowDelete: true);
+    public readonly Observable<IVariableEditor> ActiveEditor = new ObservableReference<IVariableEditor>(allowNull: true);
     private readonly Dictionary<Type, IVariableEditor> _editors = new Dictionary<Type, IVariableEditor>();
     
     public VariableEditorManager()

@@ -58,8 +58,8 @@ public class ZoomTransform : VariableTransform
       return raw;
    }
 
-   public float PresentationToRaw(float raw)
+   public float PresentationToRaw(float presentation)
    {
-      return raw;
+      return presentation;
    }
 }
