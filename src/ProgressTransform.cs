@@ -43,7 +43,7 @@ public class LinearProgressTransform : ProgressTransformBase {
 
     public override float GetLoopLength() {
         // Even without looping, four is reported as the loop length.
-        return 4;
+        return Variable<float>.DefaultLoopLength;
     }
 
     public override float GetLoopDataLength() {
