@@ -168,8 +168,7 @@ public abstract class InputEditTarget
     /// <returns>recording interval</returns>
     public IFloatInterval GetRecordingInterval()
     {
-        IFloatInterval range = PlaybackInterval.ToFloatInterval();
-        IFloatInterval intersectedRange = range;
+        IFloatInterval intersectedRange = PlaybackInterval.ToFloatInterval();
 		
         foreach (var composite in GetComposites())
         {
