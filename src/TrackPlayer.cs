@@ -20,8 +20,8 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     public TrackPlayer()
     {
         this.ClearFeedbackOnRestart = true;
-        TrackPlayer.ProgressProvider.ActiveIndex.Changed += new Notification<int>(this.ActiveIndexChanged);
-        this._trackObservable = new ObservableReference<TrackModel>(false, null, new Notification<TrackModel>(this.SetCurrentTrack));
+        TrackPlayer.ProgressProvider.ActiveIndex.Changed += this.ActiveIndexChanged;
+        this._trackObservable = new ObservableReference<TrackModel>(false, null, this.SetCurrentTrack);
     }
     public event Notification<TrackModel> Loading;
     public event Notification<TrackModel> Loaded;
@@ -64,7 +64,7 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
                 // Connector subscriptions belong to the outgoing track and must be dropped before
                 // Unloading so it stops driving materials.
                 this.ClearConnectorSubscriptions();
-                DelegateUtility.SafeInvoke<TrackModel>(this.Unloading, this._track);
+                DelegateUtility.SafeInvoke(this.Unloading, this._track);
             }
             this._track = value;
             this._trackStateController.Track = this._track;
@@ -73,8 +73,8 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
                 TrackPlayer.ProgressProvider.BeatsPerMinute.Value = this._track.Metadata.BeatsPerMinute;
                 TrackPlayer.ProgressProvider.MaxLengthBeats = this.Track.Metadata.LengthBeats.Value;
                 this.SetPlaybackIntervalToTrackLength();
-                DelegateUtility.SafeInvoke<TrackModel>(this.Loading, this._track);
-                DelegateUtility.SafeInvoke<TrackModel>(this.Loaded, this._track);
+                DelegateUtility.SafeInvoke(this.Loading, this._track);
+                DelegateUtility.SafeInvoke(this.Loaded, this._track);
                 this._trackObservable.Value = this._track;
             }
         }

@@ -27,8 +27,8 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     {
         base.Awake();
         this.EdgesRoot.SetActive(true);
-        TrackRenderer.TrackPlayer.Loading += new Notification<TrackModel>(this.TrackLoading);
-        TrackRenderer.TrackPlayer.Unloading += new Notification<TrackModel>(this.TrackUnloading);
+        TrackRenderer.TrackPlayer.Loading += this.TrackLoading;
+        TrackRenderer.TrackPlayer.Unloading += this.TrackUnloading;
     }
     /// <summary>
     /// The handlers are invoked once straight away so the new track's current materials apply
@@ -37,15 +37,15 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     private void TrackLoading(TrackModel track)
     {
         TrackStateModel currentState = track.CurrentState;
-        currentState.OutputMaterial.Changed += new Notification<ColoringMaterialModel>(this.UpdateColoringMaterial);
-        currentState.FeedbackMaterial.Changed += new Notification<FeedbackMaterialModel>(this.UpdateFeedbackMaterial);
+        currentState.OutputMaterial.Changed += this.UpdateColoringMaterial;
+        currentState.FeedbackMaterial.Changed += this.UpdateFeedbackMaterial;
         this.UpdateFeedbackMaterial(currentState.FeedbackMaterial.Value);
         this.UpdateColoringMaterial(currentState.OutputMaterial.Value);
         // These FeedbackGroup handlers are removed again in TrackUnloading.
-        track.FeedbackGroup.EdgeDistance.ValueChanged += new Notification<float>(this.EdgeDistanceChanged);
-        track.FeedbackGroup.BackgroundColorOffset.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
-        track.FeedbackGroup.BackgroundPalette.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
-        track.FeedbackGroup.BackgroundIterations.ValueChanged += new Notification<float>(this.BackgroundColorChanged);
+        track.FeedbackGroup.EdgeDistance.ValueChanged += this.EdgeDistanceChanged;
+        track.FeedbackGroup.BackgroundColorOffset.ValueChanged += this.BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundPalette.ValueChanged += this.BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundIterations.ValueChanged += this.BackgroundColorChanged;
         // Refreshing defaults at the end fires the value handlers above with the track's starting
         // values.
         track.FeedbackGroup.RefreshDefaults();
@@ -72,12 +72,12 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     private void TrackUnloading(TrackModel track)
     {
         TrackStateModel currentState = track.CurrentState;
-        currentState.OutputMaterial.Changed -= new Notification<ColoringMaterialModel>(this.UpdateColoringMaterial);
-        currentState.FeedbackMaterial.Changed -= new Notification<FeedbackMaterialModel>(this.UpdateFeedbackMaterial);
-        track.FeedbackGroup.EdgeDistance.ValueChanged -= new Notification<float>(this.EdgeDistanceChanged);
-        track.FeedbackGroup.BackgroundColorOffset.ValueChanged -= new Notification<float>(this.BackgroundColorChanged);
-        track.FeedbackGroup.BackgroundPalette.ValueChanged -= new Notification<float>(this.BackgroundColorChanged);
-        track.FeedbackGroup.BackgroundIterations.ValueChanged -= new Notification<float>(this.BackgroundColorChanged);
+        currentState.OutputMaterial.Changed -= this.UpdateColoringMaterial;
+        currentState.FeedbackMaterial.Changed -= this.UpdateFeedbackMaterial;
+        track.FeedbackGroup.EdgeDistance.ValueChanged -= this.EdgeDistanceChanged;
+        track.FeedbackGroup.BackgroundColorOffset.ValueChanged -= this.BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundPalette.ValueChanged -= this.BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundIterations.ValueChanged -= this.BackgroundColorChanged;
     }
     private void UpdateColoringMaterial(ColoringMaterialModel material)
     {

@@ -20,18 +20,18 @@ public class TrackStateController
         {
             if (this._track != null)
             {
-                this._track.FeedbackMaterialComposite.Changed -= new Notification<string>(this.FeedbackMaterialChanged);
-                this._track.OutputMaterialComposite.Changed -= new Notification<string>(this.OutputMaterialChanged);
-                this._track.FeedbackMaterialComposite.KeypointAdded -= new Notification<int>(this.FeedbackMaterialKeypointAdded);
-                this._track.OutputMaterialComposite.KeypointAdded -= new Notification<int>(this.OutputMaterialKeypointAdded);
+                this._track.FeedbackMaterialComposite.Changed -= this.FeedbackMaterialChanged;
+                this._track.OutputMaterialComposite.Changed -= this.OutputMaterialChanged;
+                this._track.FeedbackMaterialComposite.KeypointAdded -= this.FeedbackMaterialKeypointAdded;
+                this._track.OutputMaterialComposite.KeypointAdded -= this.OutputMaterialKeypointAdded;
             }
             this._track = value;
             if (this._track != null)
             {
-                this._track.FeedbackMaterialComposite.Changed += new Notification<string>(this.FeedbackMaterialChanged);
-                this._track.OutputMaterialComposite.Changed += new Notification<string>(this.OutputMaterialChanged);
-                this._track.FeedbackMaterialComposite.KeypointAdded += new Notification<int>(this.FeedbackMaterialKeypointAdded);
-                this._track.OutputMaterialComposite.KeypointAdded += new Notification<int>(this.OutputMaterialKeypointAdded);
+                this._track.FeedbackMaterialComposite.Changed += this.FeedbackMaterialChanged;
+                this._track.OutputMaterialComposite.Changed += this.OutputMaterialChanged;
+                this._track.FeedbackMaterialComposite.KeypointAdded += this.FeedbackMaterialKeypointAdded;
+                this._track.OutputMaterialComposite.KeypointAdded += this.OutputMaterialKeypointAdded;
                 // Refreshing defaults fires Changed, which fills CurrentState materials for the
                 // new track.
                 this._track.FeedbackMaterialComposite.RefreshDefaultValue();
@@ -52,7 +52,7 @@ public class TrackStateController
     {
         // The names are copied into an array first, so the set does not change while materials are
         // released.
-        IEnumerable<string> uniqueValues = this._track.FeedbackMaterialComposite.GetUniqueValues().ToArray<string>();
+        IEnumerable<string> uniqueValues = this._track.FeedbackMaterialComposite.GetUniqueValues().ToArray();
         this._track.Materials.ReleaseUnusedFeedbackMaterials(uniqueValues);
     }
     private void FeedbackMaterialChanged(string materialName)
