@@ -19,9 +19,9 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     private readonly TrackStateController _trackStateController = new TrackStateController();
     public TrackPlayer()
     {
-        this.ClearFeedbackOnRestart = true;
-        TrackPlayer.ProgressProvider.ActiveIndex.Changed += this.ActiveIndexChanged;
-        this._trackObservable = new ObservableReference<TrackModel>(false, null, this.SetCurrentTrack);
+        ClearFeedbackOnRestart = true;
+        ProgressProvider.ActiveIndex.Changed += ActiveIndexChanged;
+        _trackObservable = new ObservableReference<TrackModel>(false, null, SetCurrentTrack);
     }
     public event Notification<TrackModel> Loading;
     public event Notification<TrackModel> Loaded;
@@ -35,11 +35,11 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     }
     private void SetCurrentTrack(TrackModel track)
     {
-        this.Track = track;
+        Track = track;
     }
     public Observable<TrackModel> GetTrackObservable()
     {
-        return this._trackObservable;
+        return _trackObservable;
     }
     /// <summary>
     /// Setting the same track is a no-op. A new track first unloads the old one, then pushes its
@@ -51,37 +51,37 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     {
         get
         {
-            return this._track;
+            return _track;
         }
         set
         {
-            if (value == this._track)
+            if (value == _track)
             {
                 return;
             }
-            if (this.IsActive())
+            if (IsActive())
             {
                 // Connector subscriptions belong to the outgoing track and must be dropped before
                 // Unloading so it stops driving materials.
-                this.ClearConnectorSubscriptions();
-                DelegateUtility.SafeInvoke(this.Unloading, this._track);
+                ClearConnectorSubscriptions();
+                DelegateUtility.SafeInvoke(Unloading, _track);
             }
-            this._track = value;
-            this._trackStateController.Track = this._track;
-            if (this._track != null)
+            _track = value;
+            _trackStateController.Track = _track;
+            if (_track != null)
             {
-                TrackPlayer.ProgressProvider.BeatsPerMinute.Value = this._track.Metadata.BeatsPerMinute;
-                TrackPlayer.ProgressProvider.MaxLengthBeats = this.Track.Metadata.LengthBeats.Value;
-                this.SetPlaybackIntervalToTrackLength();
-                DelegateUtility.SafeInvoke(this.Loading, this._track);
-                DelegateUtility.SafeInvoke(this.Loaded, this._track);
-                this._trackObservable.Value = this._track;
+                ProgressProvider.BeatsPerMinute.Value = _track.Metadata.BeatsPerMinute;
+                ProgressProvider.MaxLengthBeats = Track.Metadata.LengthBeats.Value;
+                SetPlaybackIntervalToTrackLength();
+                DelegateUtility.SafeInvoke(Loading, _track);
+                DelegateUtility.SafeInvoke(Loaded, _track);
+                _trackObservable.Value = _track;
             }
         }
     }
     private void ClearConnectorSubscriptions()
     {
-        foreach (VariableGroup current in this._track.VariableGroups)
+        foreach (VariableGroup current in _track.VariableGroups)
         {
             current.ClearSubscriptions();
         }
@@ -90,52 +90,52 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     {
         get
         {
-            return (!this.IsActive()) ? null : this.Track.CurrentState;
+            return (!IsActive()) ? null : Track.CurrentState;
         }
     }
     private bool IsActive()
     {
-        return this.Track != null;
+        return Track != null;
     }
     public bool IsPlaying()
     {
-        return this.IsActive() && this.State.Value == PlaybackState.Playing;
+        return IsActive() && State.Value == PlaybackState.Playing;
     }
     public void Play(TrackModel track)
     {
-        this.Track = track;
-        this.Play();
+        Track = track;
+        Play();
     }
     public void Play()
     {
         // Resetting the frame index lets SynchronizeFeedback start again from frame 1 after the
         // restart.
-        this._previousFeedbackFrameIndex = 0;
-        TrackPlayer.ProgressProvider.ProgressBeats = 0f;
+        _previousFeedbackFrameIndex = 0;
+        ProgressProvider.ProgressBeats = 0f;
         // Frame 0 is rendered, the feedback cleared, then frame 0 rendered again, so the first
         // visible frame is drawn on top of the cleared background.
-        this.RenderFeedbackFrame(0);
-        this.ClearFeedback();
-        this.RenderFeedbackFrame(0);
-        this.State.Value = PlaybackState.Playing;
+        RenderFeedbackFrame(0);
+        ClearFeedback();
+        RenderFeedbackFrame(0);
+        State.Value = PlaybackState.Playing;
     }
     public void SetPlaybackIntervalToTrackLength()
     {
-        TrackPlayer.ProgressProvider.PlaybackInterval.Update(0f, this.Track.GetLengthBeats());
+        ProgressProvider.PlaybackInterval.Update(0f, Track.GetLengthBeats());
     }
     public void Stop()
     {
-        this.State.Value = PlaybackState.Paused;
+        State.Value = PlaybackState.Paused;
     }
     public void TogglePlayback()
     {
-        if (this.State.Value == PlaybackState.Paused)
+        if (State.Value == PlaybackState.Paused)
         {
-            this.State.Value = PlaybackState.Playing;
+            State.Value = PlaybackState.Playing;
         }
         else
         {
-            this.Stop();
+            Stop();
         }
     }
     /// <summary>
@@ -143,15 +143,15 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     /// </summary>
     private void ActiveIndexChanged(int index)
     {
-        if (this.IsActive())
+        if (IsActive())
         {
-            this.SynchronizeFeedback(index);
-            this._trackStateController.UpdateActiveIndex(index);
+            SynchronizeFeedback(index);
+            _trackStateController.UpdateActiveIndex(index);
             // Reaching index 0 means playback looped or restarted, so the accumulated feedback is
             // wiped.
             if (index == 0)
             {
-                this.ClearFeedback();
+                ClearFeedback();
             }
         }
     }
@@ -159,50 +159,50 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     private void ClearFeedback()
     {
         // Clearing needs a camera and can be turned off through ClearFeedbackOnRestart.
-        if (this.FeedbackCamera == null || !this.ClearFeedbackOnRestart)
+        if (FeedbackCamera == null || !ClearFeedbackOnRestart)
         {
             return;
         }
-        RgbaColor backgroundColor = this.Track.FeedbackGroup.GetBackgroundColor();
-        this.FeedbackCamera.Clear(backgroundColor);
+        RgbaColor backgroundColor = Track.FeedbackGroup.GetBackgroundColor();
+        FeedbackCamera.Clear(backgroundColor);
     }
     private void SynchronizeFeedback(int currentFrame)
     {
         // Going backwards only resets variables and renders nothing, since feedback frames cannot
         // be undone.
-        if (currentFrame < this._previousFeedbackFrameIndex)
+        if (currentFrame < _previousFeedbackFrameIndex)
         {
-            this._previousFeedbackFrameIndex = currentFrame;
-            this.UpdateFeedbackVariables(currentFrame);
+            _previousFeedbackFrameIndex = currentFrame;
+            UpdateFeedbackVariables(currentFrame);
             return;
         }
         // At most 21 frames are rendered per call. For example, jumping from frame 10 to 100
         // renders frames 80 to 100 only.
-        int num = Math.Max(this._previousFeedbackFrameIndex + 1, currentFrame - 20);
-        this._previousFeedbackFrameIndex = currentFrame;
+        int num = Math.Max(_previousFeedbackFrameIndex + 1, currentFrame - 20);
+        _previousFeedbackFrameIndex = currentFrame;
         for (int i = num; i <= currentFrame; i++)
         {
-            this.RenderFeedbackFrame(i);
+            RenderFeedbackFrame(i);
         }
     }
     private void RenderFeedbackFrame(int index)
     {
-        this.UpdateFeedbackVariables(index);
-        DelegateUtility.SafeInvoke(this.RenderingFeedbackFrame);
-        if (this.FeedbackCamera != null)
+        UpdateFeedbackVariables(index);
+        DelegateUtility.SafeInvoke(RenderingFeedbackFrame);
+        if (FeedbackCamera != null)
         {
-            this.FeedbackCamera.UpdateShaderRandom(index);
-            this.FeedbackCamera.Render();
+            FeedbackCamera.UpdateShaderRandom(index);
+            FeedbackCamera.Render();
         }
     }
     private void UpdateFeedbackVariables(int index)
     {
         // Requires a loaded track; TrackState is null otherwise.
-        DebugUtility.Assert(this.IsActive());
-        this.Track.FeedbackMaterialComposite.UpdateCurrentValueAtIndex(index);
-        this.TrackState.FeedbackMaterial.Value.Group.UpdateCurrentValues(index);
-        this.Track.FeedbackGroup.UpdateCurrentValues(index);
-        foreach (BrushModel current in this.Track.Brushes)
+        DebugUtility.Assert(IsActive());
+        Track.FeedbackMaterialComposite.UpdateCurrentValueAtIndex(index);
+        TrackState.FeedbackMaterial.Value.Group.UpdateCurrentValues(index);
+        Track.FeedbackGroup.UpdateCurrentValues(index);
+        foreach (BrushModel current in Track.Brushes)
         {
             current.Group.UpdateCurrentValues(index);
         }
@@ -210,9 +210,9 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     public IFeedbackCamera FeedbackCamera { get; set; }
     public void IncrementTimeDuringPlayback(float incrementSeconds)
     {
-        if (this.IsActive() && this.State.Value == PlaybackState.Playing)
+        if (IsActive() && State.Value == PlaybackState.Playing)
         {
-            TrackPlayer.ProgressProvider.IncrementSeconds(incrementSeconds);
+            ProgressProvider.IncrementSeconds(incrementSeconds);
         }
     }
 }

@@ -26,9 +26,9 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     public override void Awake()
     {
         base.Awake();
-        this.EdgesRoot.SetActive(true);
-        TrackRenderer.TrackPlayer.Loading += this.TrackLoading;
-        TrackRenderer.TrackPlayer.Unloading += this.TrackUnloading;
+        EdgesRoot.SetActive(true);
+        TrackPlayer.Loading += TrackLoading;
+        TrackPlayer.Unloading += TrackUnloading;
     }
     /// <summary>
     /// The handlers are invoked once straight away so the new track's current materials apply
@@ -37,15 +37,15 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     private void TrackLoading(TrackModel track)
     {
         TrackStateModel currentState = track.CurrentState;
-        currentState.OutputMaterial.Changed += this.UpdateColoringMaterial;
-        currentState.FeedbackMaterial.Changed += this.UpdateFeedbackMaterial;
-        this.UpdateFeedbackMaterial(currentState.FeedbackMaterial.Value);
-        this.UpdateColoringMaterial(currentState.OutputMaterial.Value);
+        currentState.OutputMaterial.Changed += UpdateColoringMaterial;
+        currentState.FeedbackMaterial.Changed += UpdateFeedbackMaterial;
+        UpdateFeedbackMaterial(currentState.FeedbackMaterial.Value);
+        UpdateColoringMaterial(currentState.OutputMaterial.Value);
         // These FeedbackGroup handlers are removed again in TrackUnloading.
-        track.FeedbackGroup.EdgeDistance.ValueChanged += this.EdgeDistanceChanged;
-        track.FeedbackGroup.BackgroundColorOffset.ValueChanged += this.BackgroundColorChanged;
-        track.FeedbackGroup.BackgroundPalette.ValueChanged += this.BackgroundColorChanged;
-        track.FeedbackGroup.BackgroundIterations.ValueChanged += this.BackgroundColorChanged;
+        track.FeedbackGroup.EdgeDistance.ValueChanged += EdgeDistanceChanged;
+        track.FeedbackGroup.BackgroundColorOffset.ValueChanged += BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundPalette.ValueChanged += BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundIterations.ValueChanged += BackgroundColorChanged;
         // Refreshing defaults at the end fires the value handlers above with the track's starting
         // values.
         track.FeedbackGroup.RefreshDefaults();
@@ -55,7 +55,7 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
         // Brushes shrink as the edge grows; an edge distance of 0.2 scales them to 0.8 on x and y,
         // keeping z at 1.
         float num = 1f - edgeDistance;
-        this.BrushesRoot.localScale = new Vector3(num, num, 1f);
+        BrushesRoot.localScale = new Vector3(num, num, 1f);
         Shader.SetGlobalFloat("_edgeDistance", edgeDistance);
     }
     /// <summary>
@@ -64,26 +64,26 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     /// </summary>
     private void BackgroundColorChanged(float dummy)
     {
-        DebugUtility.Assert(this.FeedbackEdgeMaterial != null);
-        int activeIndex = TrackRenderer.ProgressProvider.GetActiveIndex();
-        RgbaColor backgroundColor = TrackRenderer.TrackPlayer.Track.FeedbackGroup.GetBackgroundColor(activeIndex);
-        this.FeedbackEdgeMaterial.SetColor("_color", UnityUtility.ToColor(backgroundColor));
+        DebugUtility.Assert(FeedbackEdgeMaterial != null);
+        int activeIndex = ProgressProvider.GetActiveIndex();
+        RgbaColor backgroundColor = TrackPlayer.Track.FeedbackGroup.GetBackgroundColor(activeIndex);
+        FeedbackEdgeMaterial.SetColor("_color", UnityUtility.ToColor(backgroundColor));
     }
     private void TrackUnloading(TrackModel track)
     {
         TrackStateModel currentState = track.CurrentState;
-        currentState.OutputMaterial.Changed -= this.UpdateColoringMaterial;
-        currentState.FeedbackMaterial.Changed -= this.UpdateFeedbackMaterial;
-        track.FeedbackGroup.EdgeDistance.ValueChanged -= this.EdgeDistanceChanged;
-        track.FeedbackGroup.BackgroundColorOffset.ValueChanged -= this.BackgroundColorChanged;
-        track.FeedbackGroup.BackgroundPalette.ValueChanged -= this.BackgroundColorChanged;
-        track.FeedbackGroup.BackgroundIterations.ValueChanged -= this.BackgroundColorChanged;
+        currentState.OutputMaterial.Changed -= UpdateColoringMaterial;
+        currentState.FeedbackMaterial.Changed -= UpdateFeedbackMaterial;
+        track.FeedbackGroup.EdgeDistance.ValueChanged -= EdgeDistanceChanged;
+        track.FeedbackGroup.BackgroundColorOffset.ValueChanged -= BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundPalette.ValueChanged -= BackgroundColorChanged;
+        track.FeedbackGroup.BackgroundIterations.ValueChanged -= BackgroundColorChanged;
     }
     private void UpdateColoringMaterial(ColoringMaterialModel material)
     {
         DebugUtility.Assert(material != null);
         Material asset = IndexedSingletonBehaviour<ColoringMaterialRepository, ColoringMaterialRepository>.Instance.GetAsset(material.GetName());
-        this.SubscribeColoringMaterial(material.Group, TrackRenderer.TrackPlayer.Track.ColoringGroup, asset);
+        SubscribeColoringMaterial(material.Group, TrackPlayer.Track.ColoringGroup, asset);
         IndexedSingletonBehaviour<FeedbackCamera, FeedbackCamera>.Instance.UpdateColoringMaterial(asset);
         // The output camera may be absent, unlike the feedback camera, which is required here.
         if (IndexedSingletonBehaviour<OutputCamera, OutputCamera>.Exists)
@@ -100,20 +100,20 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
             return;
         }
         Material asset = IndexedSingletonBehaviour<FeedbackMaterialRepository, FeedbackMaterialRepository>.Instance.GetAsset(material.GetName());
-        this.SubscribeFeedbackMaterial(material.Group, TrackRenderer.TrackPlayer.Track.FeedbackGroup, asset);
+        SubscribeFeedbackMaterial(material.Group, TrackPlayer.Track.FeedbackGroup, asset);
         IndexedSingletonBehaviour<FeedbackCamera, FeedbackCamera>.Instance.UpdateFeedbackMaterial(asset);
     }
     private void SubscribeColoringMaterial(VariableGroup materialGroup, ColoringVariableGroup coloringGroup, Material material)
     {
         MaterialRenderer materialRenderer = new MaterialRenderer(material);
-        TrackRenderer.SubscribeConnectors(materialGroup, materialRenderer);
-        TrackRenderer.SubscribeConnectors(coloringGroup, materialRenderer);
+        SubscribeConnectors(materialGroup, materialRenderer);
+        SubscribeConnectors(coloringGroup, materialRenderer);
     }
     private void SubscribeFeedbackMaterial(VariableGroup materialGroup, FeedbackVariableGroup feedbackGroup, Material material)
     {
         MaterialRenderer materialRenderer = new MaterialRenderer(material);
-        TrackRenderer.SubscribeConnectors(materialGroup, materialRenderer);
-        TrackRenderer.SubscribeConnectors(feedbackGroup, materialRenderer);
+        SubscribeConnectors(materialGroup, materialRenderer);
+        SubscribeConnectors(feedbackGroup, materialRenderer);
     }
     /// <summary>
     /// Defaults are refreshed after subscribing so the new material picks up the current values

@@ -12,30 +12,30 @@ public class TrackStateController
     {
         get
         {
-            return this._track;
+            return _track;
         }
         // Handlers move from the old track to the new one, so events from a replaced track stop
         // reaching this controller.
         set
         {
-            if (this._track != null)
+            if (_track != null)
             {
-                this._track.FeedbackMaterialComposite.Changed -= this.FeedbackMaterialChanged;
-                this._track.OutputMaterialComposite.Changed -= this.OutputMaterialChanged;
-                this._track.FeedbackMaterialComposite.KeypointAdded -= this.FeedbackMaterialKeypointAdded;
-                this._track.OutputMaterialComposite.KeypointAdded -= this.OutputMaterialKeypointAdded;
+                _track.FeedbackMaterialComposite.Changed -= FeedbackMaterialChanged;
+                _track.OutputMaterialComposite.Changed -= OutputMaterialChanged;
+                _track.FeedbackMaterialComposite.KeypointAdded -= FeedbackMaterialKeypointAdded;
+                _track.OutputMaterialComposite.KeypointAdded -= OutputMaterialKeypointAdded;
             }
-            this._track = value;
-            if (this._track != null)
+            _track = value;
+            if (_track != null)
             {
-                this._track.FeedbackMaterialComposite.Changed += this.FeedbackMaterialChanged;
-                this._track.OutputMaterialComposite.Changed += this.OutputMaterialChanged;
-                this._track.FeedbackMaterialComposite.KeypointAdded += this.FeedbackMaterialKeypointAdded;
-                this._track.OutputMaterialComposite.KeypointAdded += this.OutputMaterialKeypointAdded;
+                _track.FeedbackMaterialComposite.Changed += FeedbackMaterialChanged;
+                _track.OutputMaterialComposite.Changed += OutputMaterialChanged;
+                _track.FeedbackMaterialComposite.KeypointAdded += FeedbackMaterialKeypointAdded;
+                _track.OutputMaterialComposite.KeypointAdded += OutputMaterialKeypointAdded;
                 // Refreshing defaults fires Changed, which fills CurrentState materials for the
                 // new track.
-                this._track.FeedbackMaterialComposite.RefreshDefaultValue();
-                this._track.OutputMaterialComposite.RefreshDefaultValue();
+                _track.FeedbackMaterialComposite.RefreshDefaultValue();
+                _track.OutputMaterialComposite.RefreshDefaultValue();
             }
         }
     }
@@ -45,23 +45,23 @@ public class TrackStateController
     /// </summary>
     private void OutputMaterialKeypointAdded(int dummy)
     {
-        IEnumerable<string> uniqueValues = this._track.OutputMaterialComposite.GetUniqueValues();
-        this._track.Materials.ReleaseUnusedOutputMaterials(uniqueValues);
+        IEnumerable<string> uniqueValues = _track.OutputMaterialComposite.GetUniqueValues();
+        _track.Materials.ReleaseUnusedOutputMaterials(uniqueValues);
     }
     private void FeedbackMaterialKeypointAdded(int dummy)
     {
         // The names are copied into an array first, so the set does not change while materials are
         // released.
-        IEnumerable<string> uniqueValues = this._track.FeedbackMaterialComposite.GetUniqueValues().ToArray();
-        this._track.Materials.ReleaseUnusedFeedbackMaterials(uniqueValues);
+        IEnumerable<string> uniqueValues = _track.FeedbackMaterialComposite.GetUniqueValues().ToArray();
+        _track.Materials.ReleaseUnusedFeedbackMaterials(uniqueValues);
     }
     private void FeedbackMaterialChanged(string materialName)
     {
-        this._track.CurrentState.FeedbackMaterial.Value = this._track.Materials.GetOrCreateFeedbackMaterial(materialName);
+        _track.CurrentState.FeedbackMaterial.Value = _track.Materials.GetOrCreateFeedbackMaterial(materialName);
     }
     private void OutputMaterialChanged(string materialName)
     {
-        this._track.CurrentState.OutputMaterial.Value = this._track.Materials.GetOrCreateOutputMaterial(materialName);
+        _track.CurrentState.OutputMaterial.Value = _track.Materials.GetOrCreateOutputMaterial(materialName);
     }
     /// <summary>
     /// The output composite is updated before the output variables, so the group read next belongs
@@ -69,17 +69,17 @@ public class TrackStateController
     /// </summary>
     public void UpdateActiveIndex(int index)
     {
-        this.UpdateTrackVariables(index);
-        this.UpdateOutputVariables(index);
+        UpdateTrackVariables(index);
+        UpdateOutputVariables(index);
     }
     private void UpdateTrackVariables(int index)
     {
-        this._track.OutputMaterialComposite.UpdateCurrentValueAtIndex(index);
+        _track.OutputMaterialComposite.UpdateCurrentValueAtIndex(index);
     }
     private void UpdateOutputVariables(int index)
     {
         // This group is updated with no index, unlike the coloring group.
-        this._track.CurrentState.OutputMaterial.Value.Group.UpdateCurrentValues();
-        this._track.ColoringGroup.UpdateCurrentValues(index);
+        _track.CurrentState.OutputMaterial.Value.Group.UpdateCurrentValues();
+        _track.ColoringGroup.UpdateCurrentValues(index);
     }
 }
