@@ -9,7 +9,7 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     /// <summary>
     /// Feedback frames are spaced at roughly one thirtieth of a second.
     /// </summary>
-    public const float FeedbackUpdateInterval = 0.0333333351f;
+    public const float FeedbackUpdateInterval = ProgressProvider.SamplingInterval;
     private TrackModel _track;
     private readonly Observable<TrackModel> _trackObservable;
     private float _playbackLoopLengthBeats;
@@ -81,9 +81,9 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     }
     private void ClearConnectorSubscriptions()
     {
-        foreach (VariableGroup current in _track.VariableGroups)
+        foreach (VariableGroup group in _track.VariableGroups)
         {
-            current.ClearSubscriptions();
+            group.ClearSubscriptions();
         }
     }
     public TrackStateModel TrackState
@@ -178,9 +178,9 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
         }
         // At most 21 frames are rendered per call. For example, jumping from frame 10 to 100
         // renders frames 80 to 100 only.
-        int num = Math.Max(_previousFeedbackFrameIndex + 1, currentFrame - 20);
+        int firstFrame = Math.Max(_previousFeedbackFrameIndex + 1, currentFrame - 20);
         _previousFeedbackFrameIndex = currentFrame;
-        for (int i = num; i <= currentFrame; i++)
+        for (int i = firstFrame; i <= currentFrame; i++)
         {
             RenderFeedbackFrame(i);
         }
@@ -202,9 +202,9 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
         Track.FeedbackMaterialComposite.UpdateCurrentValueAtIndex(index);
         TrackState.FeedbackMaterial.Value.Group.UpdateCurrentValues(index);
         Track.FeedbackGroup.UpdateCurrentValues(index);
-        foreach (BrushModel current in Track.Brushes)
+        foreach (BrushModel brush in Track.Brushes)
         {
-            current.Group.UpdateCurrentValues(index);
+            brush.Group.UpdateCurrentValues(index);
         }
     }
     public IFeedbackCamera FeedbackCamera { get; set; }

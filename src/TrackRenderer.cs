@@ -54,8 +54,8 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     {
         // Brushes shrink as the edge grows; an edge distance of 0.2 scales them to 0.8 on x and y,
         // keeping z at 1.
-        float num = 1f - edgeDistance;
-        BrushesRoot.localScale = new Vector3(num, num, 1f);
+        float brushesScale = 1f - edgeDistance;
+        BrushesRoot.localScale = new Vector3(brushesScale, brushesScale, 1f);
         Shader.SetGlobalFloat("_edgeDistance", edgeDistance);
     }
     /// <summary>
@@ -121,9 +121,9 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     /// </summary>
     private static void SubscribeConnectors(VariableGroup variableGroup, MaterialRenderer materialRenderer)
     {
-        foreach (IConnector current in variableGroup.Connectors)
+        foreach (IConnector connector in variableGroup.Connectors)
         {
-            current.SubscribeMaterial(materialRenderer);
+            connector.SubscribeMaterial(materialRenderer);
         }
         variableGroup.RefreshDefaults();
     }
