@@ -41,7 +41,7 @@ public class EditorPlaybackManager : SingletonDependency<EditorPlaybackManager>
 
     private void AnnotationIntervalChanged(AnnotationInterval interval)
     {
-        PlaybackInterval.Update(interval.GetBegin(), (float)interval.End);
+        PlaybackInterval.Update(interval.GetBegin(), interval.End);
     }
 
     public void UpdateRecordingPlaybackInterval(IComposite composite)

@@ -29,7 +29,6 @@ public class OffscreenVideoRenderer : FrameRenderer
 	public void BeginRendering(RenderingSettings settings)
 	{
 		_renderingSettings = settings;
-		var frameSerializer = _frameSerializer;
 		// Uses about half the cores minus one for saving, never fewer than one, for example 3
 		// threads on 8 cores.
 		var serializationThreadCount = Mathf.Max(1, System.Environment.ProcessorCount / 2 - 1);
@@ -39,7 +38,7 @@ public class OffscreenVideoRenderer : FrameRenderer
 
 		var soundtrackShortCode = Track.Metadata.SoundtrackShortCode.Value;
 		DebugUtility.LogDebug("soundtrackShortCode " + soundtrackShortCode);
-		_frameQueue = frameSerializer.BeginSaveFrames(settings.Width, settings.Height, settings.Antialiasing, GetDirectory(), serializationThreadCount, ImageExtension, Track.Metadata.Name.Value, soundtrackShortCode);
+		_frameQueue = _frameSerializer.BeginSaveFrames(settings.Width, settings.Height, settings.Antialiasing, GetDirectory(), serializationThreadCount, ImageExtension, Track.Metadata.Name.Value, soundtrackShortCode);
 		// A null queue means an earlier render or encode is still running, so nothing is rendered.
 		if (_frameQueue == null)
 		{
@@ -55,7 +54,7 @@ public class OffscreenVideoRenderer : FrameRenderer
 		DebugUtility.LogDebug("Rendered " + frameCount + " frames in " + stopwatch.ElapsedMilliseconds / 1000f + " seconds.");
 		DebugUtility.LogDebug(_frameQueue.FrameCount + " frames queued for encoding.");
 		// Encoding waits for the workers on a background thread, so this call returns at once.
-		frameSerializer.EndSaveFramesAndEncodeVideo();
+		_frameSerializer.EndSaveFramesAndEncodeVideo();
 
 		EndRendering();
 

@@ -36,8 +36,7 @@ public class ProgressCounter
         ProgressProvider.ProgressWrapped += ProgressWrapped;
 
         // E.g. progress 5 and loop length 4 give end 8 and length 3.
-        var endProgress = MathUtility.GetNextMultiple(CurrentProgress, loopLength);
-        _endProgress = endProgress;
+        _endProgress = MathUtility.GetNextMultiple(CurrentProgress, loopLength);
         _length = _endProgress - CurrentProgress;
 
         IsCounting = true;
