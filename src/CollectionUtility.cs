@@ -7,10 +7,10 @@ public static class CollectionUtility
     /// </summary>
     public static DataType[] MergeArrays<DataType>(DataType[] first, DataType[] second)
     {
-        int num = first.Length + second.Length;
-        DataType[] array = new DataType[num];
-        first.CopyTo(array, 0);
-        second.CopyTo(array, first.Length);
-        return array;
+        int length = first.Length + second.Length;
+        DataType[] merged = new DataType[length];
+        first.CopyTo(merged, 0);
+        second.CopyTo(merged, first.Length);
+        return merged;
     }
 }

@@ -124,8 +124,8 @@ public class FrameSerializer
 			_isEncodingVideo = true;
 			WaitForFrameSerialization();
 
-			var sb = FileUtility.GetCurrentDate() + " " + SanitizeForCommandLine(_videoName);
-			var videoName = string.Format("{0}.mp4", sb);
+			var datedVideoName = FileUtility.GetCurrentDate() + " " + SanitizeForCommandLine(_videoName);
+			var videoName = string.Format("{0}.mp4", datedVideoName);
 			var videoLocation = Path.Combine(_directory, videoName);
 
 			const string preset = "-preset slow -crf 18";

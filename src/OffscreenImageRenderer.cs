@@ -20,11 +20,11 @@ public class OffscreenImageRenderer : FrameRenderer
 	{
 		PrepareRendering();
 
-		var beforeLast10Seconds = IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats;
-		// The window length is 10 beats, whatever the variable names say, and is clamped so it
-		// never starts before zero.
-		var afterLast10Seconds = Mathf.Max(0, beforeLast10Seconds - 10);
-		var count = RenderFrames(afterLast10Seconds, beforeLast10Seconds);
+		var endBeats = IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats;
+		// The window is the last 10 beats up to the playhead, clamped so it never starts before
+		// zero.
+		var beginBeats = Mathf.Max(0, endBeats - 10);
+		var count = RenderFrames(beginBeats, endBeats);
 		// Reads the last rendered frame, so the still shows the end of the window.
 		_saveTexture.ReadPixels(_targetRect, 0, 0);
 		SaveToFile(_saveTexture.EncodeToPNG(), count);
@@ -34,8 +34,8 @@ public class OffscreenImageRenderer : FrameRenderer
 
 	private void SaveToFile(byte[] data, int frameIndex)
 	{
-		var sb = FileUtility.GetCurrentDate() + " " + Track.Metadata.GetName() + " frame " + frameIndex + ".png";
-		var filepath = Path.Combine(GetDirectory(), sb);
+		var filename = FileUtility.GetCurrentDate() + " " + Track.Metadata.GetName() + " frame " + frameIndex + ".png";
+		var filepath = Path.Combine(GetDirectory(), filename);
 		using (Stream stream = File.Create(filepath))
 		{
 			stream.Write(data, 0, data.Length);

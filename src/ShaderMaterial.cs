@@ -25,9 +25,9 @@ public class ShaderMaterial : IShaderMaterial {
 	}
 
 	public void SetTexture(string propertyName, string textureName) {
-		var data = TextureRepository.Instance.GetAsset(textureName);
-		DebugUtility.Assert(data != null);
-		SetTexture(propertyName, data);
+		var texture = TextureRepository.Instance.GetAsset(textureName);
+		DebugUtility.Assert(texture != null);
+		SetTexture(propertyName, texture);
 	}
 
 	private void SetTexture(string propertyName, Texture texture) {
