@@ -100,8 +100,8 @@ public class PenBrushRenderer : BrushRenderer
 
         _previousPosition = _currentPosition;
 
-        var brushSize = (FloatComposite)_brush.Size.Composite;
-        float size = brushSize.Value;
+        var sizeComposite = (FloatComposite)_brush.Size.Composite;
+        float size = sizeComposite.Value;
         float r = 0.5f * size;
 
         Vector2D delta = currentPoint - previousPoint;
@@ -109,11 +109,11 @@ public class PenBrushRenderer : BrushRenderer
         float angle = delta.GetAngle();
 
         Vector2D shift = RotateVector(new Vector2D(r, 0), angle);
-        var _currentPositionV3 = new Vector3(currentPoint.X, currentPoint.Y);
+        var currentPivot = new Vector3(currentPoint.X, currentPoint.Y);
 
         Vector2D pos = currentPoint + shift;
         SetPosition(_begin, pos);
-        RotateAround(_begin, _currentPositionV3, angle);
+        RotateAround(_begin, currentPivot, angle);
 
         // The middle piece sits halfway between the two points; its x scale is half the segment
         // length, for example a length of 10 gives 5.
@@ -124,10 +124,10 @@ public class PenBrushRenderer : BrushRenderer
         float len = 0.5f * delta.GetLength();
         _middle.transform.localScale = new Vector3(len, size);
 
-        var _previousPositionV3 = new Vector3(previousPoint.X, previousPoint.Y);
+        var previousPivot = new Vector3(previousPoint.X, previousPoint.Y);
         pos = previousPoint - shift;
         SetPosition(_end, pos);
-        RotateAround(_end, _previousPositionV3, angle);
+        RotateAround(_end, previousPivot, angle);
     }
 
     Vector2D RotateVector(Vector2D vector, float angle)
@@ -138,9 +138,7 @@ public class PenBrushRenderer : BrushRenderer
         float x = vector.X * cos - vector.Y * sin;
         float y = vector.X * sin + vector.Y * cos;
 
-        Vector2D self = new Vector2D(x, y);
-
-        return self;
+        return new Vector2D(x, y);
     }
 
     protected void RotateAround(GameObject item, Vector3 pivot, float angle)
