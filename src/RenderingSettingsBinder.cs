@@ -9,14 +9,14 @@ public class RenderingSettingsBinderModel
     public readonly FloatObservableInputMediator WidthMediator = new FloatObservableInputMediator();
     public readonly FloatObservableInputMediator HeightMediator = new FloatObservableInputMediator();
     
-    public readonly Observable<float> _widthObservable = new ObservableValue<float>(1280f);
-    public readonly Observable<float> _heightObservable = new ObservableValue<float>(720f);
+    public readonly Observable<float> WidthObservable = new ObservableValue<float>(1280f);
+    public readonly Observable<float> HeightObservable = new ObservableValue<float>(720f);
     public readonly BoolObservable AntialiasingObservable = new BoolObservable();
 
     public RenderingSettingsBinderModel()
     {
-        WidthMediator.SetObservable(_widthObservable);
-        HeightMediator.SetObservable(_heightObservable);
+        WidthMediator.SetObservable(WidthObservable);
+        HeightMediator.SetObservable(HeightObservable);
     }
     
     /// <summary>
@@ -27,8 +27,8 @@ public class RenderingSettingsBinderModel
         return new RenderingSettings
         {
             Antialiasing = AntialiasingObservable.Value,
-            Width = Mathf.RoundToInt(_widthObservable.Value),
-            Height = Mathf.RoundToInt(_heightObservable.Value),
+            Width = Mathf.RoundToInt(WidthObservable.Value),
+            Height = Mathf.RoundToInt(HeightObservable.Value),
         };
     }
 }
