@@ -9,7 +9,7 @@ public class ProgressProvider : SingletonDependency<ProgressProvider>
 	/// <summary>
 	/// Equals one over SamplingFrequency; keep both constants in agreement.
 	/// </summary>
-	public const float SamplingInterval = 1 / 30f;
+	public const float SamplingInterval = 1 / SamplingFrequency;
 	private float _progressBeats;
 	private bool _suppressIndexChanged;
 
@@ -155,8 +155,8 @@ public class ProgressProvider : SingletonDependency<ProgressProvider>
 		var timeToEnd = PlaybackInterval.GetEnd() - ProgressBeats;
 		if (incrementBeats > timeToEnd)
 		{
-			var nextStep = PlaybackInterval.WrapToRange(ProgressBeats + incrementBeats);
-			WrapPlayback(nextStep);
+			var wrappedBeats = PlaybackInterval.WrapToRange(ProgressBeats + incrementBeats);
+			WrapPlayback(wrappedBeats);
 		}
 		else
 		{
