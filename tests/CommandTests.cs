@@ -70,7 +70,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void K1_KeysRunTheEditorCommands()
+	public void KeysRunTheEditorCommands()
 	{
 		OpenNewTrack(typeof(FrameRecorder));
 		var recording = RecordingStateManager.Instance;
@@ -110,7 +110,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void K2_TypingInATextFieldSwitchesTheShortcutsOff()
+	public void TypingInATextFieldSwitchesTheShortcutsOff()
 	{
 		OpenNewTrack();
 		var textbox = UiScene.Find<BrushPropertiesBinder>().BrushNameInput.TextInput;
@@ -162,7 +162,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void D1_YesNoDialogRunsTheChosenHandlerAndHides()
+	public void YesNoDialogRunsTheChosenHandlerAndHides()
 	{
 		TestScene.Start();
 		var dialog = YesNoDialog.Instance;
@@ -185,7 +185,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void D2_OkDialogShowsTheSaveFailureAndCloses()
+	public void OkDialogShowsTheSaveFailureAndCloses()
 	{
 		TestScene.Start();
 		var dialog = OkDialog.Instance;
@@ -203,7 +203,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void D3_LoadingDialogShowsWhileTheTrackLoads()
+	public void LoadingDialogShowsWhileTheTrackLoads()
 	{
 		OpenNewTrack();
 		CtrlPress(KeyCode.F5);
@@ -220,7 +220,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void D4_ToolbarExitAsksToSaveThenQuits()
+	public void ToolbarExitAsksToSaveThenQuits()
 	{
 		OpenNewTrack();
 		var toolbar = new GameObject("Toolbar").AddComponent<ToolbarView>();
@@ -242,7 +242,7 @@ public class CommandTests
 	}
 
 	[Fact]
-	public void E4_RevertGoesBackToTheSavedTrackAndKeepsTheEditorState()
+	public void RevertGoesBackToTheSavedTrackAndKeepsTheEditorState()
 	{
 		OpenNewTrack();
 		UiScene.Find<BrushesListBinder>().AddBrushButton.PerformClick();

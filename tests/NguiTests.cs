@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The older NGUI screens (G1–G9, Q3–Q5). The panels are built as the scene holds them: a PanelManager
+/// The older NGUI screens. The panels are built as the scene holds them: a PanelManager
 /// root with the keyed panels, the sub-panels on the default "play" panel, a VariableEditorInitializer
 /// with a SliderView; each control a child object with the NGUI components its code looks up, and the
 /// popup lists and text fields connected to their components as the inspector connects them.
@@ -165,7 +165,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G1_NavigationButtonSwitchesPanels()
+	public void NavigationButtonSwitchesPanels()
 	{
 		Build();
 		var play = Panel("play");
@@ -182,7 +182,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G1_KeyRegisteredTwiceShowsTheLaterPanel()
+	public void KeyRegisteredTwiceShowsTheLaterPanel()
 	{
 		Build(true);
 		var panels = _root.GetComponentsInChildren<PanelView>(true).Where(panel => panel.Key == "play").ToArray();
@@ -193,7 +193,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G2_ToolbarRunsTheCommands()
+	public void ToolbarRunsTheCommands()
 	{
 		Build();
 		var track = CreateTrack();
@@ -224,7 +224,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G3_MaterialPopupsAndTempoFollowTheTrack()
+	public void MaterialPopupsAndTempoFollowTheTrack()
 	{
 		Build();
 		var view = Find<DynamicTrackPropertiesView>();
@@ -249,7 +249,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G4_EditingModeButtonsAndKeys()
+	public void EditingModeButtonsAndKeys()
 	{
 		Build();
 		CreateTrack();
@@ -280,7 +280,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G5_LoopingTogglesSetTheTransform()
+	public void LoopingTogglesSetTheTransform()
 	{
 		Build();
 		var track = CreateTrack();
@@ -306,7 +306,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G6_G8_SliderViewUnderTheEditorInitializer()
+	public void SliderViewUnderTheEditorInitializer()
 	{
 		Build();
 		var track = CreateTrack();
@@ -327,7 +327,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G7_ListRowsFollowNamesAndHighlightTheClickedOne()
+	public void ListRowsFollowNamesAndHighlightTheClickedOne()
 	{
 		Build();
 		var list = Find<ItemList>();
@@ -351,7 +351,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void G9_Q3_Q5_ClicksReachThePrinterThroughTheMouseSource()
+	public void ClicksReachThePrinterThroughTheMouseSource()
 	{
 		TestScene.Start(typeof(MouseClickListener), typeof(MouseClickPrinter));
 		var listener = UICamera.fallThrough.GetComponent<MouseClickListener>();
@@ -379,7 +379,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void Q5_WithoutNGuiTheListenerReadsTheMouseButton()
+	public void WithoutNGuiTheListenerReadsTheMouseButton()
 	{
 		TestScene.Start();
 		var listener = Child(StartScene.Root, "Listener");
@@ -398,7 +398,7 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void Q4_TooltipShowsForTheHoveredControl()
+	public void TooltipShowsForTheHoveredControl()
 	{
 		TestScene.Start();
 		var gui = Child(StartScene.Root, "GUI");

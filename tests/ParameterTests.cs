@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Parameters, connectors and recording (V1–V11, C1–C3, R1–R4) through the editor view's binders.
+/// Parameters, connectors and recording through the editor view's binders.
 /// </summary>
 public class ParameterTests
 {
@@ -140,7 +140,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V1PickParameterShowsItsEditor()
+	public void PickParameterShowsItsEditor()
 	{
 		var track = Open();
 		var palette = Click<SelectConnectorButton>(b => { b.GroupName = "Colors"; b.ConnectorName = "Palette Scale"; });
@@ -163,7 +163,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V2EditNumberBySliderValueRangeAndZoom()
+	public void EditNumberBySliderValueRangeAndZoom()
 	{
 		var size = OpenOnSize();
 		Slider.Slider.Value = 0.75f;
@@ -189,7 +189,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V3EditPairBySlidersAndMouseOverPreview()
+	public void EditPairBySlidersAndMouseOverPreview()
 	{
 		var track = Open();
 		var ducky = (NovaMaterialModelBase)track.Materials.GetOrCreateOutputMaterial("Ducky");
@@ -214,7 +214,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V4ToggleOnOff()
+	public void ToggleOnOff()
 	{
 		var visible = Open().Brushes.First().Visible;
 		// No group has a target for an on/off connector alone; the editor is chosen by the connector type.
@@ -230,7 +230,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V5R1AddSegmentAndEditItAsConstant()
+	public void AddSegmentAndEditItAsConstant()
 	{
 		var size = OpenOnSize();
 		Assert.True(RecordingStateManager.Instance.IsEditingConstant.Value);
@@ -249,7 +249,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void R2RecordOverTimePlaysBackAndIsSaved()
+	public void RecordOverTimePlaysBackAndIsSaved()
 	{
 		var size = OpenOnSize();
 		Segment(8, 10);
@@ -270,7 +270,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V6ClearSegmentKeepsItsBeginValue()
+	public void ClearSegmentKeepsItsBeginValue()
 	{
 		var size = OpenOnSize();
 		Segment(8, 10);
@@ -285,7 +285,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V7DeleteSegmentMergesItWithThePreviousOne()
+	public void DeleteSegmentMergesItWithThePreviousOne()
 	{
 		var size = OpenOnSize();
 		Segment(8, 10);
@@ -306,7 +306,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V8SplitSegmentAtThePlayhead()
+	public void SplitSegmentAtThePlayhead()
 	{
 		var size = OpenOnSize();
 		Segment(8, 10);
@@ -322,7 +322,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V9StepBetweenKeysAndDeleteOne()
+	public void StepBetweenKeysAndDeleteOne()
 	{
 		var size = OpenOnSize();
 		Segment(8, 10);
@@ -349,7 +349,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V10LoopRepeatAndPingPongWithLoopLength()
+	public void LoopRepeatAndPingPongWithLoopLength()
 	{
 		var size = OpenOnSize();
 		Segment(7, 9);
@@ -388,7 +388,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void V11SeeAndMoveSegments()
+	public void SeeAndMoveSegments()
 	{
 		var size = OpenOnSize();
 		var control = UiScene.Find<VariableIntervalsControl>();
@@ -414,7 +414,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void R3AnimateClearsAndRecordsAgain()
+	public void AnimateClearsAndRecordsAgain()
 	{
 		var size = OpenOnSize();
 		Segment(8, 10);
@@ -435,7 +435,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void R4DrawStrokeWithTheMouse()
+	public void DrawStrokeWithTheMouse()
 	{
 		var brush = Open().Brushes.First();
 		var editor = UiScene.Find<StrokeEditorBinder>();
@@ -466,7 +466,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void C1ConnectorsDriveShadersAndBrushes()
+	public void ConnectorsDriveShadersAndBrushes()
 	{
 		Open();
 		Click<SelectConnectorButton>(b => { b.GroupName = "Colors"; b.ConnectorName = "Palette Offset"; });
@@ -483,7 +483,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void C3CopyConstantAndExport()
+	public void CopyConstantAndExport()
 	{
 		var track = Open();
 		var brush = track.Brushes.First();
@@ -558,7 +558,7 @@ public class ParameterTests
 	}
 
 	[Fact]
-	public void C2TrackFormatRoundTripSkipsConnectorsThatNoLongerExist()
+	public void TrackFormatRoundTripSkipsConnectorsThatNoLongerExist()
 	{
 		var track = Open();
 		track.Brushes.CreateBrush(BrushType.Ring, "Ring");
