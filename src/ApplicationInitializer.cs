@@ -12,7 +12,7 @@ public abstract class ApplicationInitializer<InitializerType> : SingletonBehavio
     {
     }
 
-    protected static TrackPlayer TrackPlayer { get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance; } }
+    protected static TrackPlayer TrackPlayer { get { return TrackPlayer.Instance; } }
     protected static TrackStateModel Track { get { return TrackPlayer.TrackState; } }
 
     /// <summary>

@@ -86,7 +86,7 @@ public class BrushModel : INamed, IRenameable
 
     public string GetTypeName ()
     {
-        return IndexedSingletonDependency<BrushTypeNameMapper>.Instance.TypeToName (Type);
+        return BrushTypeNameMapper.Instance.TypeToName (Type);
     }
 
     public override string ToString()

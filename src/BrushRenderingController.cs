@@ -9,7 +9,7 @@ public class BrushRenderingController : SingletonDependency<BrushRenderingContro
 
     protected static TrackPlayer Player
     {
-        get { return IndexedSingletonDependency<TrackPlayer>.Instance; }
+        get { return TrackPlayer.Instance; }
     }
 
     public BrushRenderingController()

@@ -15,12 +15,12 @@ public abstract class BrushTypeRenderer : MonoBehaviour, IBrushTypeRenderer
 	/// </summary>
 	public void Awake()
 	{
-        IndexedSingletonDependency<BrushRenderingController>.Instance.AddBrushRenderer(this);
+        BrushRenderingController.Instance.AddBrushRenderer(this);
     }
 
     protected void UpdateParentTransform(GameObject brush)
     {
-        brush.transform.parent = IndexedSingletonBehaviour<TrackRenderer>.Instance.BrushesRoot;
+        brush.transform.parent = TrackRenderer.Instance.BrushesRoot;
     }
 
     protected IBrushRenderer GetBrushInstance(BrushModel brush)

@@ -29,7 +29,7 @@ public abstract class CameraBase<T> : SingletonBehaviour<T>
 	/// </summary>
 	protected RenderTexture CreateRenderTexture()
 	{
-		var resolution = IndexedSingletonDependency<ResolutionUtility>.Instance.GetRenderTextureResolution();
+		var resolution = ResolutionUtility.Instance.GetRenderTextureResolution();
 		return CreateRenderTexture(resolution, RenderTextureFormat.ARGB32, false);
 	}
 

@@ -18,7 +18,7 @@ public class ColoringMaterialConnector : StringConnector
 
    protected override IAssetRepository GetRepository()
    {
-      return IndexedSingletonBehaviour<ColoringMaterialRepository, ColoringMaterialRepository>.Instance;
+      return ColoringMaterialRepository.Instance;
    }
 
    public override Type GetEditorKey()

@@ -57,6 +57,6 @@ public static class Dependencies
 
 	public static IAudioPlayer GetAudioPlayer()
 	{
-		return IndexedSingletonBehaviour<AudioPlayer>.Instance;
+		return AudioPlayer.Instance;
 	}
 }

@@ -25,12 +25,12 @@ public class EditTargetManager : SingletonDependency<EditTargetManager>
 
     private static VariableEditorManager EditorManager
     {
-        get { return IndexedSingletonDependency<VariableEditorManager, VariableEditorManager>.Instance; }
+        get { return VariableEditorManager.Instance; }
     }
     
     private static ProgressProvider ProgressProvider
     {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance; }
+        get { return ProgressProvider.Instance; }
     }
 
     private void ActiveIndexChanged(int value)

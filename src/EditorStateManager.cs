@@ -21,7 +21,7 @@ public class EditorStateManager : SingletonDependency<EditorStateManager>  {
     }
 
     public ObservableFloatInterval PlaybackInterval {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.PlaybackInterval; }
+        get { return ProgressProvider.Instance.PlaybackInterval; }
     }
 
     BrushModel SelectedBrush {
@@ -130,7 +130,7 @@ public class EditorStateManager : SingletonDependency<EditorStateManager>  {
         if (SelectedBrush != null) {
             _restoreBrushName = SelectedBrush.GetName();
         }
-        _restorePlaybackBeats = IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.ProgressBeats;
+        _restorePlaybackBeats = ProgressProvider.Instance.ProgressBeats;
         StorePlaybackInterval ();
         StateStored = true;
     }
@@ -156,7 +156,7 @@ public class EditorStateManager : SingletonDependency<EditorStateManager>  {
                 EditTarget = group.GetEditTargetByName(_restoreEditTargetName);
             }
         }
-        IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.ProgressBeats = _restorePlaybackBeats;
+        ProgressProvider.Instance.ProgressBeats = _restorePlaybackBeats;
         _restoreEditTargetName = null;
         _restoreGroupName = null;
         _restoreBrushName = null;

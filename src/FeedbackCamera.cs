@@ -55,7 +55,7 @@ public class FeedbackCamera : CameraBase<FeedbackCamera>, IFeedbackCamera
 
 	public static void GetRenderTextureSize(out int width, out int height)
 	{
-		var resolution = IndexedSingletonDependency<ResolutionUtility>.Instance.GetRenderTextureResolution ();
+		var resolution = ResolutionUtility.Instance.GetRenderTextureResolution ();
 		width = resolution.Width;
 		height = resolution.Height;
 		
@@ -213,11 +213,11 @@ public class FeedbackCamera : CameraBase<FeedbackCamera>, IFeedbackCamera
 
 	public void SetScreenAspectRatio()
 	{
-		SetAspectRatio (IndexedSingletonDependency<ResolutionUtility>.Instance.GetScreenAspectRatio ());
+		SetAspectRatio (ResolutionUtility.Instance.GetScreenAspectRatio ());
 	}
 
 	protected override void SetInstanceToCameraController ()
 	{
-		IndexedSingletonDependency<CameraController>.Instance.FeedbackCamera = this;
+		CameraController.Instance.FeedbackCamera = this;
 	}
 }

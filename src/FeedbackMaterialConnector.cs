@@ -18,7 +18,7 @@ public class FeedbackMaterialConnector : StringConnector
 
    protected override IAssetRepository GetRepository()
    {
-      return IndexedSingletonBehaviour<FeedbackMaterialRepository, FeedbackMaterialRepository>.Instance;
+      return FeedbackMaterialRepository.Instance;
    }
 
    public override Type GetEditorKey()

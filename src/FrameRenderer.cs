@@ -17,15 +17,15 @@ public abstract class FrameRenderer : MonoBehaviour
 	protected abstract int GetPixelHeight();
 	protected abstract void SaveFrame();
 
-	protected static TrackModel Track { get { return IndexedSingletonDependency<TrackPlayer>.Instance.Track; } }
+	protected static TrackModel Track { get { return TrackPlayer.Instance.Track; } }
 
 	protected void CreateTextures()
 	{
 		var w = GetPixelWidth();
 		var h = GetPixelHeight();
 		// Ends any earlier render-to-texture first so the new resolution takes effect.
-		IndexedSingletonDependency<CameraController>.Instance.EndRenderOutputToTexture();
-		IndexedSingletonDependency<CameraController>.Instance.BeginRenderOutputToTexture(new Resolution(w, h));
+		CameraController.Instance.EndRenderOutputToTexture();
+		CameraController.Instance.BeginRenderOutputToTexture(new Resolution(w, h));
 		_saveTexture = new Texture2D(w, h);
 		DebugUtility.Assert(_saveTexture != null);
 	}
@@ -74,8 +74,8 @@ public abstract class FrameRenderer : MonoBehaviour
 	{
 		var beginTimeSeconds = Track.BeatsToSeconds(beginPositionBeats);
 		var endTimeSeconds = Track.BeatsToSeconds(endPositionBeats);
-		IndexedSingletonDependency<TrackPlayer>.Instance.SetPlaybackIntervalToTrackLength();
-		IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats = beginPositionBeats;
+		TrackPlayer.Instance.SetPlaybackIntervalToTrackLength();
+		ProgressProvider.Instance.ProgressBeats = beginPositionBeats;
 		var framesCount = 0;
 		// One frame every 1/30 s from begin up to end, for example 30 frames for one second; the
 		// half interval keeps float drift from adding or dropping the last frame.
@@ -85,7 +85,7 @@ public abstract class FrameRenderer : MonoBehaviour
 			SaveFrame();
 			// Advances by the same interval the loop counter uses, so the track position and the
 			// loop time stay in step.
-			IndexedSingletonDependency<ProgressProvider>.Instance.IncrementSeconds(ProgressProvider.SamplingInterval);
+			ProgressProvider.Instance.IncrementSeconds(ProgressProvider.SamplingInterval);
 			framesCount++;
 		}
 		return framesCount;

@@ -122,7 +122,7 @@ public abstract class InputEditTarget
 
     private static EditorPlaybackManager PlaybackManager
     {
-        get { return IndexedSingletonDependency<EditorPlaybackManager, EditorPlaybackManager>.Instance; }
+        get { return EditorPlaybackManager.Instance; }
     }
 
     private static ObservableFloatInterval PlaybackInterval
@@ -132,12 +132,12 @@ public abstract class InputEditTarget
 
     protected static int PlaybackBeginIndex
     {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.GetPlaybackBeginIndex(); }
+        get { return ProgressProvider.Instance.GetPlaybackBeginIndex(); }
     }
     
     protected static int ActiveIndex
     {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.GetActiveIndex(); }
+        get { return ProgressProvider.Instance.GetActiveIndex(); }
     }
 
     protected static float PlaybackBegin
@@ -172,7 +172,7 @@ public abstract class InputEditTarget
 		
         foreach (var composite in GetComposites())
         {
-            IFloatInterval limits = IndexedSingletonDependency<EditorPlaybackManager, EditorPlaybackManager>.Instance.GetRecordingPlaybackInterval(composite);
+            IFloatInterval limits = EditorPlaybackManager.Instance.GetRecordingPlaybackInterval(composite);
             intersectedRange = intersectedRange.Intersect(limits);
         }
         return intersectedRange;
@@ -198,7 +198,7 @@ public abstract class InputEditTarget
     /// </summary>
     public void RefreshCurrentValues()
     {
-        var frameIndex = IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.GetFrameIndex();
+        var frameIndex = ProgressProvider.Instance.GetFrameIndex();
         GetActiveVariables().ForEach(variable => variable.RefreshCurrentValueAtIndex(frameIndex));
     }
 }

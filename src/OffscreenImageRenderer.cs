@@ -20,7 +20,7 @@ public class OffscreenImageRenderer : FrameRenderer
 	{
 		PrepareRendering();
 
-		var endBeats = IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats;
+		var endBeats = ProgressProvider.Instance.ProgressBeats;
 		// The window is the last 10 beats up to the playhead, clamped so it never starts before
 		// zero.
 		var beginBeats = Mathf.Max(0, endBeats - 10);

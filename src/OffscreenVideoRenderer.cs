@@ -32,9 +32,9 @@ public class OffscreenVideoRenderer : FrameRenderer
 		// Uses about half the cores minus one for saving, never fewer than one, for example 3
 		// threads on 8 cores.
 		var serializationThreadCount = Mathf.Max(1, System.Environment.ProcessorCount / 2 - 1);
-		var initialVolume = IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume;
+		var initialVolume = AudioPlayer.Instance.Volume;
 		// Playback is muted during rendering and the volume restored after.
-		IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume = 0;
+		AudioPlayer.Instance.Volume = 0;
 
 		var soundtrackShortCode = Track.Metadata.SoundtrackShortCode.Value;
 		DebugUtility.LogDebug("soundtrackShortCode " + soundtrackShortCode);
@@ -42,7 +42,7 @@ public class OffscreenVideoRenderer : FrameRenderer
 		// A null queue means an earlier render or encode is still running, so nothing is rendered.
 		if (_frameQueue == null)
 		{
-			IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume = initialVolume;
+			AudioPlayer.Instance.Volume = initialVolume;
 			return;
 		}
 
@@ -59,7 +59,7 @@ public class OffscreenVideoRenderer : FrameRenderer
 		EndRendering();
 
 		_renderingSettings = null;
-		IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume = initialVolume;
+		AudioPlayer.Instance.Volume = initialVolume;
 	}
 
 	protected override void SaveFrame()

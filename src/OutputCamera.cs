@@ -18,7 +18,7 @@ public class OutputCamera : CameraBase<OutputCamera>, IOutputCamera
 		// ratio is used.
 		if (_aspectRatio == 0)
 		{
-			float aspectRatio = IndexedSingletonDependency<ResolutionUtility>.Instance.GetScreenAspectRatio();
+			float aspectRatio = ResolutionUtility.Instance.GetScreenAspectRatio();
 			GetCamera().aspect = aspectRatio;
 			SetTargetPlaneAspectRatio (aspectRatio);
 		}
@@ -78,7 +78,7 @@ public class OutputCamera : CameraBase<OutputCamera>, IOutputCamera
 	{
 		DestroyRenderTexture ();
 
-		float aspectRatio = IndexedSingletonDependency<ResolutionUtility>.Instance.GetScreenAspectRatio();
+		float aspectRatio = ResolutionUtility.Instance.GetScreenAspectRatio();
 
 		GetCamera().aspect = aspectRatio;
 		SetTargetPlaneAspectRatio (aspectRatio);
@@ -98,6 +98,6 @@ public class OutputCamera : CameraBase<OutputCamera>, IOutputCamera
 	
 	protected override void SetInstanceToCameraController ()
 	{
-		IndexedSingletonDependency<CameraController>.Instance.OutputCamera = this; 
+		CameraController.Instance.OutputCamera = this; 
 	}
 }

@@ -22,6 +22,6 @@ public class PaletteConnector : TextureConnectorBase
 
    protected override IAssetRepository GetRepository()
    {
-      return IndexedSingletonBehaviour<PaletteRepository, PaletteRepository>.Instance;
+      return PaletteRepository.Instance;
    }
 }

@@ -3,6 +3,6 @@ public abstract class PlaybackIntervalValidator : FloatInputValidator {
     protected PlaybackIntervalValidator () { }
 
     protected static ObservableFloatInterval PlaybackInterval {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.PlaybackInterval; }
+        get { return ProgressProvider.Instance.PlaybackInterval; }
     }
 }

@@ -16,7 +16,7 @@ public class ProgressBeatsObservable : IObservable<float>
 
 	private static ProgressProvider ProgressProvider
 	{
-		get { return IndexedSingletonDependency<ProgressProvider>.Instance; }
+		get { return ProgressProvider.Instance; }
 	}
 
 	private void ProgressChanged()

@@ -15,7 +15,7 @@ public class RecordingSettingsModel : SingletonDependency<RecordingSettingsModel
 
 	public RecordingSettingsModel()
 	{
-		IndexedSingletonDependency<SelectionManager, SelectionManager>.Instance.SelectedConnector.Changed += SelectedConnectorChanged;
+		SelectionManager.Instance.SelectedConnector.Changed += SelectedConnectorChanged;
 	}
 
     private void SelectedConnectorChanged(IConnector connector)

@@ -20,7 +20,7 @@ public class SelectionManager : SingletonDependency<SelectionManager>
         SelectedBrush.Changing += SelectedBrushChanging;
     }
 
-    private static EditTargetManager EditTargetManager { get { return IndexedSingletonDependency<EditTargetManager, EditTargetManager>.Instance; } }
+    private static EditTargetManager EditTargetManager { get { return EditTargetManager.Instance; } }
 
     private static Observable<InputEditTarget> EditTarget { get { return EditTargetManager.EditTarget; } }
 

@@ -46,7 +46,7 @@ public class StrokeRecorder : PositionRecorder
 
    private static bool IsPlaying
    {
-      get { return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.IsPlaying(); }
+      get { return TrackPlayer.Instance.IsPlaying(); }
    }
 
    protected override void MouseDown(Vector2D position)

@@ -21,6 +21,6 @@ public class TextureConnector : TextureConnectorBase
 
    protected override IAssetRepository GetRepository()
    {
-      return IndexedSingletonBehaviour<TextureRepository, TextureRepository>.Instance;
+      return TextureRepository.Instance;
    }
 }

@@ -6,8 +6,8 @@ public static class TimeConverter {
     public const float DefaultBpm = 60f;
 
     public static float BeatsPerMinute {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.BeatsPerMinute.Value; }
-        set { IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance.BeatsPerMinute.Value = value; }
+        get { return ProgressProvider.Instance.BeatsPerMinute.Value; }
+        set { ProgressProvider.Instance.BeatsPerMinute.Value = value; }
     }
 
     public static float BeatsToSeconds (float beats) {

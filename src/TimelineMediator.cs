@@ -22,7 +22,7 @@ public class TimelineMediator
         playbackIntervalObservable.Changed += PlaybackIntervalChanged;
     }
 
-    private static ProgressProvider ProgressProvider { get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance; } }
+    private static ProgressProvider ProgressProvider { get { return ProgressProvider.Instance; } }
 
     /// <summary>
     /// A new playback interval changes where the current value sits relative to it, so the slider

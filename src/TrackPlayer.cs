@@ -30,7 +30,7 @@ public class TrackPlayer : SingletonDependency<TrackPlayer>
     {
         get
         {
-            return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance;
+            return ProgressProvider.Instance;
         }
     }
     private void SetCurrentTrack(TrackModel track)

@@ -13,14 +13,14 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     {
         get
         {
-            return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance;
+            return TrackPlayer.Instance;
         }
     }
     public static ProgressProvider ProgressProvider
     {
         get
         {
-            return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance;
+            return ProgressProvider.Instance;
         }
     }
     public override void Awake()
@@ -82,13 +82,13 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
     private void UpdateColoringMaterial(ColoringMaterialModel material)
     {
         DebugUtility.Assert(material != null);
-        Material asset = IndexedSingletonBehaviour<ColoringMaterialRepository, ColoringMaterialRepository>.Instance.GetAsset(material.GetName());
+        Material asset = ColoringMaterialRepository.Instance.GetAsset(material.GetName());
         SubscribeColoringMaterial(material.Group, TrackPlayer.Track.ColoringGroup, asset);
-        IndexedSingletonBehaviour<FeedbackCamera, FeedbackCamera>.Instance.UpdateColoringMaterial(asset);
+        FeedbackCamera.Instance.UpdateColoringMaterial(asset);
         // The output camera may be absent, unlike the feedback camera, which is required here.
-        if (IndexedSingletonBehaviour<OutputCamera, OutputCamera>.Exists)
+        if (OutputCamera.Exists)
         {
-            IndexedSingletonBehaviour<OutputCamera, OutputCamera>.Instance.UpdateColoringMaterial(asset);
+            OutputCamera.Instance.UpdateColoringMaterial(asset);
         }
     }
     private void UpdateFeedbackMaterial(MaterialModel material)
@@ -99,9 +99,9 @@ public class TrackRenderer : SingletonBehaviour<TrackRenderer>
         {
             return;
         }
-        Material asset = IndexedSingletonBehaviour<FeedbackMaterialRepository, FeedbackMaterialRepository>.Instance.GetAsset(material.GetName());
+        Material asset = FeedbackMaterialRepository.Instance.GetAsset(material.GetName());
         SubscribeFeedbackMaterial(material.Group, TrackPlayer.Track.FeedbackGroup, asset);
-        IndexedSingletonBehaviour<FeedbackCamera, FeedbackCamera>.Instance.UpdateFeedbackMaterial(asset);
+        FeedbackCamera.Instance.UpdateFeedbackMaterial(asset);
     }
     private void SubscribeColoringMaterial(VariableGroup materialGroup, ColoringVariableGroup coloringGroup, Material material)
     {

@@ -14,21 +14,21 @@ public abstract class VariableEditorBinderBase : BinderBase, IVariableEditor {
 	private ISliderControl[] _sliders;
 
 	private static VariableEditorManager EditorManager {
-		get { return IndexedSingletonDependency<VariableEditorManager>.Instance; }
+		get { return VariableEditorManager.Instance; }
 	}
 
 	protected static SelectionManager SelectionManager {
-		get { return IndexedSingletonDependency<SelectionManager>.Instance; }
+		get { return SelectionManager.Instance; }
 	}
 
 	protected static InputEditTarget EditTarget {
 		get {
-			return IndexedSingletonDependency<EditTargetManager>.Instance.EditTarget.Value;
+			return EditTargetManager.Instance.EditTarget.Value;
 		}
 	}
 
 	protected static float PlaybackBegin {
-		get { return IndexedSingletonDependency<ProgressProvider>.Instance.PlaybackInterval.GetBegin(); }
+		get { return ProgressProvider.Instance.PlaybackInterval.GetBegin(); }
 	}
 
 	protected bool IsActive { get; private set; }
@@ -68,7 +68,7 @@ public abstract class VariableEditorBinderBase : BinderBase, IVariableEditor {
 		// active.
 		BeginShowVariable();
 
-		IndexedSingletonDependency<EditTargetManager>.Instance.ActiveVariablesChanged += ActiveVariablesChanged;
+		EditTargetManager.Instance.ActiveVariablesChanged += ActiveVariablesChanged;
 	}
 
 	private void ActiveVariablesChanged() {
@@ -78,7 +78,7 @@ public abstract class VariableEditorBinderBase : BinderBase, IVariableEditor {
 	public virtual void Hide() {
 		// Unsubscribed and hidden even when the editor is inactive, so calling Hide more than once
 		// does no harm.
-		IndexedSingletonDependency<EditTargetManager>.Instance.ActiveVariablesChanged -= ActiveVariablesChanged;
+		EditTargetManager.Instance.ActiveVariablesChanged -= ActiveVariablesChanged;
 		SetVisible(false);
 		if (!IsActive) {
 			return;
@@ -113,8 +113,8 @@ public abstract class VariableEditorBinderBase : BinderBase, IVariableEditor {
 		IsEditingConstant = constantMode;
 		if (!constantMode) {
 			// Only edit in sampled mode causes the speed editing
-			IndexedSingletonDependency<ProgressProvider>.Instance.PlaybackInterval.Update(GetRecordingInterval());
-			IndexedSingletonDependency<ProgressProvider>.Instance.RestartPlayback();
+			ProgressProvider.Instance.PlaybackInterval.Update(GetRecordingInterval());
+			ProgressProvider.Instance.RestartPlayback();
 		}
 	}
 
@@ -131,7 +131,7 @@ public abstract class VariableEditorBinderBase : BinderBase, IVariableEditor {
 		EditTarget.RefreshCurrentValues();
 	}
 	
-	protected static float CurrentBeats { get { return IndexedSingletonDependency<ProgressProvider>.Instance.ProgressBeats; } }
+	protected static float CurrentBeats { get { return ProgressProvider.Instance.ProgressBeats; } }
 	
 	protected abstract IVariableRecorderBase GetRecorder();
 	public abstract System.Type GetIndexingType();

@@ -46,7 +46,7 @@ public class VariableGroup : IRenameable
 
     private static ProgressProvider ProgressProvider
     {
-        get { return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance; }
+        get { return ProgressProvider.Instance; }
     }
 
     protected void Initialize(string name, IConnector[] connectors)

@@ -25,13 +25,13 @@ public abstract class VariableRecorderBase : IVariableRecorderBase {
 
     protected static ProgressProvider ProgressProvider {
         get {
-            return IndexedSingletonDependency<ProgressProvider, ProgressProvider>.Instance;
+            return ProgressProvider.Instance;
         }
     }
 
     protected static TrackStateModel Track {
         get {
-            return IndexedSingletonDependency<TrackPlayer, TrackPlayer>.Instance.TrackState;
+            return TrackPlayer.Instance.TrackState;
         }
     }
 }

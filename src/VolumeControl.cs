@@ -12,7 +12,7 @@ public class VolumeControl : MonoBehaviour {
     public void Start() {
         // Seeded before the subscription, so the starting value does not set the volume again;
         // the icon is set from it.
-        _volumeObservable.Value = IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume;
+        _volumeObservable.Value = AudioPlayer.Instance.Volume;
         VolumeIcon.IconCode = GetVolumeIcon(_volumeObservable.Value);
         _volumeObservable.Changed += VolumeChanged;
         VolumeSlider.Initialize(_volumeObservable, new ObservableFloatInterval(0f, 1f));
@@ -20,7 +20,7 @@ public class VolumeControl : MonoBehaviour {
 
     private void VolumeChanged(float volume) {
         VolumeIcon.IconCode = GetVolumeIcon(volume);
-        IndexedSingletonBehaviour<AudioPlayer>.Instance.Volume = volume;
+        AudioPlayer.Instance.Volume = volume;
     }
 
     private static string GetVolumeIcon(float volume) {
